@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no behaviour of its own.
+/// </summary>
+public class ExpObject : MonoBehaviour 
+{
+	public ExpObject() 
+    {
+
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Player silver changed handler.
+/// </summary>
+[AddComponentMenu("FC/Handlers/PlayerSilverChangedHandler")]
+public class PlayerSilverChangedHandler : BaseHandler<PlayerSilverChangedAction>
+{
+	public void OnPlayerSilverChanged(int pOldSilver, int pNewSilver, int pSilverAdded)
+	{
+		if (mAction != null)
+			mAction(pOldSilver, pNewSilver, pSilverAdded);
+	}
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+using Framework;
+using Framework.PlayerQuests;
+
+[AddComponentMenu("FC/Handlers/QuestListChangedHandler")]
+public class QuestListChangedHandler : BaseHandler<RunningQuestListChangedAction>
+{
+	public void OnQuestListChanged(List<PlayerQuestInfo> pQuestList, QuestListChangedAction pQuestAction)
+	{
+		if (mAction != null)
+			mAction(pQuestList, pQuestAction);
+	}
+}

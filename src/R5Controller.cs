@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Level controller that only passes Start on to LevelController.
+/// </summary>
+[AddComponentMenu("FC/Other/R5Controller")]
+public class R5Controller : LevelController
+{
+	// Use this for initialization
+	void Start()
+	{
+		// Calls base Start so the shared level setup still runs.
+		base.Start();
+	}
+	
+	// Update is called once per frame
+	void Update() {}
+}

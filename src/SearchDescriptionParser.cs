@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members or behaviour of its own.
+/// </summary>
+public class SearchDescriptionParser
+{
+}
