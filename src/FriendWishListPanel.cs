@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CustomLog;
-using Extensions;
-using Prime31;
 
 [AddComponentMenu("MM/Wishlist/Wish List Panel")]
 public class FriendWishListPanel : MonoBehaviour

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CustomLog;
-using Extensions;
 
 /// <summary>
 /// One friend slot holding a name, level, avatar and up to five wished items with gift buttons.

@@ -1,5 +1,4 @@
-using System.Collections;using System.Collections.Generic;using System;using System.Security.Cryptography;using UnityEngine;using Framework;using Holoville.HOTween;
-using S4;
+using System.Collections;using System.Collections.Generic;using System;using System.Security.Cryptography;using UnityEngine;using Framework;
 
 /// <summary>
 /// Static helpers that turn active bonuses, player level and room data into rewards, costs and

@@ -1,4 +1,4 @@
-using System.Collections;using Framework;using S4;using UnityEngine;
+using System.Collections;using Framework;using UnityEngine;
 
 /// <summary>
 /// Static session state shared across scenes. Only the four "last" fields are saved. The portal,

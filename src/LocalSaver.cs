@@ -1,8 +1,6 @@
 using System.Text;
 using Framework;
-using Assets.Scripts.Managers;
 using System.Collections.Generic;
-using SharedObjects;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Framework;
-using Framework.PlayerQuests;
+using static Framework.PlayerQuests;
 
 [AddComponentMenu("ZENLANIX/Controllers/Map Portal")]
 [RequireComponent(typeof(QuestStartedHandler))]

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Asgard2;
 
 /// <summary>
 /// Modal window for a tapped monster: kill with an owned weapon, or pay silver or gold for it and

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Prime31;
-using PlayerQuests;
+using static Framework.PlayerQuests;
 
 /// <summary>
 /// Toggles the pause window. Input is ignored while the tutorial runs.

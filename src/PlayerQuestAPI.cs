@@ -1,4 +1,4 @@
-using System.Collections.Generic;using Framework;using UnityEngine;using Framework.PlayerQuests;
+using System.Collections.Generic;using Framework;using UnityEngine;using static Framework.PlayerQuests;
 
 /// <summary>
 /// Static wrapper around the player's quest object. Every call goes through GS.Player, which must

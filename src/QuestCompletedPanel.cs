@@ -1,6 +1,6 @@
 using UnityEngine;
 using Framework;
-using Framework.PlayerQuests;
+using static Framework.PlayerQuests;
 
 [AddComponentMenu ("MysteryManor/Quest completed panel")]
 public class QuestCompletedPanel : MonoBehaviour

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Framework.PlayerQuests;
+using static Framework.PlayerQuests;
 
 /// <summary>
 /// Keeps a window of NUMBER_ICONS quests from m_QuestList on screen, starting at mStartListIndex;

@@ -1,8 +1,6 @@
 using UnityEngine;
-using Ellenor.CommonTypes;
 using System;
-using Framework.PlayerQuests;
-using MyClasses.MetaDatas;
+using static Framework.PlayerQuests;
 
 
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Framework;
-using Framework.PlayerQuests;
+using static Framework.PlayerQuests;
 
 public class QuestInfoPanel : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Framework;
-using Framework.PlayerQuests;
+using static Framework.PlayerQuests;
 
 [AddComponentMenu("FC/Handlers/QuestListChangedHandler")]
 public class QuestListChangedHandler : BaseHandler<RunningQuestListChangedAction>

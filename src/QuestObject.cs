@@ -1,5 +1,5 @@
 using System.Collections;
-using Framework.PlayerQuests;
+using static Framework.PlayerQuests;
 using UnityEngine;
 
 /// <summary>

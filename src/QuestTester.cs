@@ -1,6 +1,6 @@
 using UnityEngine;
 using Framework;
-using Framework.PlayerQuests;
+using static Framework.PlayerQuests;
 
 /// <summary>
 /// Empty component with no members.

@@ -30,9 +30,9 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
           }
 
-          // When the scene has no T, a new GameObject named QUEST_CONTROLLER_V2 with T attached is
-          // made and cached.
-          if (!ms_Singleton)
+          // When the scene has no T and one is asked for, a new GameObject named QUEST_CONTROLLER_V2
+          // with T attached is made and cached.
+          if (!ms_Singleton && createIfNotExist)
           {
                var gameObj = new GameObject("QUEST_CONTROLLER_V2", typeof(T));
                ms_Singleton = gameObj.GetComponent<T>();

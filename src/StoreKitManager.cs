@@ -1,5 +1,4 @@
 using UnityEngine;
-using Prime31;
 
 /// <summary>
 /// Has no members, so attaching it adds no behaviour.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyUtils;
 using Framework;
 
 public class StoreSearchToolPanel : Singleton<StoreSearchToolPanel> 

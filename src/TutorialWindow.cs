@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Framework;
-using Prime31;
 
 public class TutorialWindow : MonoBehaviour
 {
