@@ -110,8 +110,8 @@ public class BankController : Singleton<BankController>
                     bankPanelInst = null;
                 });
                 bankPanelInst.GetComponent<UIPanel>().StartTransition("Dismiss Forward");
-                // The window stack is popped only in castle mode.
-                if (Utility.gm == GameMode.CastleMode)
+                // The window stack is popped only in a search room, where ShowBank pushed it.
+                if (Utility.gm == GameMode.Search)
                     U.RemoveFromStack();
             }
             else
@@ -124,7 +124,7 @@ public class BankController : Singleton<BankController>
                 // The panel is already gone, so state resets at once.
                 mVisible = false;
                 bankPanelInst = null;
-                if (Utility.gm == GameMode.CastleMode)
+                if (Utility.gm == GameMode.Search)
                     U.RemoveFromStack();
             }
         }

@@ -38,7 +38,7 @@ public class CollectionObject : LootObject
 			effectApplied = true;
 			// The dialog is offered only when this item completes its collection and that
 			// collection is not yet owned; every null check must pass first.
-			if (currentObjectInfo != null && currentObjectInfo.ObjectType == ObjectType.Collection && GS.resourceParser != null && GS.resourceParser.IsCollectionObject(currentObjectInfo.PrefabId) && GS.Player != null && GS.Player.ContainsAllForCollectionAndNotContainsCollection(currentObjectInfo.CollectionId))
+			if (currentObjectInfo != null && currentObjectInfo.ObjectType == InventoryObjectType.CollectionsItem && GS.resourceParser != null && GS.resourceParser.IsCollectionObject(currentObjectInfo.PrefabId) && GS.Player != null && GS.Player.ContainsAllForCollectionAndNotContainsCollection(currentObjectInfo.CollectionId))
 			{
 				UniversalDialog universalDialog = GS.FindObj<UniversalDialog>();
 				// The offer is skipped rather than queued if any dialog is already up or the game

@@ -9,7 +9,7 @@ public class DoubleTap : MonoBehaviour
 			Touch touch = Input.GetTouch (0);
 
 			if (touch.phase == TouchPhase.Began && touch.tapCount == 2 && PinchController.Instance
-				&& Utility.gm == GameMode.GAME
+				&& Utility.gm == GameMode.Search
 				&& Utility.MCObjName (touch.position) == string.Empty)
 			{
 				PinchController.Instance.ZoomAnimation ();

@@ -1111,7 +1111,7 @@ public class EffectsController : Singleton<EffectsController> {
 		particle.transform.parent = tmp.transform;
 		
 		// Without an AnimationController the coin stays where it spawned, with no motion.
-		if(AnimationController.Instance) AnimationController.Instance.MoveAndScaleBySequence(tmp.transform, GetAnimPositions(tmp.transform), GetAnimScales(),GetAnimTimes());
+		if(AnimationController.Instance) AnimationController.Instance.MoveAndScaleBySequence(tmp.transform, GetAnimPositions(tmp.transform), GetAnimScales(),GetAnimTimes(), null);
 	}
 	
 	public void EmitWeapon(string bonusId, Vector3 pos){
@@ -1272,7 +1272,7 @@ public class EffectsController : Singleton<EffectsController> {
         goldComponent.StartObject(numGold);
 
         if (AnimationController.Instance)
-            AnimationController.Instance.MoveAndScaleBySequence(goldComponent.transform, GetAnimPositions(goldComponent.transform), GetAnimScales(), GetAnimTimes());
+            AnimationController.Instance.MoveAndScaleBySequence(goldComponent.transform, GetAnimPositions(goldComponent.transform), GetAnimScales(), GetAnimTimes(), null);
     }
 
 	
@@ -1290,7 +1290,7 @@ public class EffectsController : Singleton<EffectsController> {
 			tmp.GetComponent<SpriteBase>().SetSize(128,128);
 		}
 		
-		if(AnimationController.Instance) AnimationController.Instance.MoveAndScaleBySequence(tmp.transform, GetAnimPositions(tmp.transform), GetAnimScales(),GetAnimTimes());
+		if(AnimationController.Instance) AnimationController.Instance.MoveAndScaleBySequence(tmp.transform, GetAnimPositions(tmp.transform), GetAnimScales(),GetAnimTimes(), null);
 	}
 	
 	public void EmitEnergy(Vector3 position, int numberEnergy, float waitTime){
@@ -1307,7 +1307,7 @@ public class EffectsController : Singleton<EffectsController> {
 			tmp.GetComponent<SpriteBase>().SetSize(128,128);
 		}
 		
-		if(AnimationController.Instance) AnimationController.Instance.MoveAndScaleBySequence(tmp.transform, GetAnimPositions(tmp.transform), GetAnimScales(),GetAnimTimes());
+		if(AnimationController.Instance) AnimationController.Instance.MoveAndScaleBySequence(tmp.transform, GetAnimPositions(tmp.transform), GetAnimScales(),GetAnimTimes(), null);
 	}
 	
 	public void EmitToolsEffect1(Vector3 startPosition, Vector3 endPosition, float time, Action actionWhenCompleted){

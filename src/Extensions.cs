@@ -104,6 +104,21 @@ public static class Extensions
 
 	}
 
+	/// <summary>
+	/// A new instance of the prefab, where the prefab stands; Utility.CreateObject forwards here.
+	/// </summary>
+	public static GameObject CreateObject(this GameObject prefab) {
+		return Object.Instantiate(prefab) as GameObject;
+	}
+
+	/// <summary>
+	/// Name of the object the main camera sees at this screen point, or string.Empty when the ray
+	/// hits nothing; Utility.MCObjName forwards here.
+	/// </summary>
+	public static string MCObjName(this Vector2 position) {
+		return U.MainCameraHitName(position);
+	}
+
 	public static void setLocalPosition(this Transform t, float x, float y, float z) {
 		t.localPosition = new Vector3(x,y,z);
 	}

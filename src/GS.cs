@@ -375,8 +375,8 @@ public class GS : Singleton<GS>
             {
                 Debug.LogError("Add Gold");
                 GameObject _t = GameObject.Instantiate(Resources.Load("WindowAddGold"), new Vector3(0,0,-302), this.transform.rotation) as GameObject;
-                Game.getMonetaryManager().AddGold(35);
-                Game.getMonetaryManager().AddSilver(5000);
+                Game.getMonetaryManager().AddGold(35, false);
+                Game.getMonetaryManager().AddSilver(5000, false, false);
                 PlayerPrefs.SetInt("PLAYER_UPDATE_ADD_GOLD", 1);
                 LocalSaver.save();
             }
@@ -640,7 +640,7 @@ public class GS : Singleton<GS>
     {
         if (GS.Player != null)
         {
-            Game.getMonetaryManager().AddGold(5);
+            Game.getMonetaryManager().AddGold(5, false);
             Utility.ShowToast("You got 5 gold!");
         }
     }
@@ -648,7 +648,7 @@ public class GS : Singleton<GS>
     {
         if (GS.Player != null)
         {
-            Game.getMonetaryManager().AddGold(10);
+            Game.getMonetaryManager().AddGold(10, false);
             Utility.ShowToast("You got 10 gold!");
         }
     }

@@ -90,7 +90,7 @@ public class MStoreChestView : MonoBehaviour
 					// Currency is removed before the chest is added, then the game is saved, then
 					// the purchase is reported.
 					int[] soldCurrency = Game.getMonetaryManager().RemoveGold (data.getPrice ());
-					PlayerChestAPI.addItem (data.getChestId ());
+					PlayerChestAPI.addItem (data.getChestId (), 1);
 					
 					LocalSaver.save();
 					
@@ -103,7 +103,7 @@ public class MStoreChestView : MonoBehaviour
 			} else if (data.isSilver ()) {
 				if (Game.getMonetaryManager ().TotalSilver >= data.getPrice ()) {
 					int[] soldCurrency = Game.getMonetaryManager ().RemoveSilver (data.getPrice ());
-					PlayerChestAPI.addItem (data.getChestId ());
+					PlayerChestAPI.addItem (data.getChestId (), 1);
 					LocalSaver.save();
 					
 					if (StatisticController.Instance) {

@@ -58,7 +58,7 @@ public class MapCript : Singleton<MapCript>
             Framework.PlayerQuests.PlayerQuestState state = PlayerQuestAPI.getQuestState(criptQuestId);
             // A quest present but not yet started already shows the broken crypt, the same as a
             // started one.
-            if(state == Framework.PlayerQuests.PlayerQuestState.Started || state == Framework.PlayerQuests.PlayerQuestState.NotStarted)
+            if(state == Framework.PlayerQuests.PlayerQuestState.Started || state == Framework.PlayerQuests.PlayerQuestState.Available)
             {
                 setCriptState(CriptState.brokened);
             }

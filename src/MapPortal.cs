@@ -61,7 +61,7 @@ public class MapPortal : Singleton<MapPortal>
             PlayerQuestState state = PlayerQuestAPI.getQuestState(portalQuestId);
             // A quest present but not yet started already shows the broken portal, the same as a
             // started one.
-            if(state == PlayerQuestState.Started || state == PlayerQuestState.NotStarted)
+            if(state == PlayerQuestState.Started || state == PlayerQuestState.Available)
             {
                 setPortalState(PortalState.brokened);
             }

@@ -358,7 +358,7 @@ public class PrefabsHolder
     /// </summary>
     public static GameObject GetStockInfoViewDialogPrefab(BankStockController.StockType type)
     {
-        if (type == BankStockController.StockType.Dungeon)
+        if (type == BankStockController.StockType.DoubleMoney)
         {
             if(!DeviceManager.isScreenHD())
             U.LoadPrefabIfNeeded(ref mStockInfoViewDialogPrefab, "StockInfoViewDialog");
@@ -386,7 +386,7 @@ public class PrefabsHolder
     public static GameObject GetStockMapViewPrefab(BankStockController.StockType type)
     {
 
-        if (type == BankStockController.StockType.Dungeon) {
+        if (type == BankStockController.StockType.DoubleMoney) {
             if(!DeviceManager.isScreenHD()) {
                 U.LoadPrefabIfNeeded(ref mStockMapViewPrefab, "StockMapView");
             }

@@ -143,14 +143,14 @@ public class QuestController : Singleton<QuestController>
 		{
 			GameObject icon = (GameObject)Instantiate(this.m_IconPrefab, this.START_ICON_POS, Quaternion.identity);
 			icon.GetComponent<QuestIcon>().Init(pQuest);
-			icon.GetComponent<QuestIcon>().StartIn(this.START_ICON_POS, this.iconsPositions[pPositionIndex], 1.0f);
+			icon.GetComponent<QuestIcon>().StartIn(this.START_ICON_POS, this.iconsPositions[pPositionIndex], 1.0f, false);
 			m_VisibleIconsArray[pPositionIndex] = icon;
 		}
 		else
 		{
 			GameObject icon = (GameObject)Instantiate(this.m_IconPrefab, this.END_ICON_POS, Quaternion.identity);
 			icon.GetComponent<QuestIcon>().Init(pQuest);
-			icon.GetComponent<QuestIcon>().StartIn(this.END_ICON_POS, this.iconsPositions[pPositionIndex], 1.0f);
+			icon.GetComponent<QuestIcon>().StartIn(this.END_ICON_POS, this.iconsPositions[pPositionIndex], 1.0f, false);
 			m_VisibleIconsArray[pPositionIndex] = icon;
 		}
 	}
@@ -292,7 +292,7 @@ public class QuestController : Singleton<QuestController>
 			{
 				if (m_VisibleIconsArray[i])
 				{
-	                m_VisibleIconsArray[i].GetComponent<QuestIcon>().StartMove(iconsPositions[i], iconsPositions[i - 1], 0.3f);
+	                m_VisibleIconsArray[i].GetComponent<QuestIcon>().StartMove(iconsPositions[i], iconsPositions[i - 1], 0.3f, null);
 	            }
 				// The shift runs even when a slot is empty, so gaps move forward too.
 				m_VisibleIconsArray[i - 1] = m_VisibleIconsArray[i];
@@ -316,7 +316,7 @@ public class QuestController : Singleton<QuestController>
 			{
 				if (m_VisibleIconsArray[i])
 				{
-	                m_VisibleIconsArray[i].GetComponent<QuestIcon>().StartMove(iconsPositions[i], iconsPositions[i+1], 0.3f);
+	                m_VisibleIconsArray[i].GetComponent<QuestIcon>().StartMove(iconsPositions[i], iconsPositions[i+1], 0.3f, null);
 					m_VisibleIconsArray[i + 1] = m_VisibleIconsArray[i];
 	            }
 			}

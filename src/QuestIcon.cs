@@ -78,7 +78,7 @@ public class QuestIcon : MonoBehaviour
         GameObject questImage = m_QuestIconView;
         if (GS.Player != null && questImage)
         {
-            if (PlayerQuestAPI.getQuestState(m_Quest.getId()) != QuestStatus.Start &&
+            if (PlayerQuestAPI.getQuestState(m_Quest.getId()) != PlayerQuestState.Available &&
                 !PlayerQuestAPI.isQuestCompletedButNotRewarded(m_Quest.getId()))
             {
                 renderer.material.SetColor("_Color", new Color(0.59f, 0.59f, 0.59f, 1.0f));
@@ -174,7 +174,7 @@ public class QuestIcon : MonoBehaviour
         // A unique suffix is added because OnTouch matches the tapped object by name; two icons
         // with the same name would both react.
         name = name + Guid.NewGuid().ToString();
-        gameObject.SafeTapReceiver().SetTapHandler(OnTouch);
+        this.SafeTapReceiver().SetTapHandler(OnTouch);
     }
 
     // Update is called once per frame
@@ -406,7 +406,7 @@ public class QuestIcon : MonoBehaviour
         {
             if (!TutorialController.TutorialEnabled ())
             {
-                if (PlayerQuestAPI.getQuestState(m_Quest.getId()) == QuestStatus.Start)
+                if (PlayerQuestAPI.getQuestState(m_Quest.getId()) == PlayerQuestState.Available)
                 {
                     PlayerQuestAPI.setQuestStarted(m_Quest.getId());
                     Singleton<QuestController>.GetSingleton().setQuestActive(m_Quest);
@@ -441,7 +441,7 @@ public class QuestIcon : MonoBehaviour
 
             else
             {
-                if (PlayerQuestAPI.getQuestState(m_Quest.getId()) == QuestStatus.Start)
+                if (PlayerQuestAPI.getQuestState(m_Quest.getId()) == PlayerQuestState.Available)
                 {
                     PlayerQuestAPI.setQuestStarted(m_Quest.getId());
                     Singleton<QuestController>.GetSingleton().setQuestActive(m_Quest);

@@ -63,7 +63,7 @@ public class RoomIcon : MonoBehaviour
                 if (currentState == LockState.Unlocked)
                 {
                     computedInventoryObjects = GamePlay.getDropObjectsForRoom(roomId, currentRoomModeState);
-                    RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), (int) GamePlay.EVENT_ROOM_STATE.PlayRoom);
+                    RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), (int) EnterWindowInfo.RoomLockStatus.UNLOCKED);
                 }
                 else
                 {
@@ -73,7 +73,7 @@ public class RoomIcon : MonoBehaviour
                     if (GS.Player.GetLevel() >= xmlDesc.MinLevel)
                     {
                         computedInventoryObjects = GetGeneratedObjectsForThisRoomWhenYetLocked();
-                        RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), (int) GamePlay.EVENT_ROOM_STATE.RoomLevelUp);
+                        RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), (int) EnterWindowInfo.RoomLockStatus.UNLOCKED_BY_NEW_MODEL);
                     }
                     else
                     {
@@ -82,7 +82,7 @@ public class RoomIcon : MonoBehaviour
                         computedInventoryObjects = GetGeneratedObjectsForThisRoomWhenYetLocked();
                         // If no room is above the player's level the id is empty, so this yields
                         // TooHighPlayerLevel.
-                        RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), id.Trim() == roomId.Trim() ? (int)GamePlay.EVENT_ROOM_STATE.LowPlayerLevel : (int)GamePlay.EVENT_ROOM_STATE.TooHighPlayerLevel);
+                        RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), id.Trim() == roomId.Trim() ? (int)EnterWindowInfo.RoomLockStatus.LOCKED_FOR_LEVEL : (int)EnterWindowInfo.RoomLockStatus.LOCKED);
                     }
                 }
             }
@@ -92,12 +92,12 @@ public class RoomIcon : MonoBehaviour
                 roomId == "r1")
             {
                 computedInventoryObjects = GamePlay.getDropObjectsForRoom(roomId, currentRoomModeState);
-                RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), (int)GamePlay.EVENT_ROOM_STATE.PlayRoom);
+                RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), (int)EnterWindowInfo.RoomLockStatus.UNLOCKED);
             }
             if (Singleton<TutorialController>.GetSingleton().GetStage() == TutorialStages.CLICK_ON_BUTLERS_ROOM && roomId == "r2")
             {
                 computedInventoryObjects = GamePlay.getDropObjectsForRoom(roomId, currentRoomModeState);
-                RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), (int)GamePlay.EVENT_ROOM_STATE.PlayRoom);
+                RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), (int)EnterWindowInfo.RoomLockStatus.UNLOCKED);
             }
         }
 
@@ -110,7 +110,7 @@ public class RoomIcon : MonoBehaviour
         if (currentState == LockState.Unlocked)
         {
             RoomInfo info = PlayerRoomsAPI.getRoom(roomId);
-            enterInfo.PlayerRoomLevel = (int) info.getRoomLevel();
+            enterInfo.PlayerRoomLevel = info.getRoomLevel();
             enterInfo.PlayerRoomProgress = info.getRoomExp()/100f;
         }
 

@@ -66,7 +66,7 @@ public class RoomResultsPanel : MonoBehaviour
         roomProgressBar.Value = PlayerRoomsAPI.getRoomExp(GS.GetLastRoom()) / 100f;
         // A failed search shows zero exp and money; the rewards themselves are emitted only on
         // success in the OK handler.
-        if (GS.currentRoomResult.resultState == ResultState.Success)
+        if (GS.currentRoomResult.resultState == RoomResultState.Success)
         {
             experienceText.Text = GS.currentEnterWindowInfo.ResultExpValue.ToString();
             moneyText.Text = GS.currentEnterWindowInfo.ResultMoneyValue.ToString();
@@ -78,7 +78,7 @@ public class RoomResultsPanel : MonoBehaviour
         }
 
         foundedItemsList.LateUpdate();
-        if (GS.currentRoomResult.resultState == ResultState.Success)
+        if (GS.currentRoomResult.resultState == RoomResultState.Success)
             AddItemsToList();
         else needGeneratedObjects = null;
 
@@ -87,7 +87,7 @@ public class RoomResultsPanel : MonoBehaviour
         if (GS.currentRoomResult.needCountRecordTime)
             setMinTimeText(GS.currentEnterWindowInfo.RoomId.Trim(), GS.currentEnterWindowInfo.RoomTimeMode, GS.currentRoomResult.roomSearchTime);
 
-        if (GS.currentRoomResult.resultState == ResultState.Success)
+        if (GS.currentRoomResult.resultState == RoomResultState.Success)
         {
             if (SoundController.Instance)
                 SoundController.Instance.RoomSuccess();
@@ -204,7 +204,7 @@ public class RoomResultsPanel : MonoBehaviour
                 if (o.renderer)
                     o.renderer.material.SetColor("_Color", new Color(0.5f, 0.5f, 0.5f, 1));
 
-                if (iInfo.ObjectType == ObjectType.MovableObject)
+                if (iInfo.ObjectType == InventoryObjectType.CollectionsItem)
                 {
                     // Only movable objects get a collider, a tap receiver and collection logic, so
                     // they can be picked up afterwards.
@@ -230,7 +230,7 @@ public class RoomResultsPanel : MonoBehaviour
             }
         }
 
-        if (GS.currentRoomResult.resultState == ResultState.Success)
+        if (GS.currentRoomResult.resultState == RoomResultState.Success)
         {
             // On success one random weapon is chosen and emitted depending on its weapProb. The
             // modulo fails when the weapon list is empty.
@@ -254,7 +254,7 @@ public class RoomResultsPanel : MonoBehaviour
             }
         }
         
-        if (GS.currentRoomResult.resultState == ResultState.Success && Singleton<EffectsController>.GetSingleton())
+        if (GS.currentRoomResult.resultState == RoomResultState.Success && Singleton<EffectsController>.GetSingleton())
         {
             Singleton<EffectsController>.GetSingleton().EmitExp(transform.position - Vector3.forward, GS.currentEnterWindowInfo.ResultExpValue, 5);
 

@@ -78,12 +78,12 @@ public class RouletteButton : Singleton<RouletteButton>
                 // Gold and Silver ids carry the full amount after the prefix, not a two-digit
                 // suffix, e.g. "Silver5000" gives 5000.
                 int amount = int.Parse(tId.Substring(4));
-                Game.getMonetaryManager().AddGold(amount);
+                Game.getMonetaryManager().AddGold(amount, false);
             }
             else if (tId.Substring(0, 6) == "Silver")
             {
                 int amount = int.Parse(tId.Substring(6));
-                Game.getMonetaryManager().AddSilver(amount);
+                Game.getMonetaryManager().AddSilver(amount, false, false);
             }
             else
             {

@@ -6,7 +6,7 @@ public class SnowballEnter : Singleton<SnowballEnter>
     /// Static, so the previous mode carries across instances and the next pick can avoid repeating
     /// it.
     /// </summary>
-    public static RoomModeState prevRoomMod = RoomModeState.MODE_DAY;
+    public static RoomModeState prevRoomMod = RoomModeState.DayText;
     
     public string roomId = "r19";
     RoomModeState roomMode;

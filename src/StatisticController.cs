@@ -217,7 +217,7 @@ public class StatisticController : MonoBehaviour
 			user_id = GS.UDID;
 			
 			// Only a WIN outcome counts as complete.
-			if(roomResultInfo.resultState == EndGameState.WIN)
+			if(roomResultInfo.resultState == RoomResultState.Success)
 			{
 				is_complete = 1;
 			}

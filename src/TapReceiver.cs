@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public delegate void TapAction(Vector2 pos);
-
 [AddComponentMenu("MysteryManor/TapReceiver")]
 public class TapReceiver: MonoBehaviour
 {

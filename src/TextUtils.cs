@@ -35,7 +35,7 @@ public class TextUtils
 	/// </summary>
 	public static string getTimeModeStringLoc(RoomModeState mode){
 
-		if(mode == RoomModeState.Day) return Localizator.getText("static_text");
+		if(mode == RoomModeState.DayText) return Localizator.getText("static_text");
 		if(mode == RoomModeState.DayFigure) return Localizator.getText("static_shadow");
 		if(mode == RoomModeState.NightText) return Localizator.getText("static_night");
 

@@ -400,14 +400,14 @@ public class TutorialController : Singleton<TutorialController>
         {
             if (DeviceManager.isScreenHD())
             {
-                Game.getMonetaryManager().AddSilver(8000, false);
-                Game.getMonetaryManager().AddGold(25);
+                Game.getMonetaryManager().AddSilver(8000, false, false);
+                Game.getMonetaryManager().AddGold(25, false);
             }
 
             else
             {
-                Game.getMonetaryManager().AddSilver(5000, false);
-                Game.getMonetaryManager().AddGold(17);
+                Game.getMonetaryManager().AddSilver(5000, false, false);
+                Game.getMonetaryManager().AddGold(17, false);
             }
         }
     }
@@ -483,8 +483,8 @@ public class TutorialController : Singleton<TutorialController>
 
         PlayerRoomsAPI.addRoom("r2");
 
-        Game.getMonetaryManager().AddGold(10);
-        Game.getMonetaryManager().AddSilver(1000, false);
+        Game.getMonetaryManager().AddGold(10, false);
+        Game.getMonetaryManager().AddSilver(1000, false, false);
         GS.Player.AddEnergy(200);
         
         var guiController = GS.FindObj<GUIController>();

@@ -927,7 +927,7 @@ public class PlayerQuests
 		{
 			// An icon is emitted only for started search quests whose conditions pass and whose
 			// random roll succeeds, so repeated calls can emit again.
-			if (info.getState() == PlayerQuestState.Started && info.getQuestType() == QuestType.search_objet && info.getQuestData().verifyToComplete() && UnityEngine.Random.value <= info.getQuestData().getProb())
+			if (info.getState() == PlayerQuestState.Started && info.getQuestType() == QuestType.search && info.getQuestData().verifyToComplete() && UnityEngine.Random.value <= info.getQuestData().getProb())
 			{
 				info.getQuestData().emitQuestIcon(position);
 			}
@@ -1041,7 +1041,7 @@ public class PlayerQuests
 	{
 		foreach (PlayerQuestInfo info in quests)
 		{
-			if (info.getState() == PlayerQuestState.Started && info.getQuestType() == QuestType.search_objet)
+			if (info.getState() == PlayerQuestState.Started && info.getQuestType() == QuestType.search)
 			{
 				string strigef = info.getId() + Environment.NewLine;
 				foreach (Condition condition in info.getQuestData().getCompleteConditions())
