@@ -31,7 +31,7 @@ public class ChargersStore : MonoBehaviour
   void OnCloseButton(IUIObject btn)
   {
 	// Reloads the collection page before closing so that the charger counts are shown again.
-	CollectionsUtils.InstanceOf<CollectionsPanel>().LoadPage( chargerInfo.PageColl );
+	ChargersUtils.InstanceOf<CollectionsPanel>().LoadPage( chargerInfo.PageColl );
 	close();
   }
 	

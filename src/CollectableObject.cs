@@ -122,7 +122,7 @@ public class CollectableObject : MonoBehaviour {
         {
             GS.Player.AddWish(objectInfo.PrefabId);
 
-            CollectionsUtils.InstanceOf<WishlistArea>().LoadPage();
+            ChargersUtils.InstanceOf<WishlistArea>().LoadPage();
         }
     }
 

@@ -52,9 +52,9 @@ public class CollectionObject : LootObject
 					extraSubround.renderer.material.SetColor("_Color", new Color(0.5f, 0.5f, 0.5f, 1f));
 					Utility.ShowUniversalDialog(string.Empty, Localizator.getText("YouCollectItems"), extraSubround, delegate
 					{
-						CollectionsUtils.InstanceOf<CollectionsPanelController>().Show(delegate
+						ChargersUtils.InstanceOf<CollectionsPanelController>().Show(delegate
 						{
-							CollectionsPanel collectionsPanel = CollectionsUtils.InstanceOf<CollectionsPanel>();
+							CollectionsPanel collectionsPanel = ChargersUtils.InstanceOf<CollectionsPanel>();
 							// The collection is looked up again when the panel opens, so the page
 							// is read at that moment rather than captured earlier.
 							collectionsPanel.currentPage = GS.resourceParser.GetCollection(currentObjectInfo.CollectionId).Page;

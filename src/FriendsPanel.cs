@@ -33,7 +33,7 @@ public class FriendsPanel : MonoBehaviour
 			// Removes one unit of the item, reloads the collection panel and saves before closing.
 			// This runs only when a DbHandler singleton exists.
 			GS.Player.ModifyInventoryItemCount(objectInfo.PrefabId, -1);
-			CollectionsUtils.InstanceOf<CollectionsPanel>().LoadCurrent();
+			ChargersUtils.InstanceOf<CollectionsPanel>().LoadCurrent();
 			LocalSaver.save();
 			
 			CloseButtons(null);

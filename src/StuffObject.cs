@@ -68,7 +68,7 @@ public class StuffObject : LootObject
         // The item is granted immediately on start, so collecting it afterwards is only visual.
         PlayerStuffAPI.addItem(currentObjectInfo.getId(), 1);
 
-        CollectionsUtils.InstanceOf<CollectionsPanel>().LoadPage(CollectionsPanel.collectionNamberPage);
+        ChargersUtils.InstanceOf<CollectionsPanel>().LoadPage(CollectionsPanel.collectionNamberPage);
         LocalSaver.save();
 		// Wait for specified time and apply stuff effect.
 		StartCoroutine(WaitAndApply());

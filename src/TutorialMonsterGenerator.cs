@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Framework;
+using static Framework.PlayerQuests;
 
 /// <summary>
 /// Singleton that spawns the scripted tutorial monster under MoveMap and tracks every spawned NPC

@@ -42,6 +42,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
+		readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
+		readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; }
 		public Shader shader { get; set; }
@@ -49,6 +51,11 @@ namespace UnityEngine
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetTexture(string propertyName, Texture texture) { m_Textures[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { return m_Textures.TryGetValue(propertyName, out Texture t) ? t : null; }
+		public void SetTextureOffset(string propertyName, Vector2 offset) { }
+		public void SetColor(string propertyName, Color c) { m_Colors[propertyName] = c; }
+		public Color GetColor(string propertyName) { return m_Colors.TryGetValue(propertyName, out Color c) ? c : Color.white; }
+		public void SetFloat(string propertyName, float value) { m_Floats[propertyName] = value; }
+		public float GetFloat(string propertyName) { return m_Floats.TryGetValue(propertyName, out float f) ? f : 0f; }
 	}
 
 	public class Renderer : Component
@@ -163,7 +170,25 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
+		public Vector3 angularVelocity { get; set; }
+		public float angularDrag { get; set; }
+		public float maxAngularVelocity { get; set; } = 7f;
 		public bool isKinematic { get; set; }
+		/// <summary>A torque on a unit body: it speeds the spin up at once, as far as maxAngularVelocity lets it.</summary>
+		public void AddTorque(Vector3 torque)
+		{
+			angularVelocity += torque;
+			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
+		}
+
+		/// <summary>One physics step: the body turns by its spin, the drag slows it, and a slow spin stops.</summary>
+		internal void Step(float dt)
+		{
+			if (angularVelocity == Vector3.zero) return;
+			transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
+			angularVelocity *= Mathf.Max(0f, 1f - dt * angularDrag);
+			if (angularVelocity.magnitude < 0.005f) angularVelocity = Vector3.zero;
+		}
 	}
 
 	/// <summary>An orthographic camera over the fixed screen: screen points map to world points and back.</summary>

@@ -42,6 +42,8 @@ namespace UnityEngine
 				}
 			foreach (MonoBehaviour mb in behaviours)
 				if (mb && mb.m_Started && mb.isActiveAndEnabled) Messages.Call(mb, "Update", null);
+			foreach (Rigidbody body in Objects.Where(g => g && g.activeInHierarchy).SelectMany(g => g.m_Components).OfType<Rigidbody>().ToList())
+				body.Step(Time.deltaTime);
 			foreach (MonoBehaviour mb in behaviours)
 				if (mb)
 					foreach (Coroutine co in mb.m_Coroutines.ToList())

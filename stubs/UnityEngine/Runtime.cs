@@ -57,6 +57,8 @@ namespace UnityEngine
 			EngineLoop.s_PendingLevel = name;
 		}
 
+		public static void LoadLevel(int index) { LoadLevel(s_Levels[index]); }
+
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 
 		public static void Quit()
