@@ -12,6 +12,8 @@ namespace UnityEngine
 		internal static List<GameObject> Objects = new List<GameObject>();
 		static readonly List<(Object obj, float time)> s_ToDestroy = new List<(Object, float)>();
 		internal static string s_PendingLevel;
+		/// <summary>While a level's objects are built, Awake and OnEnable wait until all of them are there.</summary>
+		internal static List<GameObject> s_Building;
 
 		/// <summary>Builds a level's objects, as the level's scene would hold them (set by the host).</summary>
 		public static Action<string> LevelBuilder;
@@ -56,6 +58,7 @@ namespace UnityEngine
 				DestroyNow(d.obj);
 			}
 			if (s_PendingLevel != null) LoadLevelNow();
+			PlayerPrefs.SaveIfChanged();
 		}
 
 		/// <summary>Runs frames until the condition holds or the game quits; false when maxFrames ran out first.</summary>
@@ -146,7 +149,16 @@ namespace UnityEngine
 			foreach (var d in s_ToDestroy.ToList()) if (!d.obj) s_ToDestroy.Remove(d);
 			Application.s_LoadedLevelName = level;
 			Debug.Log("Level loaded: " + level);
-			LevelBuilder?.Invoke(level);
+			s_Building = new List<GameObject>();
+			try { LevelBuilder?.Invoke(level); }
+			finally
+			{
+				List<GameObject> built = s_Building;
+				s_Building = null;
+				foreach (GameObject go in built)
+					if (go && go.activeInHierarchy)
+						foreach (Component c in go.m_Components.ToList()) (c as Behaviour)?.Activate();
+			}
 			foreach (GameObject go in Objects.Where(g => g && g.activeInHierarchy).ToList())
 				foreach (Component c in go.m_Components.ToList())
 					if (c is MonoBehaviour mb && mb && mb.isActiveAndEnabled)

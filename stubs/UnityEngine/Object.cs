@@ -168,7 +168,9 @@ namespace UnityEngine
 				if (go.m_InScene) continue;
 				go.m_InScene = true;
 				EngineLoop.Objects.Add(go);
+				EngineLoop.s_Building?.Add(go);
 			}
+			if (EngineLoop.s_Building != null) return;
 			foreach (GameObject go in transform.SelfAndDescendants())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.m_Components.ToList())
@@ -190,7 +192,7 @@ namespace UnityEngine
 			if (m_ActiveSelf == value) return;
 			var before = transform.SelfAndDescendants().Where(g => g.activeInHierarchy).ToList();
 			m_ActiveSelf = value;
-			if (!m_InScene) return;
+			if (!m_InScene || EngineLoop.s_Building != null) return;
 			if (value)
 			{
 				foreach (GameObject go in transform.SelfAndDescendants())
@@ -217,7 +219,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = this;
 			m_Components.Add(c);
-			if (m_InScene && activeInHierarchy) (c as Behaviour)?.Activate();
+			if (m_InScene && activeInHierarchy && EngineLoop.s_Building == null) (c as Behaviour)?.Activate();
 			return c;
 		}
 

@@ -142,10 +142,14 @@ namespace UnityEngine
 		public static bool isDebugBuild { get { return true; } }
 	}
 
-	/// <summary>Kept in a file (PLAYER_PREFS_FILE, else PlayerPrefs.xml beside the program), so a second start finds the saved game.</summary>
+	/// <summary>
+	/// Kept in a file (PLAYER_PREFS_FILE, else PlayerPrefs.xml beside the program), so a second start finds the
+	/// saved game: what a frame changed is written at its end, as a phone keeps its preferences.
+	/// </summary>
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> s_Values;
+		static bool s_Dirty;
 
 		static string FilePath
 		{
@@ -171,6 +175,7 @@ namespace UnityEngine
 		public static void Reload()
 		{
 			s_Values = new Dictionary<string, object>();
+			s_Dirty = false;
 			if (!File.Exists(FilePath)) return;
 			foreach (XElement e in XDocument.Load(FilePath).Root.Elements())
 			{
@@ -184,8 +189,11 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void SaveIfChanged() { if (s_Dirty) Save(); }
+
 		public static void Save()
 		{
+			s_Dirty = false;
 			if (s_Values == null) return;
 			var root = new XElement("prefs", s_Values.Select(p => new XElement(
 				p.Value is int ? "int" : p.Value is float ? "float" : "string",
@@ -196,12 +204,12 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
+		public static void DeleteKey(string key) { s_Dirty |= Values.Remove(key); }
+		public static void DeleteAll() { Values.Clear(); s_Dirty = true; }
 
-		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static void SetFloat(string key, float value) { Values[key] = value; }
-		public static void SetString(string key, string value) { Values[key] = value ?? ""; }
+		public static void SetInt(string key, int value) { Values[key] = value; s_Dirty = true; }
+		public static void SetFloat(string key, float value) { Values[key] = value; s_Dirty = true; }
+		public static void SetString(string key, string value) { Values[key] = value ?? ""; s_Dirty = true; }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }

@@ -7,7 +7,6 @@ public class SingletonTests
 	[Fact]
 	public void GetSingletonFindsTheSceneObjectAndMakesOneOnlyWhenAsked()
 	{
-		EngineLoop.Reset();
 		Assert.False(Singleton<TimeMachineController>.GetSingleton(false));
 
 		var placed = new GameObject("TimeMachine").AddComponent<TimeMachineController>();

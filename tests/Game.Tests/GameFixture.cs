@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The game's server stand-in on a free local port, and the game started from a fresh saved-game file
+/// as the host starts it, once for all tests of the collection.
+/// </summary>
+public sealed class GameFixture : IDisposable
+{
+	public readonly GameServer Server;
+	public readonly string ServerUrl;
+	public readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".xml");
+
+	public GameFixture()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		ServerUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+		probe.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", ServerUrl);
+		Environment.SetEnvironmentVariable("PLAYER_PREFS_FILE", PrefsFile);
+		Server = new GameServer(ServerUrl);
+		Server.Start();
+		PlayerPrefs.Reload();
+		GameHost.Start();
+		Assert.True(EngineLoop.RunUntil(() => GS.userInitialized && !LoadingScreenController.LoadingScreenExist(), 600));
+	}
+
+	public void Dispose()
+	{
+		Server.Stop();
+		File.Delete(PrefsFile);
+	}
+}
+
+[CollectionDefinition("Game")]
+public class GameCollection : ICollectionFixture<GameFixture> { }
