@@ -58,6 +58,7 @@ public static class GameHost
 		QuestController quests = Make<QuestController>("QuestController");
 		quests.gameObject.AddComponent<QuestListChangedHandler>();
 		quests.gameObject.AddComponent<CollectionChargedHandler>();
+		quests.questIcon = (GameObject)Resources.Load("QuestIcon", typeof(GameObject));
 		quests.nextButton = Make<UIButton>("NextQuest");
 		quests.prevButton = Make<UIButton>("PrevQuest");
 		quests.iconsPositions = new[] { new Vector3(-1680, 400, -20), new Vector3(-1680, 100, -20), new Vector3(-1680, -200, -20) };
@@ -86,6 +87,10 @@ public static class GameHost
 			rooms.lockRooms[i] = room;
 		}
 		Make<OldNewRoomCheck>("OldNewRoomCheck");
+		Make<MoveMap>("MoveMap");
+		MonsterGenerator monsters = Make<MonsterGenerator>("MonsterGenerator");
+		monsters.linePrefabs = new[] { (GameObject)Resources.Load("Lines/Line1", typeof(GameObject)) };
+		monsters.IndexMonster = new[] { 50, 50 };
 		Make<ActiveBonusesController>("ActiveBonusesController");
 		ReviewController review = Make<ReviewController>("ReviewController");
 		review.gameObject.AddComponent<ReviewStatusReceivedHandler>();

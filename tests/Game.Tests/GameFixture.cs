@@ -32,6 +32,16 @@ public sealed class GameFixture : IDisposable
 		Assert.True(EngineLoop.RunUntil(() => GS.userInitialized && !LoadingScreenController.LoadingScreenExist(), 600));
 	}
 
+	/// <summary>Ends the tutorial as a player does, with its window's skip button (once; later calls do nothing).</summary>
+	public void SkipTutorial()
+	{
+		if (!TutorialController.TutorialEnabled()) return;
+		Assert.True(EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<TutorialWindow>(), 300));
+		UnityEngine.Object.FindObjectOfType<TutorialWindow>().skipButton.Press();
+		Assert.True(EngineLoop.RunUntil(() => !TutorialController.TutorialEnabled() && GS.Player.FirstTime == 0, 300));
+		EngineLoop.RunFrames(10);
+	}
+
 	public void Dispose()
 	{
 		Server.Stop();
