@@ -39,12 +39,13 @@ public class ActionBankButton : Singleton<ActionBankButton>
         }
     }
     /// <summary>
-    /// Waits 0.2 s, presumably for the game state to load, then shows the button only when the
+    /// Waits, 0.2 s at a time, until the player is loaded, then shows the button only when the
     /// action bank is enabled.
     /// </summary>
     IEnumerator Check()
     {
-        yield return new WaitForSeconds(0.2f);
+        while (!GS.userInitialized)
+            yield return new WaitForSeconds(0.2f);
         startbutton.gameObject.SetActive(Singleton<GS>.GetSingleton().GetActionBank);
     } 
 }

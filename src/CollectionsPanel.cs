@@ -213,8 +213,8 @@ public class CollectionsPanel : MonoBehaviour
 
 	/// <summary>
 	/// Spends the items (UserInfo.AddCollection, which also counts the charge) and the chargers,
-	/// remembers the collection for quest conditions, plays its effect, tells every
-	/// CollectionChargedHandler, saves and redraws the page.
+	/// remembers the collection for quest conditions, plays its effect, reports the first-collection
+	/// achievement, tells every CollectionChargedHandler, saves and redraws the page.
 	/// </summary>
 	static void Charge(Collection collection)
 	{
@@ -230,8 +230,8 @@ public class CollectionsPanel : MonoBehaviour
 		}
 		GameState.setLastChargedCollectionId(collection.Id);
 
-		if(EffectsController.GetSingleton())
-			EffectsController.GetSingleton().EmitEffect(collection.Effect);
+		Singleton<EffectsController>.GetSingleton().EmitEffect(collection.Effect);
+		GS.FirstCollectionAchievment();
 
 		Collection charged = GS.Player.GetCollection(collection.Id);
 		var handlers = U.FindObjectsOfType<CollectionChargedHandler>();

@@ -127,5 +127,6 @@ public class DailyBonusPanel : MonoBehaviour
 	public static void Show(int day, System.Action actionWhenHided)
 	{
 		GameObject go = GameObject.Instantiate(Resources.Load("RouletteDayWindowHD")) as GameObject;
+		go.GetComponent<RouletteDay>().whenClosed = actionWhenHided;
 	}
 }

@@ -148,6 +148,7 @@ public class DbHandler : Singleton<DbHandler>
 		}
 		else
 		{
+			getPlayer = null;
 			XmlDocument document = new XmlDocument();
 			document.XmlResolver = null;
 			document.LoadXml(www.text);
@@ -188,7 +189,7 @@ public class DbHandler : Singleton<DbHandler>
 	IEnumerator removeGiftsOnSmallIdCor(string small_id)
 	{
 		WWWForm form = new WWWForm();
-		form.AddField("action", "remove_wishes");
+		form.AddField("action", "remove_gifts");
 		form.AddField("small_id", small_id);
 		WWW www = new WWW(UrlPath.get_db_handler_path(), form);
 		
@@ -312,9 +313,24 @@ public class DbHandler : Singleton<DbHandler>
 		yield return www;
 	}
 
+	/// <summary>
+	/// Reads the gifts and hands them to every GiftDataListReceivedHandler; callers that wait for
+	/// getGiftsCor read giftList instead.
+	/// </summary>
 	public void getGifts(string small_id)
 	{
-		StartCoroutine(getGiftsCor(small_id));
+		StartCoroutine(getGiftsAndNotifyCor(small_id));
+	}
+
+	IEnumerator getGiftsAndNotifyCor(string small_id)
+	{
+		yield return StartCoroutine(getGiftsCor(small_id));
+
+		GiftDataListReceivedHandler[] handlers = U.FindObjectsOfType<GiftDataListReceivedHandler>();
+		foreach(GiftDataListReceivedHandler h in handlers)
+		{
+			h.onDataListReceived(giftList);
+		}
 	}
 
 	public IEnumerator getGiftsCor(string small_id)
@@ -376,9 +392,24 @@ public class DbHandler : Singleton<DbHandler>
 		yield return www;
 	}
 
+	/// <summary>
+	/// Reads the wish list and hands it to every WishlistReceivedHandler; callers that wait for
+	/// getWishListCor read wishlist instead.
+	/// </summary>
 	public void getWishList(string small_id)
 	{
-		StartCoroutine(getWishListCor(small_id));
+		StartCoroutine(getWishListAndNotifyCor(small_id));
+	}
+
+	IEnumerator getWishListAndNotifyCor(string small_id)
+	{
+		yield return StartCoroutine(getWishListCor(small_id));
+
+		WishlistReceivedHandler[] handlers = U.FindObjectsOfType<WishlistReceivedHandler>();
+		foreach(WishlistReceivedHandler h in handlers)
+		{
+			h.onWishlistReceived(wishlist);
+		}
 	}
 
 	public IEnumerator getWishListCor(string small_id)

@@ -19,7 +19,7 @@ public class DealProductView : MonoBehaviour
     /// Contents of each sale pack: gift_9999 holds three items x10, gift_999 two items x5, gift_099
     /// one item x3. An unknown id yields an empty array.
     /// </summary>
-    private DealFrameInitData[] getInitDataArray(string pId) {
+    public static DealFrameInitData[] getInitDataArray(string pId) {
 
         if (pId == "gift_9999") {
             return new DealFrameInitData[3] {
@@ -48,7 +48,7 @@ public class DealProductView : MonoBehaviour
     /// <summary>
     /// Gold added to each pack is 1500, 80 and 5 in the same order. Any other id gets 0.
     /// </summary>
-    private int getGoldCount(string pId) {
+    public static int getGoldCount(string pId) {
         if (pId == "gift_9999") {
             return 1500;
         } else if (pId == "gift_999") {

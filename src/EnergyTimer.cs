@@ -81,7 +81,7 @@ public class EnergyTimer : MonoBehaviour
 
 						GS.Player.AddEnergy(addEnergyCount);
 						
-						currentTimer = timeForAdd % timerSeconds;
+						currentTimer = timerSeconds - timeForAdd % timerSeconds;
 						
 						StartCoroutine(Process());
 					}

@@ -195,6 +195,7 @@ public class GS : Singleton<GS>
 
         if (!this.GetComponent<GiftDataListReceivedHandler>())
             gameObject.AddComponent<GiftDataListReceivedHandler>();
+        this.GetComponent<GiftDataListReceivedHandler>().RegisterAction(onGiftDataListReceived);
 
         if (!LoadingScreenController.ExistScreen())
         {
@@ -443,7 +444,28 @@ public class GS : Singleton<GS>
     private void WhenDailyBonusHided()
     {
 
-        Singleton<DbHandler>.GetSingleton().getGifts(GS.Player.getDbId());
+        Singleton<DbHandler>.GetSingleton().getGifts(LocalSaver.GetPlayerSmallId());
+    }
+
+    /// <summary>
+    /// The gifts read after the daily bonus step: each is shown in a gift dialog (its OK button
+    /// puts the item into the inventory) and they are taken off the server, so they come once.
+    /// </summary>
+    private void onGiftDataListReceived(List<GiftData> giftDataList)
+    {
+        List<UserInfo.GiftInfo> gifts = new List<UserInfo.GiftInfo>();
+        foreach (GiftData data in giftDataList)
+        {
+            UserInfo.GiftInfo info = new UserInfo.GiftInfo();
+            info.prefabId = data.getItem().Trim();
+            info.count = 1;
+            gifts.Add(info);
+        }
+        if (gifts.Count > 0)
+        {
+            giftsReceivedHandler(gifts);
+            Singleton<DbHandler>.GetSingleton().removeGiftsOnSmallId(LocalSaver.GetPlayerSmallId());
+        }
     }
 
     private void giftsReceivedHandler(List<UserInfo.GiftInfo> gifts)

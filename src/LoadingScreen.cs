@@ -7,13 +7,13 @@ public class LoadingScreen : MonoBehaviour
     private int curProgress;
 
     /// <summary>
-    /// Maps a percentage onto the bar as 50 + percent/50, e.g. 100 gives 52 and 0 gives 50; the raw
-    /// percent is what GetProgress returns.
+    /// Maps a percentage onto the second half of the bar (the loader scene filled the first), e.g.
+    /// 0 gives 0.5 and 100 gives 1; the raw percent is what GetProgress returns.
     /// </summary>
     public void SetProgress(int percent)
     {
         curProgress = percent;
-        float newpercent = 50 + (float)percent / 50;
+        float newpercent = (50 + (float)percent / 2) / 100;
         progressBar.Value = newpercent;
     }
 

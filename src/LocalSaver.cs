@@ -413,6 +413,8 @@ public class LocalSaver : Singleton<LocalSaver>
 			{
 				PlayerPrefs.SetString(SMALL_ID_KEY, playerSmallId);
 				PlayerPrefs.SetInt(SMALL_ID_EXIST_KEY, 1);
+				// The player of a first start was made before the code existed.
+				GS.Player.setSmallId(playerSmallId);
 			}
 			
 			
@@ -1366,8 +1368,8 @@ public class LocalSaver : Singleton<LocalSaver>
 	{
 		UserInfo result = new UserInfo();
 		
-		// Not awaited. On a first run the code may not be stored yet, and setSmallId below then
-		// receives whatever SMALL_ID_KEY holds at that moment.
+		// Not awaited. On a first run the code may not be stored yet; genSmallId gives it to the
+		// player once it is.
 		StartCoroutine(genSmallId());
 		
 		result.getKilledMobsObject().setKilledMobs( readKilledMonstrers() );

@@ -1,6 +1,7 @@
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.Xml;
 using UnityEngine;
 
 [AddComponentMenu("FC/Controllers/RemoteNotificationHandler")]
@@ -134,9 +135,20 @@ public class RemoteNotificationHandler : Singleton<RemoteNotificationHandler>
         }
     }
 
+    /// <summary>
+    /// Reads the player's push_note from the reply; a player the server has no note for gets both off.
+    /// </summary>
     void parseData(string xmlText)
     {
         mEnergyNotificationsEnabled = false;
         mLeaveNotificationsEnabled = false;
+        XmlDocument xml = new XmlDocument();
+        xml.LoadXml(xmlText);
+        XmlNode note = xml.SelectSingleNode("push_notes/push_note");
+        if (note != null)
+        {
+            mEnergyNotificationsEnabled = note.Attributes["energy_notes_enabled"].Value == "1";
+            mLeaveNotificationsEnabled = note.Attributes["leave_notes_enabled"].Value == "1";
+        }
     }
 }

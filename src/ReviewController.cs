@@ -120,8 +120,17 @@ public class ReviewController : Singleton<ReviewController>
         }
     }
 
+    /// <summary>
+    /// Asks a player of level 10 or more for a review at most once a session, while the server
+    /// says the player has not reviewed yet; the answers lead to openReviewYes and openReviewNo.
+    /// </summary>
     private void completePrompt(int reviewStatus)
     {
+        if (reviewStatus == (int)ReviewStatus.NOT_SET && GS.Player.GetLevel() >= 10 && !this.reviewPromptAlreadyShowedInCurrentSession)
+        {
+            this.reviewPromptAlreadyShowedInCurrentSession = true;
+            Utility.ShowUniversalDialog(string.Empty, Localizator.getText("RateGame"), null, () => this.openReviewYes(null), () => this.openReviewNo(null));
+        }
     }
     
     /// <summary>

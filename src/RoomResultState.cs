@@ -1,6 +1,5 @@
 /// <summary>
-/// How a search ended. Success is first, so it is the default: SearchController.ExitSearchWithSuccess
-/// leaves resultState unset and only ExitSearchWithFail sets Fail.
+/// How a search ended; SearchController.ExitSearchWithSuccess and ExitSearchWithFail each set it.
 /// </summary>
 public enum RoomResultState
 {

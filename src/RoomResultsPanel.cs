@@ -206,8 +206,8 @@ public class RoomResultsPanel : MonoBehaviour
 
                 if (iInfo.ObjectType == InventoryObjectType.CollectionsItem)
                 {
-                    // Only movable objects get a collider, a tap receiver and collection logic, so
-                    // they can be picked up afterwards.
+                    // Collection items (the room's drops) get a collider, a tap receiver and
+                    // collection logic, which adds them to the inventory.
                     BoxCollider bc = o.AddComponent<BoxCollider>();
                     SpriteBase o_sb = o.GetComponent<SpriteBase>();
                     Vector3 size = new Vector3(o_sb.width, o_sb.height, 0);

@@ -20,6 +20,11 @@ public class RouletteDay : MonoBehaviour
     private bool BuyRullet;
 
     /// <summary>
+    /// Set by DailyBonusPanel.Show: runs when the window closes.
+    /// </summary>
+    public System.Action whenClosed;
+
+    /// <summary>
     /// Rebuilds the prize label from the current wheel angle, so it must be read only once the
     /// wheel has stopped.
     /// </summary>
@@ -80,6 +85,8 @@ public class RouletteDay : MonoBehaviour
     {
         Destroy(gameObject);
         RouletteButton.GetSingleton().CreatItems();
+        if (whenClosed != null)
+            whenClosed();
     }
     private void ShowRewardText(string masage)
     {

@@ -398,11 +398,12 @@ public class SearchController : Singleton<SearchController>
 
         Utility.sm(GameMode.Common);
 		
-		// resultState is left at its default here; only this exit sets needCountRecordTime.
+		// Only this exit sets needCountRecordTime.
 		RoomResultInfo roomResult = new RoomResultInfo
 		{
 			itemsFounded = mFoundedInfos.Count,
 			itemsAlways = mNumberSearchObjects,
+			resultState = RoomResultState.Success,
 			roomSearchTime = (int) Singleton<SearchRoomTimer>.GetSingleton(false).SearchTime,
 			needCountRecordTime = true
 		};

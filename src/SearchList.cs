@@ -168,12 +168,11 @@ public class SearchList : Singleton<SearchList>
         return Vector3.zero;
     }
     /// <summary>
-    /// Loads the shadow prefab from Resources at "Shadows/&lt;ObjectId&gt;"; the id must match an
-    /// asset name there.
+    /// Loads the shadow prefab from Resources at the object's shadow_prefab_id (search_objects).
     /// </summary>
     void ActivateShadow(SearchObjectInfo pSearchObjectInfo)
     {
-        string fileName = "Shadows/" + pSearchObjectInfo.ObjectId;
+        string fileName = pSearchObjectInfo.ShadowId;
         GameObject objectPrefab = Resources.Load(fileName, typeof(GameObject)) as GameObject;        
         GameObject shadowObject = Instantiate(objectPrefab) as GameObject;        
         shadowObject.transform.parent = transform;

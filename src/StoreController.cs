@@ -105,9 +105,9 @@ public class StoreController : Singleton<StoreController>
 
     /// <summary>
     /// Credits a pack whose billing answered paid: count of real silver for a silver pack, count of
-    /// real gold for a gold pack; both save and send the money-changed message. Called once per paid
-    /// answer (PurcharsEventHandler.onItemPurchased, FortunoHandler on a Billed answer). Sale packs
-    /// are not credited: their contents are listed only in DealProductView.
+    /// real gold for a gold pack; both save and send the money-changed message. A sale pack (gift_*)
+    /// gives the real gold and the items that DealProductView shows for it. Called once per paid
+    /// answer (PurcharsEventHandler.onItemPurchased, FortunoHandler on a Billed answer).
     /// </summary>
     public void buyItem(string productId, int count)
     {
@@ -126,8 +126,16 @@ public class StoreController : Singleton<StoreController>
             case InventoryObjectInfo.ConsumableMoneyType.Money2:
                 GS.Player.getMonetaryManager().AddGold(count, true);
                 break;
-            default:
-                Debug.Log("StoreController: nothing credited for " + productId);
+            case InventoryObjectInfo.ConsumableMoneyType.Gift:
+                GS.Player.getMonetaryManager().AddGold(DealProductView.getGoldCount(productId), true);
+                foreach (DealFrameInitData data in DealProductView.getInitDataArray(productId))
+                {
+                    for (int i = 0; i < data.Count; i++)
+                    {
+                        GS.Player.AddInventoryItem(data.ObjectInfo.PrefabId);
+                    }
+                }
+                LocalSaver.save();
                 break;
         }
     }

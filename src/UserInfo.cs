@@ -171,7 +171,13 @@ public class UserInfo
     }
     public void setName(string p_name)
     {
+        string oldName = m_name;
         m_name = p_name;
+
+        foreach (PlayerNameChangedHandler h in U.FindObjectsOfType<PlayerNameChangedHandler>())
+        {
+            h.OnPlayerNameChanged(oldName, p_name);
+        }
     }
     public PlayerData getPlayerData()
     {

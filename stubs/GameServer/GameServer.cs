@@ -61,7 +61,6 @@ public class GameServer
 	private readonly string mPrefix;
 	private readonly object mLock = new object();
 	private HttpListener mListener;
-	private int mNextSmallId = 1;
 
 	public GameServer(string prefix)
 	{
@@ -75,6 +74,12 @@ public class GameServer
 
 		Commerce.Add("ad_applovin", new int[] { 1, 1 });
 		Commerce.Add("ad_chartboost", new int[] { 1, 1 });
+	}
+
+	/// <summary>Held while a request is answered: lock it to read the lists above while the game runs.</summary>
+	public object SyncRoot
+	{
+		get { return mLock; }
 	}
 
 	public string getPrefix()
@@ -295,8 +300,10 @@ public class GameServer
 	}
 
 	/// <summary>
-	/// A db_id the server does not know yet gets a new player (PlayerData's first-start values) and a
-	/// new small id, since the game's first start reads its player from here.
+	/// A db_id the server does not know yet gets a new player (PlayerData's first-start values), since
+	/// the game's first start reads its player from here. Its small id stays empty: the game makes its
+	/// friend code itself (LocalSaver.genSmallId, checked with get_exist_small_id) and sends it with
+	/// set_player.
 	/// </summary>
 	private Dictionary<string, string> getOrCreatePlayer(string dbId)
 	{
@@ -307,10 +314,6 @@ public class GameServer
 		Dictionary<string, string> player;
 		if (!Players.TryGetValue(dbId, out player))
 		{
-			while (findPlayerOnSmallId(mNextSmallId.ToString()) != null)
-			{
-				mNextSmallId++;
-			}
 			player = new Dictionary<string, string>();
 			foreach (string key in PLAYER_FIELDS)
 			{
@@ -318,7 +321,7 @@ public class GameServer
 			}
 			player["db_id"] = dbId;
 			player["fb_id"] = string.Empty;
-			player["small_id"] = (mNextSmallId++).ToString();
+			player["small_id"] = string.Empty;
 			player["avatar"] = "AVA01";
 			player["name"] = "Player";
 			player["level"] = "1";

@@ -30,7 +30,7 @@ namespace UnityEngine
 			Debug.LogError(e.ToString());
 		}
 
-		/// <summary>Runs one frame: Start, Update, coroutines, LateUpdate, destroys, a pending level load.</summary>
+		/// <summary>Runs one frame: Start, FixedUpdate (one fixed step a frame), Update, coroutines, LateUpdate, destroys, a pending level load.</summary>
 		public static void Frame()
 		{
 			Time.Advance();
@@ -42,6 +42,8 @@ namespace UnityEngine
 					mb.m_Started = true;
 					Messages.Send(mb, "Start", null);
 				}
+			foreach (MonoBehaviour mb in behaviours)
+				if (mb && mb.m_Started && mb.isActiveAndEnabled) Messages.Call(mb, "FixedUpdate", null);
 			foreach (MonoBehaviour mb in behaviours)
 				if (mb && mb.m_Started && mb.isActiveAndEnabled) Messages.Call(mb, "Update", null);
 			foreach (Rigidbody body in Objects.Where(g => g && g.activeInHierarchy).SelectMany(g => g.m_Components).OfType<Rigidbody>().ToList())

@@ -190,8 +190,15 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			if (m_ActiveSelf == value) return;
+			SetActiveStates(new[] { this }, value);
+		}
+
+		/// <summary>Sets the objects' own active flags, then sends OnEnable or OnDisable where that changed
+		/// whether an object is active in the hierarchy, so a script sees every flag already set.</summary>
+		void SetActiveStates(IEnumerable<GameObject> objects, bool value)
+		{
 			var before = transform.SelfAndDescendants().Where(g => g.activeInHierarchy).ToList();
-			m_ActiveSelf = value;
+			foreach (GameObject go in objects) go.m_ActiveSelf = value;
 			if (!m_InScene || EngineLoop.s_Building != null) return;
 			if (value)
 			{
@@ -208,7 +215,7 @@ namespace UnityEngine
 
 		public void SetActiveRecursively(bool state)
 		{
-			foreach (GameObject go in transform.SelfAndDescendants().ToList()) go.SetActive(state);
+			SetActiveStates(transform.SelfAndDescendants().ToList(), state);
 		}
 
 		public bool CompareTag(string t) { return tag == t; }

@@ -7,14 +7,15 @@ public class SingletonTests
 	[Fact]
 	public void GetSingletonFindsTheSceneObjectAndMakesOneOnlyWhenAsked()
 	{
-		Assert.False(Singleton<TimeMachineController>.GetSingleton(false));
+		Assert.False(Singleton<LightSpot>.GetSingleton(false));
 
-		var placed = new GameObject("TimeMachine").AddComponent<TimeMachineController>();
-		Assert.Same(placed, Singleton<TimeMachineController>.GetSingleton());
+		var placed = new GameObject("LightSpot").AddComponent<LightSpot>();
+		Assert.Same(placed, Singleton<LightSpot>.GetSingleton());
 
 		Object.DestroyImmediate(placed.gameObject);
-		TimeMachineController made = Singleton<TimeMachineController>.GetSingleton(true);
+		LightSpot made = Singleton<LightSpot>.GetSingleton(true);
 		Assert.True(made);
 		Assert.NotSame(placed, made);
+		Object.DestroyImmediate(made.gameObject);
 	}
 }

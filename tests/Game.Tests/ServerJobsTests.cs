@@ -1,0 +1,289 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 19, 23 and 14 through the server stand-in: friends, wish list, gifts, statistics, stock offers, sharing.</summary>
+[Collection("Game")]
+public class ServerJobsTests
+{
+	readonly GameFixture mGame;
+
+	public ServerJobsTests(GameFixture game)
+	{
+		mGame = game;
+		mGame.SkipTutorial();
+		// The review prompt of the start (ReviewController) waits for an answer; these jobs need no open dialog.
+		foreach (UniversalDialog prompt in Object.FindObjectsOfType<UniversalDialog>()) prompt.negativeButton.Press();
+		EngineLoop.RunFrames(5);
+		Assert.True(EngineLoop.RunUntil(() => LocalSaver.GetPlayerSmallId() != string.Empty, 300));
+	}
+
+	/// <summary>Another player on the server, made as the game makes one (set_player).</summary>
+	void AddServerPlayer(string smallId, string name)
+	{
+		using (HttpClient client = new HttpClient())
+		{
+			var form = new FormUrlEncodedContent(new Dictionary<string, string> {
+				{ "action", "set_player" }, { "db_id", "db-" + smallId }, { "small_id", smallId }, { "name", name }, { "level", "7" } });
+			Assert.True(client.PostAsync(mGame.ServerUrl + "games/test_db/DbHandler.php", form).Result.IsSuccessStatusCode);
+		}
+	}
+
+	List<string> ServerGiftsFor(string smallId)
+	{
+		lock (mGame.Server.SyncRoot) return mGame.Server.Gifts.Where(g => g.Key == smallId).Select(g => g.Value).ToList();
+	}
+
+	static SocialWindowController OpenSocialWindow()
+	{
+		Component button = GameObject.Find("SocialButton").transform;
+		Physics.nextHit = button.transform;
+		button.GetComponent<TapReceiver>().Click(Vector2.zero);
+		Physics.nextHit = null;
+		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<SocialWindowController>(), 300));
+		EngineLoop.RunSeconds(3.5f);
+		return Object.FindObjectOfType<SocialWindowController>();
+	}
+
+	static void Close(SocialWindowController window)
+	{
+		window.closeBtn.Press();
+		Assert.True(EngineLoop.RunUntil(() => !Object.FindObjectOfType<SocialWindowController>(), 60));
+	}
+
+	static void TypeAndAdd(AddFriend panel, string code)
+	{
+		panel.TextCodeFriend.Text = code;
+		panel.addFriendBtn.Press();
+		Assert.True(EngineLoop.RunUntil(() => !panel.SpamFlag || Object.FindObjectOfType<TextInfoWindow>(), 600));
+	}
+
+	[Fact]
+	public void FriendAddedBySmallIdIsListedAndSaved()
+	{
+		AddServerPlayer("FRNDABCD", "Anna");
+		SocialWindowController window = OpenSocialWindow();
+		int listed = window.friendListPanel.friendScroll.Count;
+
+		TypeAndAdd(window.addFriendPanel, "frndabcd");
+
+		Assert.True(GS.Player.ContainsFriend("FRNDABCD"));
+		Assert.Equal(listed + 1, window.friendListPanel.friendScroll.Count);
+		Assert.Contains(Object.FindObjectsOfType<FriendInit>(), f => f.name == "FRNDABCD" && f.friendName.Text == "Anna");
+		Close(window);
+		Assert.Contains("FRNDABCD", PlayerPrefs.GetString("PLAYER_FRIENDS_LIST_KEY"));
+		lock (mGame.Server.SyncRoot) Assert.Contains(mGame.Server.Players.Values, p => p["small_id"] == LocalSaver.GetPlayerSmallId());
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void AddFriendRefusesAnUnknownCodeAndTheOwnCodeAndAGoneFriendIsNotListed()
+	{
+		// A friend the server no longer knows is left out, not shown as the friend read before it.
+		GS.Player.AddFriend("GONEFRND");
+		SocialWindowController window = OpenSocialWindow();
+		string[] listed = Object.FindObjectsOfType<FriendInit>().Select(f => f.name).ToArray();
+		Assert.DoesNotContain("GONEFRND", listed);
+		Assert.Equal(listed.Distinct().Count(), listed.Length);
+		GS.Player.RemoveFriend("GONEFRND");
+		int friends = GS.Player.FriendsList.Count;
+
+		foreach (string code in new[] { "NOSUCHID", LocalSaver.GetPlayerSmallId() })
+		{
+			TypeAndAdd(window.addFriendPanel, code);
+			TextInfoWindow fail = Object.FindObjectOfType<TextInfoWindow>();
+			Assert.Equal(Localizator.getText("static_incorrect_code"), fail.sText.Text);
+			fail.closeButton.Press();
+			Assert.True(EngineLoop.RunUntil(() => !Object.FindObjectOfType<TextInfoWindow>(), 120));
+			Assert.False(window.addFriendPanel.SpamFlag);
+		}
+
+		Assert.Equal(friends, GS.Player.FriendsList.Count);
+		Close(window);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void WishListOfUpToFiveIsSetAndReadBackFromTheServer()
+	{
+		string[] wishes = { "CL00001", "CL00002", "CL00003", "CL00004", "CL00005", "CL00006" };
+		foreach (string wish in GS.Player.WishList.ToList()) GS.Player.RemoveWish(wish);
+		foreach (string wish in wishes) GS.Player.AddWish(wish);
+		Assert.Equal(wishes.Take(5), GS.Player.WishList);
+		string sent = string.Join(",", wishes.Take(5));
+		Assert.True(EngineLoop.RunUntil(() => { lock (mGame.Server.SyncRoot) return mGame.Server.Wishes.TryGetValue(LocalSaver.GetPlayerSmallId(), out string w) && w == sent; }, 300));
+
+		WishlistData read = null;
+		WishlistReceivedHandler handler = new GameObject("WishReader").AddComponent<WishlistReceivedHandler>();
+		handler.RegisterAction(data => read = data);
+		EngineLoop.RunFrames(10);
+		DbHandler.GetSingleton().getWishList(LocalSaver.GetPlayerSmallId());
+		Assert.True(EngineLoop.RunUntil(() => read != null, 300));
+		Object.Destroy(handler.gameObject);
+
+		Assert.Equal(LocalSaver.GetPlayerSmallId(), read.getSmallId());
+		Assert.Equal(wishes.Take(5), read.getWishes().Select(w => w.Trim()));
+		foreach (string wish in wishes) GS.Player.RemoveWish(wish);
+		EngineLoop.RunFrames(10);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void GiftSentToAFriendAndAGiftReceivedAfterTheDailyBonusReachTheInventory()
+	{
+		AddServerPlayer("GIFTFRND", "Boris");
+		if (!GS.Player.ContainsFriend("GIFTFRND")) GS.Player.AddFriend("GIFTFRND");
+		CollectableObject cell = Object.FindObjectsOfType<CollectableObject>().First(c => c.GetObjectInfo() != null && c.GetObjectInfo().GetGamePrefab());
+		string item = cell.GetObjectInfo().PrefabId;
+		GS.Player.AddInventoryItem(item);
+		int owned = GS.Player.GetItemsCount(item);
+
+		// Sent: the collection cell's gift button, the friend's row, yes in the dialog.
+		cell.giftButton.Press();
+		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectsOfType<FriendReceiver>().Any(r => r.name == "GIFTFRND"), 600));
+		Object.FindObjectsOfType<FriendReceiver>().First(r => r.name == "GIFTFRND").receiverItem.Press();
+		Object.FindObjectOfType<UniversalDialog>().positiveButton.Press();
+		Assert.True(EngineLoop.RunUntil(() => ServerGiftsFor("GIFTFRND").Contains(item), 300));
+		EngineLoop.RunFrames(5);
+		Assert.Equal(owned - 1, GS.Player.GetItemsCount(item));
+		Object.FindObjectOfType<SendItemWindow>().closeButton.Press();
+		Assert.True(EngineLoop.RunUntil(() => !Object.FindObjectOfType<SendItemWindow>() && !Utility.ExistModalDialog, 120));
+
+		// Received: a friend's gift read after the daily bonus step (GS.WhenDailyBonusHided) shows a gift dialog.
+		string mine = LocalSaver.GetPlayerSmallId();
+		DbHandler.GetSingleton().setGift(mine, "CL00007");
+		Assert.True(EngineLoop.RunUntil(() => ServerGiftsFor(mine).Count == 1, 300));
+		int before = GS.Player.GetItemsCount("CL00007");
+		DbHandler.GetSingleton().getGifts(mine);
+		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<NotifyGiftDialog>(), 300));
+		Assert.True(EngineLoop.RunUntil(() => ServerGiftsFor(mine).Count == 0, 300));
+		Object.FindObjectOfType<NotifyGiftDialog>().okButton.Press();
+		EngineLoop.RunSeconds(3);
+		Assert.Equal(before + 1, GS.Player.GetItemsCount("CL00007"));
+		Assert.False(Utility.ExistModalDialog);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void GiftsTakenInTheSocialWindowReachTheInventoryOnce()
+	{
+		string mine = LocalSaver.GetPlayerSmallId();
+		DbHandler.GetSingleton().setGift(mine, "CL00008");
+		DbHandler.GetSingleton().setGift(mine, "CL00008");
+		Assert.True(EngineLoop.RunUntil(() => ServerGiftsFor(mine).Count == 2, 300));
+		SocialWindowController window = OpenSocialWindow();
+		Assert.Equal(2, window.giftsPanel.GiftsScrollList.Count);
+		int before = GS.Player.GetItemsCount("CL00008");
+
+		window.giftsPanel.takeBtn.Press();
+		Assert.True(EngineLoop.RunUntil(() => ServerGiftsFor(mine).Count == 0, 300));
+		EngineLoop.RunFrames(5);
+		Assert.Equal(before + 2, GS.Player.GetItemsCount("CL00008"));
+
+		// Nothing is left to take a second time.
+		window.giftsPanel.takeBtn.Press();
+		EngineLoop.RunSeconds(2);
+		Assert.Equal(before + 2, GS.Player.GetItemsCount("CL00008"));
+		Assert.Equal(Localizator.getText("Social_give_false_text"), window.giftsPanel.titleText.Text);
+		Close(window);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void RoomResultAndPurchaseSendTheirStatisticsWhileTheOldLogStaysOff()
+	{
+		int sent = mGame.Server.Requests.Count;
+		RoomResultInfo result = new RoomResultInfo();
+		result.roomName = "r1";
+		result.resultState = RoomResultState.Success;
+		result.remainSeconds = 42.5f;
+		StatisticController.Instance.EndGameRequest(result);
+		StatisticController.Instance.PurchaseRequest("T0001", 300, 0, new int[] { 0, 0, 300, 0, 0 });
+		// GS's own log (save_mc.php) is switched off in GS.Init.
+		Singleton<GS>.GetSingleton().SendStatisticInfo("search_room_r1");
+
+		Assert.True(EngineLoop.RunUntil(() => mGame.Server.Requests.Count >= sent + 2, 300));
+		EngineLoop.RunFrames(10);
+		List<string> requests;
+		lock (mGame.Server.SyncRoot) requests = mGame.Server.Requests.Skip(sent).ToList();
+		Assert.Contains(requests, r => r.Contains("save_info.php?cmd=end_game&loc_id=r1&over_time=42&is_complete=1&user_id=" + GS.UDID));
+		Assert.Contains(requests, r => r.Contains("save_info.php?cmd=purchases&product_id=T0001&game_money=300&real_money=0&user_id=" + GS.UDID));
+		Assert.DoesNotContain(requests, r => r.Contains("save_mc.php"));
+	}
+
+	[Fact]
+	public void StockOfferIsReadAndShownFromLevelThreeAndGoneWhenItEnds()
+	{
+		int actionBank = PlayerPrefs.GetInt("PLAYER_ACTION_BANK", 0);
+		try
+		{
+			PlayerPrefs.SetInt("PLAYER_ACTION_BANK", 1);
+			if (GS.Player.GetLevel() < 3) GS.Player.SetLevel(3);
+			EngineLoop.RunFrames(5);
+			while (Object.FindObjectOfType<LevelUpWindow>()) { Object.Destroy(Object.FindObjectOfType<LevelUpWindow>().gameObject); Utility.DisableActiveDialog(); EngineLoop.RunFrames(1); }
+
+			BankStockController.GetSingleton().ReadInfoAsync(true);
+			Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<StockInfoViewDialog>(), 600));
+			StockInfoViewDialog dialog = Object.FindObjectOfType<StockInfoViewDialog>();
+			Assert.StartsWith("Bonus offers", dialog.descriptionText.Text);
+			Assert.True(Object.FindObjectOfType<StockMapView>());
+			Assert.Equal(BankStockController.StockType.Bonus, BankStockController.GetSingleton().GetActiveStockType());
+			Assert.Equal(10, BankStockController.GetSingleton().getOffer("offer_1").getCount());
+			dialog.closeButton.Press();
+			EngineLoop.RunFrames(5);
+
+			// The offer ends on the server: the map view goes.
+			long end = mGame.Server.BonusStockTimeEnd;
+			mGame.Server.BonusStockTimeEnd = 1;
+			BankStockController.GetSingleton().ReadInfoAsync(true);
+			Assert.True(EngineLoop.RunUntil(() => !Object.FindObjectOfType<StockMapView>(), 600));
+			Assert.False(BankStockController.GetSingleton().IsActionValid());
+			mGame.Server.BonusStockTimeEnd = end;
+		}
+		finally
+		{
+			PlayerPrefs.SetInt("PLAYER_ACTION_BANK", actionBank);
+		}
+		Assert.False(Object.FindObjectOfType<StockInfoViewDialog>());
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void NameSetInTheSocialWindowShowsOnTheHud()
+	{
+		SocialWindowController window = OpenSocialWindow();
+		Physics.nextHit = window.playerPanel.nametext.transform;
+		window.playerPanel.nametext.GetComponent<TapReceiver>().Click(Vector2.zero);
+		Physics.nextHit = null;
+		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<SetNameWindow>(), 60));
+		SetNameWindow nameWindow = Object.FindObjectOfType<SetNameWindow>();
+		EngineLoop.RunFrames(2);
+		nameWindow.NameText.Text = "Vera";
+		nameWindow.closeBtn.Press();
+		EngineLoop.RunFrames(2);
+
+		Assert.Equal("Vera", GS.Player.getName());
+		Assert.Equal("Vera", HUDv2.GetSingleton().playerNameText.GetComponent<SpriteText>().Text);
+		Close(window);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void SharingTheCodeWithoutSignInPostsNothing()
+	{
+		SocialWindowController window = OpenSocialWindow();
+		Assert.Equal(LocalSaver.GetPlayerSmallId(), window.sendCodePanel.myCode.Text);
+		int sent = mGame.Server.Requests.Count;
+
+		window.sendCodePanel.FacebookBtn.Press();
+		EngineLoop.RunFrames(10);
+
+		Assert.False(SoomlaSocialController.getInstance().isSoomlaLoggedIn());
+		Assert.True(SoomlaSocialController.getInstance().isSoomlaSession);
+		Assert.Equal(sent, mGame.Server.Requests.Count);
+		Close(window);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+}

@@ -1,0 +1,383 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+/// <summary>Jobs 12 to 15: the store, the bank, promotions and the inventory.</summary>
+[Collection("Game")]
+public class StoreJobsTests
+{
+	readonly GameFixture mGame;
+	readonly ITestOutputHelper mOut;
+
+	readonly int mExceptions;
+
+	public StoreJobsTests(GameFixture game, ITestOutputHelper output)
+	{
+		mGame = game;
+		mOut = output;
+		mGame.SkipTutorial();
+		// A dialog the start left open (the review request) is dismissed as a player would.
+		while (Dialog()) { Dialog().negativeButton.Press(); EngineLoop.RunFrames(2); }
+		mExceptions = EngineLoop.Exceptions.Count;
+	}
+
+	/// <summary>No exception was logged by the game since the test began.</summary>
+	void AssertNoNewExceptions()
+	{
+		foreach (var e in EngineLoop.Exceptions.Skip(mExceptions)) mOut.WriteLine(e.ToString());
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
+	}
+
+	static PlayerMonetaryManager Money { get { return Game.getMonetaryManager(); } }
+
+	/// <summary>Opens the store with the HUD's store button and waits for its tabs to be filled.</summary>
+	static MStore OpenStore()
+	{
+		Object.FindObjectOfType<GUIController>().storeButton.Press();
+		EngineLoop.RunSeconds(1);
+		Assert.Equal(StoreInventoryController.ActiveWindow.Store, StoreInventoryController.Instance.GetActiveWindow());
+		return Object.FindObjectOfType<MStore>();
+	}
+
+	static void CloseStore(MStore store)
+	{
+		store.closeButton.Press();
+		EngineLoop.RunSeconds(1);
+		Assert.False(StoreInventoryController.Instance.IsVisible);
+		Assert.False(Utility.ExistActiveDialog);
+	}
+
+	static MInventory OpenInventory()
+	{
+		Object.FindObjectOfType<GUIController>().inventoryButton.Press();
+		EngineLoop.RunSeconds(1);
+		Assert.Equal(StoreInventoryController.ActiveWindow.Inventory, StoreInventoryController.Instance.GetActiveWindow());
+		return Object.FindObjectOfType<MInventory>();
+	}
+
+	static void CloseInventory(MInventory inventory)
+	{
+		inventory.closeButton.Press();
+		EngineLoop.RunSeconds(1);
+		Assert.False(StoreInventoryController.Instance.IsVisible);
+	}
+
+	static UniversalDialog Dialog()
+	{
+		return Object.FindObjectOfType<UniversalDialog>();
+	}
+
+	static UIButton BuyButtonOf(Component view)
+	{
+		return view.GetComponentsInChildren<UIButton>().First();
+	}
+
+	static void SetMoney(int realGold, int falseGold, int silver)
+	{
+		Money.setRealGold(realGold, false);
+		Money.setFalseGold(falseGold, false);
+		Money.setRealSilver(0, false);
+		Money.setFalseSilver(silver, true);
+	}
+
+	static T PageOf<T>(UIPanelTab tab) where T : Component
+	{
+		tab.Press();
+		EngineLoop.RunSeconds(1);
+		return tab.panel.GetComponent<T>();
+	}
+
+	static BankPanel OpenBank()
+	{
+		Object.FindObjectOfType<HUDv2>().bankButton.Press();
+		EngineLoop.RunSeconds(1);
+		Assert.True(Singleton<BankController>.GetSingleton(false).IsVisible);
+		return Object.FindObjectOfType<BankPanel>();
+	}
+
+	static void CloseBank(BankPanel bank)
+	{
+		bank.closeButton.Press();
+		EngineLoop.RunSeconds(1);
+		Assert.False(bank);
+		Assert.False(Singleton<BankController>.GetSingleton(false).IsVisible);
+	}
+
+	[Fact]
+	public void StoreSellsAnEnergyItemForSilverAfterConfirmation()
+	{
+		Money.AddSilver(1000, false, false);
+		int silver = Money.TotalSilver, held = GS.Player.GetItemsCount("C00001");
+		MStore store = OpenStore();
+		StoreEnergyView view = store.energyTab.panel.GetComponent<MStoreEnergyTab>().v00;
+		Assert.Equal(Localizator.getText("C00001_name"), view.itemName.Text);
+
+		BuyButtonOf(view).Press();
+		Dialog().positiveButton.Press();
+		EngineLoop.RunFrames(2);
+
+		Assert.Equal(silver - 500, Money.TotalSilver);
+		Assert.Equal(held + 1, GS.Player.GetItemsCount("C00001"));
+		Assert.False(Dialog());
+		CloseStore(store);
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
+	public void GoldPurchaseSpendsRealGoldFirstAndAddsTheChest()
+	{
+		SetMoney(15, 10, 0);
+		int chests = PlayerChestAPI.getItemCount("chest_2");
+		MStore store = OpenStore();
+		MStoreChestView view = PageOf<MStoreChestTab>(store.chestTab).v01;
+		Assert.Equal(Localizator.getText("chest2_name"), view.productName.Text);
+
+		BuyButtonOf(view).Press();
+		Dialog().positiveButton.Press();
+
+		Assert.Equal(0, Money.getRealGold());
+		Assert.Equal(5, Money.getFalseGold());
+		Assert.Equal(chests + 1, PlayerChestAPI.getItemCount("chest_2"));
+		CloseStore(store);
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
+	public void WeaponsAreSoldInDiscountedPacksAndACancelledBuyTakesNothing()
+	{
+		SetMoney(0, 0, 5000);
+		int held = GS.Player.GetItemsCount("W0001");
+		MStore store = OpenStore();
+		StoreWeaponsTab tab = PageOf<StoreWeaponsTab>(store.weaponsTab);
+		Assert.Equal("4500", BuyButtonOf(tab.v00).Text);
+		Assert.Equal("37500", BuyButtonOf(tab.v10).Text);
+
+		BuyButtonOf(tab.v00).Press();
+		Dialog().negativeButton.Press();
+		Assert.Equal(5000, Money.TotalSilver);
+
+		BuyButtonOf(tab.v00).Press();
+		Dialog().positiveButton.Press();
+		Assert.Equal(500, Money.TotalSilver);
+		Assert.Equal(held + 10, GS.Player.GetItemsCount("W0001"));
+		CloseStore(store);
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
+	public void TooLittleGoldClosesTheStoreAndOpensTheBank()
+	{
+		SetMoney(0, 2, 0);
+		int held = GS.Player.GetItemsCount("B00002");
+		MStore store = OpenStore();
+		MStoreBonusView view = PageOf<MStoreBonusTab>(store.bonusesTab).v01;
+
+		BuyButtonOf(view).Press();
+		Assert.Equal(Localizator.getText("NotEnoughGoldText"), Dialog().dialogMessageText.Text);
+		Dialog().positiveButton.Press();
+		EngineLoop.RunSeconds(1);
+
+		Assert.False(StoreInventoryController.Instance.IsVisible);
+		Assert.Equal(2, Money.TotalGold);
+		Assert.Equal(held, GS.Player.GetItemsCount("B00002"));
+		CloseBank(Object.FindObjectOfType<BankPanel>());
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
+	public void TabSwitchShowsOnlyTheChosenPage()
+	{
+		MStore store = OpenStore();
+		Assert.True(store.energyTab.Value);
+		Assert.True(store.energyTab.panel.gameObject.activeSelf);
+
+		PageOf<MStoreToolTab>(store.toolsTab);
+		Assert.True(store.toolsTab.Value);
+		Assert.False(store.energyTab.Value);
+		Assert.True(store.toolsTab.panel.gameObject.activeSelf);
+		Assert.False(store.energyTab.panel.gameObject.activeSelf);
+		CloseStore(store);
+	}
+
+	[Fact]
+	public void BankCreditsGoldOnlyOnAPaidAnswer()
+	{
+		SetMoney(0, 0, 0);
+		BankPanel bank = OpenBank();
+		Assert.Equal("35", bank.mBankViews[1].countText.Text);
+
+		bank.mBankViews[1].buyButton.Press();
+		Assert.Equal(0, Money.TotalGold);
+		try
+		{
+			Soomla.Store.StoreInventory.TestAnswerPaid = true;
+			bank.mBankViews[1].buyButton.Press();
+		}
+		finally
+		{
+			Soomla.Store.StoreInventory.TestAnswerPaid = false;
+		}
+		Assert.Equal(35, Money.getRealGold());
+
+		bank.NativeXButton.Press();
+		bank.SuperSonicButton.Press();
+		EngineLoop.RunFrames(5);
+		Assert.Equal(35, Money.TotalGold);
+		CloseBank(bank);
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
+	public void PaidSalePackGivesItsGoldAndItems()
+	{
+		SetMoney(0, 0, 0);
+		int tools = GS.Player.GetItemsCount("T0001");
+		IStoreItem pack = StoreController.getInstance().getSaleItem("gift_099");
+		pack.buyItem();
+		Assert.Equal(0, Money.TotalGold);
+		try
+		{
+			Soomla.Store.StoreInventory.TestAnswerPaid = true;
+			pack.buyItem();
+		}
+		finally
+		{
+			Soomla.Store.StoreInventory.TestAnswerPaid = false;
+		}
+		Assert.Equal(5, Money.getRealGold());
+		Assert.Equal(tools + 3, GS.Player.GetItemsCount("T0001"));
+	}
+
+	[Fact]
+	public void ActionBankButtonOpensItsWindowWhichOpensTheBank()
+	{
+		ActionBankButton button = Object.FindObjectOfType<ActionBankButton>();
+		button.startbutton.gameObject.SetActive(true);
+		button.startbutton.Press();
+		EngineLoop.RunFrames(2);
+		ActionBankWindow window = Object.FindObjectOfType<ActionBankWindow>();
+		window.startbutton.Press();
+		EngineLoop.RunSeconds(1);
+		CloseBank(Object.FindObjectOfType<BankPanel>());
+		window.closeButton.Press();
+		EngineLoop.RunFrames(2);
+		Assert.False(window);
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
+	public void EggsBuyAChestAndTooFewEggsBuyNothing()
+	{
+		StockSearchItemsController eggs = Singleton<StockSearchItemsController>.GetSingleton();
+		eggs.AddStockItem(10 - eggs.playerStockItemsCount);
+		int chests = PlayerChestAPI.getItemCount("chest_1");
+		StockSearchItemIconTap icon = Object.FindObjectOfType<StockSearchItemIconTap>();
+		Physics.nextHit = icon.transform;
+		icon.GetComponent<TapReceiver>().Click(Vector2.zero);
+		Physics.nextHit = null;
+		EngineLoop.RunSeconds(1);
+		StockSearchItemWindow window = Object.FindObjectOfType<StockSearchItemWindow>();
+
+		StockSearchItemBuyChest[] offers = window.GetComponentsInChildren<StockSearchItemBuyChest>();
+		offers[1].buyBtn.Press();
+		Assert.False(Dialog());
+		offers[0].buyBtn.Press();
+		Dialog().positiveButton.Press();
+		EngineLoop.RunSeconds(1.5f);
+
+		Assert.Equal(0, eggs.playerStockItemsCount);
+		Assert.Equal(0, PlayerPrefs.GetInt("PLAYER_EGGS_COUNT", -1));
+		Assert.Equal(chests + 1, PlayerChestAPI.getItemCount("chest_1"));
+		window.closeBtnBig.Press();
+		EngineLoop.RunSeconds(1);
+		Assert.False(window);
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
+	public void InventoryEnergyItemAddsItsValueToEnergy()
+	{
+		GS.Player.AddInventoryItem("C00001");
+		int held = GS.Player.GetItemsCount("C00001");
+		GS.Player.AddEnergy(-GS.Player.GetEnergy());
+		MInventory inventory = OpenInventory();
+		InventoryEnergyView view = inventory.energyTab.panel.GetComponent<InventoryEnergyTab>().ViewArray
+			.First(v => v.objectInfo != null && v.objectInfo.PrefabId == "C00001");
+
+		view.useButtonInstance.GetComponent<UIButton>().Press();
+		Assert.Equal(10, GS.Player.GetEnergy());
+		Assert.Equal(held - 1, GS.Player.GetItemsCount("C00001"));
+		CloseInventory(inventory);
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
+	public void BonusActivatedInTheInventoryCountsDownAndEnds()
+	{
+		GS.Player.AddInventoryItem("B00004");
+		MInventory inventory = OpenInventory();
+		InventoryBonusView view = PageOf<InventoryBonusesTab>(inventory.bonusesTab).ViewArray
+			.First(v => v.objectInfo != null && v.objectInfo.PrefabId == "B00004");
+
+		view.useButtonInstance.GetComponent<UIButton>().Press();
+		DBBonus bonus = PlayerBonusAPI.getActiveBonus("B00004");
+		int left = bonus.remainder;
+		System.Threading.Thread.Sleep(1100);
+		EngineLoop.RunFrames(1);
+		Assert.True(bonus.remainder < left);
+		GameObject icon = bonus.activeBonusInstance;
+		Assert.True(icon);
+
+		// At its end the bonus is dropped with its icon (so it adds no silver to other tests).
+		bonus.remainder = 1;
+		System.Threading.Thread.Sleep(1100);
+		EngineLoop.RunFrames(1);
+		Assert.False(PlayerBonusAPI.hasActiveBonus("B00004"));
+		Assert.False(icon);
+		CloseInventory(inventory);
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
+	public void ChestOpenedInTheInventoryGivesItsDrop()
+	{
+		PlayerChestAPI.addItem("chest_1", 1);
+		int chests = PlayerChestAPI.getItemCount("chest_1");
+		int items = GS.Player.InventoryItems.Sum(i => i.Count) + GS.Player.getStuffItemManager().getItems().Sum(i => i.getCount());
+		MInventory inventory = OpenInventory();
+		InventoryChestView view = PageOf<InventoryChestTab>(inventory.chestTab).views[0];
+
+		view.useButtonInstance.GetComponent<UIButton>().Press();
+		ChestDropWindow window = Object.FindObjectOfType<ChestDropWindow>();
+		Assert.True(window.dropList.Count > 0);
+		Assert.Equal(chests - 1, PlayerChestAPI.getItemCount("chest_1"));
+		Assert.True(GS.Player.InventoryItems.Sum(i => i.Count) + GS.Player.getStuffItemManager().getItems().Sum(i => i.getCount()) > items);
+		window.okButton.Press();
+		EngineLoop.RunSeconds(1);
+		Assert.False(window);
+		CloseInventory(inventory);
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
+	public void SearchToolStoreSellsAToolForSilver()
+	{
+		SetMoney(0, 0, 300);
+		int held = GS.Player.GetItemsCount("T0001");
+		StoreInventoryController.Instance.ShowToolSearchPanel();
+		EngineLoop.RunSeconds(1);
+		StoreSearchToolPanel panel = Object.FindObjectOfType<StoreSearchToolPanel>();
+		Assert.Equal(Localizator.getText("T0001_name"), panel.m_s00.toolName.Text);
+
+		BuyButtonOf(panel.m_s00).Press();
+		Dialog().positiveButton.Press();
+		Assert.Equal(0, Money.TotalSilver);
+		Assert.Equal(held + 1, GS.Player.GetItemsCount("T0001"));
+		panel.closeButton.Press();
+		EngineLoop.RunSeconds(1);
+		Assert.False(panel);
+		Assert.True(U.WindowStackIsEmpty);
+		AssertNoNewExceptions();
+	}
+}
