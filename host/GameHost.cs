@@ -7,8 +7,9 @@ using UnityEngine;
 
 public static class GameHost
 {
-	/// <summary>The rooms of the map, as RoomsController's lockRooms hold them.</summary>
-	public const int ROOM_COUNT = 20;
+	/// <summary>The rooms of each map, as RoomsController's lockRooms hold them: the old time's rooms are
+	/// the new time's ten ids on (OldNewRoomCheck keeps each pair in step by its place in the list).</summary>
+	public const int ROOM_COUNT = 7;
 
 	/// <summary>Starts the game as the Loader scene would: its MainRoomLoader loads the main room.</summary>
 	public static void Start()
@@ -42,6 +43,7 @@ public static class GameHost
 				ads.CommonCommerce = new GameObject("CommonCommerce");
 				ads.CommonCommerce.transform.parent = ads.transform;
 				Make<ServerCommerce>("ServerCommerce");
+				Make<SystemButtonController>("SystemButtonController");
 				break;
 			case "PromoScene":
 				BuildPromoScene();
@@ -54,7 +56,7 @@ public static class GameHost
 			case "MainRoomHD":
 			case "MainRoom_OldGame":
 			case "MainRoomHD_OldGame":
-				BuildMainRoom();
+				BuildMainRoom(level.EndsWith("_OldGame") ? 10 : 1);
 				break;
 			case "EnergyWood":
 			case "EnergyWoodHD":
@@ -140,7 +142,7 @@ public static class GameHost
 		return tool;
 	}
 
-	static void BuildMainRoom()
+	static void BuildMainRoom(int firstRoom)
 	{
 		Make<Camera>("Main Camera").tag = "MainCamera";
 		GameObject gs = new GameObject("GS");
@@ -173,7 +175,7 @@ public static class GameHost
 		rooms.lockRooms = new LockRoom[ROOM_COUNT];
 		for (int i = 0; i < ROOM_COUNT; i++)
 		{
-			LockRoom room = Make<LockRoom>("r" + (i + 1));
+			LockRoom room = Make<LockRoom>("r" + (firstRoom + i));
 			room.id = room.name;
 			room.gameObject.AddComponent<SpriteBase>();
 			room.gameObject.AddComponent<TapReceiver>();

@@ -202,7 +202,7 @@ namespace UnityEngine
 			switch (m_Wait)
 			{
 				case WaitForSeconds _: return Time.time >= m_Until;
-				case WWW www: return www.isDone;
+				case WWW www: return www.WaitUntilDone();
 				case Coroutine co: return co.m_Done;
 				default: return true;
 			}

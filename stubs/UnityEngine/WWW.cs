@@ -94,6 +94,12 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 
 		void Wait() { m_Task.Wait(); }
+
+		/// <summary>
+		/// A coroutine that yields the request goes on in the first frame after its answer: the frame waits for
+		/// it (the server is on this machine), so a run does not depend on how fast the frames go.
+		/// </summary>
+		internal bool WaitUntilDone() { Wait(); return true; }
 		public void Dispose() { }
 	}
 

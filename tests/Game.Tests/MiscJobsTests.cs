@@ -276,6 +276,34 @@ public class MiscJobsTests
 	}
 
 	[Fact]
+	public void BackKeyOnTheMapAsksToQuitResumeGoesOnAndQuitEndsTheGame()
+	{
+		mGame.SkipTutorial();
+		Input.keysHeld.Add(KeyCode.Escape);
+		QuitWindowPanel window = WaitFor<QuitWindowPanel>();
+		Input.keysHeld.Clear();
+		window.resumeButton.Press();
+		Assert.True(EngineLoop.RunUntil(() => !window, 60));
+		Assert.False(Utility.ExistActiveDialog);
+
+		Input.keysHeld.Add(KeyCode.Escape);
+		window = WaitFor<QuitWindowPanel>();
+		Input.keysHeld.Clear();
+		try
+		{
+			window.quitButton.Press();
+			Assert.True(EngineLoop.QuitRequested);
+		}
+		finally
+		{
+			EngineLoop.QuitRequested = false;
+			Utility.DisableActiveDialog();
+			Object.Destroy(window.gameObject);
+			EngineLoop.RunFrames(1);
+		}
+	}
+
+	[Fact]
 	public void HelpListsTheHelpTextsAndHintsShowOneAtATime()
 	{
 		mGame.SkipTutorial();

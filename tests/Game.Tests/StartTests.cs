@@ -40,7 +40,7 @@ public class StartTests
 		{
 			string line;
 			while ((line = host.StandardOutput.ReadLine()) != null && !line.StartsWith("Level loaded: MainRoom")) { }
-			Thread.Sleep(4000);
+			Thread.Sleep(6000);
 			Process.Start("kill", "-INT " + host.Id).WaitForExit();
 			string rest = host.StandardOutput.ReadToEnd();
 			host.WaitForExit();
