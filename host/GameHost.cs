@@ -185,6 +185,8 @@ public static class GameHost
 			room.nightTextMarkSprite = Make<SpriteBase>(room.name + "NightText");
 			rooms.lockRooms[i] = room;
 		}
+		// The castle: a tap opens the main window with the list of the rooms.
+		Make<TapReceiver>("Castle").gameObject.AddComponent<CastleTap>();
 		Make<OldNewRoomCheck>("OldNewRoomCheck");
 		Make<RoomResultVerifier>("RoomResultVerifier");
 		Make<MoveMap>("MoveMap");

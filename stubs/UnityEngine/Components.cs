@@ -72,10 +72,6 @@ namespace UnityEngine
 		Vector3[] m_Positions = new Vector3[0];
 		public void SetVertexCount(int count) { Array.Resize(ref m_Positions, count); }
 		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-		public Vector3 GetPosition(int index) { return m_Positions[index]; }
-		public int positionCount { get { return m_Positions.Length; } }
-		public void SetWidth(float start, float end) { }
-		public void SetColors(Color start, Color end) { }
 	}
 
 	public class AudioClip : Object
@@ -89,8 +85,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; }
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
@@ -116,15 +110,6 @@ namespace UnityEngine
 		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
 			return Linear(timeStart, valueStart, timeEnd, valueEnd);
-		}
-		public float Evaluate(float time)
-		{
-			if (keys.Length == 0) return 0;
-			if (time <= keys[0].time) return keys[0].value;
-			for (int i = 1; i < keys.Length; i++)
-				if (time <= keys[i].time)
-					return Mathf.Lerp(keys[i - 1].value, keys[i].value, (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
-			return keys[keys.Length - 1].value;
 		}
 	}
 
@@ -155,7 +140,6 @@ namespace UnityEngine
 		public bool Play(string animation) { return m_Clips.ContainsKey(animation); }
 		public void Stop() { }
 		public void Stop(string n) { }
-		public bool IsPlaying(string n) { return false; }
 	}
 
 	public class Collider : Component
@@ -173,7 +157,6 @@ namespace UnityEngine
 		public Vector3 angularVelocity { get; set; }
 		public float angularDrag { get; set; }
 		public float maxAngularVelocity { get; set; } = 7f;
-		public bool isKinematic { get; set; }
 		/// <summary>A torque on a unit body: it speeds the spin up at once, as far as maxAngularVelocity lets it.</summary>
 		public void AddTorque(Vector3 torque)
 		{
@@ -220,7 +203,6 @@ namespace UnityEngine
 			return new Vector3((p.x - c.x) / UnitsPerPixel + Screen.width / 2f, (p.y - c.y) / UnitsPerPixel + Screen.height / 2f, p.z - c.z);
 		}
 		public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z)); }
-		public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(p), transform.forward); }
 	}
 
@@ -245,7 +227,6 @@ namespace UnityEngine
 		public static Color color { get; set; }
 		public static void DrawSphere(Vector3 center, float radius) { }
 		public static void DrawCube(Vector3 center, Vector3 size) { }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 
 	public class GUIText : Behaviour
@@ -253,7 +234,6 @@ namespace UnityEngine
 		public string text { get; set; } = "";
 	}
 	public class GUISkin : Object { }
-	public class GUIStyle { }
 
 	/// <summary>Immediate-mode GUI is drawn by OnGUI, which the stand-in never calls: no button is ever pressed.</summary>
 	public static class GUI
@@ -264,9 +244,6 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text) { return false; }
 		public static void Label(Rect position, string text) { }
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return clientRect; }
-		public static string TextField(Rect position, string text) { return text; }
-		public static void DrawTexture(Rect position, Texture image) { }
-		public static void Box(Rect position, string text) { }
 	}
 
 	/// <summary>Game Center: never authenticated here, so nothing is reported.</summary>

@@ -26,7 +26,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object other ? this == other : (o == null && !this); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return base.GetHashCode(); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)
@@ -185,7 +184,6 @@ namespace UnityEngine
 			get { return m_ActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public bool isStatic { get; set; }
 
 		public void SetActive(bool value)
 		{
@@ -247,7 +245,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -290,10 +287,6 @@ namespace UnityEngine
 		{
 			return EngineLoop.Objects.FirstOrDefault(g => g && g.tag == tag && g.activeInHierarchy);
 		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return EngineLoop.Objects.Where(g => g && g.tag == tag && g.activeInHierarchy).ToArray();
-		}
 	}
 
 	public class Component : Object
@@ -321,7 +314,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Collider collider { get { return gameObject.collider; } }
 		public GUIText guiText { get { return gameObject.guiText; } }
-		public AudioSource audio { get { return gameObject.audio; } }
 		public Camera camera { get { return gameObject.camera; } }
 
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
@@ -400,7 +392,6 @@ namespace UnityEngine
 			var routine = (IEnumerator)Messages.Call(this, methodName, value);
 			return StartCoroutine(routine, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
 		Coroutine StartCoroutine(IEnumerator routine, string methodName)
 		{
@@ -435,13 +426,6 @@ namespace UnityEngine
 		{
 			StartCoroutine(InvokeLater(methodName, time, -1f), "Invoke:" + methodName);
 		}
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			StartCoroutine(InvokeLater(methodName, time, repeatRate), "Invoke:" + methodName);
-		}
-		public void CancelInvoke() { foreach (Coroutine co in m_Coroutines.Where(c => c.m_MethodName != null && c.m_MethodName.StartsWith("Invoke:")).ToList()) co.Stop(); }
-		public void CancelInvoke(string methodName) { StopCoroutine("Invoke:" + methodName); }
-		public bool IsInvoking(string methodName) { return m_Coroutines.Any(c => c.m_MethodName == "Invoke:" + methodName); }
 
 		IEnumerator InvokeLater(string methodName, float time, float repeatRate)
 		{
@@ -500,8 +484,6 @@ namespace UnityEngine
 			if (p && p.gameObject.m_InScene && !gameObject.m_InScene) gameObject.Register();
 		}
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
 		public Transform Find(string n)
 		{
 			Transform t = this;
@@ -512,16 +494,12 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string n) { return Find(n); }
 		public IEnumerator GetEnumerator() { return m_Children.ToList().GetEnumerator(); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in m_Children.ToList()) c.parent = null; }
 
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 		public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale
 		{
 			get { Vector3 s = m_Parent ? m_Parent.lossyScale : Vector3.one; return Vector3.Scale(s, m_LocalScale); }
@@ -561,8 +539,6 @@ namespace UnityEngine
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
 		public void RotateAroundLocal(Vector3 axis, float angle) { Rotate(axis, angle * Mathf.Rad2Deg); }
-		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-		public void LookAt(Transform target) { LookAt(target.position); }
 	}
 
 	public enum Space { World, Self }

@@ -47,8 +47,6 @@ namespace UnityEngine
 		public static int loadedLevel { get { return s_Levels.IndexOf(s_LoadedLevelName); } }
 
 		public static string persistentDataPath { get { return PlayerPrefs.Folder; } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static bool isEditor { get { return false; } }
 
 		/// <summary>Loads the level at the end of this frame: what DontDestroyOnLoad did not keep is destroyed.</summary>
 		public static void LoadLevel(string name)
@@ -76,14 +74,10 @@ namespace UnityEngine
 
 		public static float time { get { return (float)s_Time; } }
 		public static float deltaTime { get { return FrameStep; } }
-		public static float fixedDeltaTime { get { return FrameStep; } }
-		public static float realtimeSinceStartup { get { return (float)s_Time; } }
-		public static float timeSinceLevelLoad { get { return (float)s_Time; } }
-		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 
 		internal static void Advance() { s_Time += FrameStep; frameCount++; }
-		internal static void Reset() { s_Time = 0; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { s_Time = 0; frameCount = 0; }
 	}
 
 	public struct Resolution
@@ -95,14 +89,11 @@ namespace UnityEngine
 	{
 		public static int width { get { return 1024; } }
 		public static int height { get { return 768; } }
-		public static float dpi { get { return 132f; } }
 		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-		public static bool sleepTimeout { get; set; }
 	}
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
@@ -118,11 +109,6 @@ namespace UnityEngine
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return keysHeld.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
 
 		internal static void Reset() { touches = new Touch[0]; keysHeld.Clear(); }
 	}
@@ -135,11 +121,6 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception exception) { LogError(exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void Break() { }
-		public static bool isDebugBuild { get { return true; } }
 	}
 
 	/// <summary>
@@ -204,7 +185,6 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { s_Dirty |= Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); s_Dirty = true; }
 
 		public static void SetInt(string key, int value) { Values[key] = value; s_Dirty = true; }
@@ -226,16 +206,12 @@ namespace UnityEngine
 		{
 			get { return (Environment.MachineName + "-" + Environment.UserName).GetHashCode().ToString("x8"); }
 		}
-		public static string deviceModel { get { return "Desktop"; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 
 	/// <summary>The device's busy indicator: a phone shows a spinner; nothing to show here.</summary>
 	public static class Handheld
 	{
 		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
-		public static void StartActivityIndicator() { }
-		public static void StopActivityIndicator() { }
 	}
 
 	/// <summary>Push notes are the phone's: registering gives no device token here.</summary>

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public void AddBinaryData(string fieldName, byte[] contents) { AddField(fieldName, Convert.ToBase64String(contents)); }
 	}
 
 	public sealed class WWW : IDisposable
@@ -108,7 +107,6 @@ namespace UnityEngine
 	{
 		public Object Load(string name) { return null; }
 		public Object Load(string name, Type type) { return null; }
-		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
 	public static class Caching
