@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -40,6 +42,27 @@ public sealed class GameFixture : IDisposable
 		UnityEngine.Object.FindObjectOfType<TutorialWindow>().skipButton.Press();
 		Assert.True(EngineLoop.RunUntil(() => !TutorialController.TutorialEnabled() && GS.Player.FirstTime == 0, 300));
 		EngineLoop.RunFrames(10);
+	}
+
+	/// <summary>
+	/// Starts the host as a program of its own on the given saved game, lets its main room run a few seconds
+	/// and stops it as Ctrl+C does; returns what it printed after the main room loaded.
+	/// </summary>
+	public string RunHost(string prefsFile)
+	{
+		var start = new ProcessStartInfo("dotnet", "Host.dll") { RedirectStandardOutput = true, UseShellExecute = false };
+		start.Environment["PLAYER_PREFS_FILE"] = prefsFile;
+		start.Environment["GAME_SERVER_URL"] = ServerUrl;
+		using (Process host = Process.Start(start))
+		{
+			string line;
+			while ((line = host.StandardOutput.ReadLine()) != null && !line.StartsWith("Level loaded: MainRoom")) { }
+			Thread.Sleep(6000);
+			Process.Start("kill", "-INT " + host.Id).WaitForExit();
+			string rest = host.StandardOutput.ReadToEnd();
+			host.WaitForExit();
+			return rest;
+		}
 	}
 
 	public void Dispose()

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Xml.Linq;
 using Framework;
 using UnityEngine;
@@ -229,18 +227,7 @@ public class ProgressJobsTests
 		int max = int.Parse(Pref(saved, "PLAYER_MAX_ENERGY").Value);
 		saved.Save(prefs);
 
-		var start = new ProcessStartInfo("dotnet", "Host.dll") { RedirectStandardOutput = true, UseShellExecute = false };
-		start.Environment["PLAYER_PREFS_FILE"] = prefs;
-		start.Environment["GAME_SERVER_URL"] = mGame.ServerUrl;
-		using (Process host = Process.Start(start))
-		{
-			string line;
-			while ((line = host.StandardOutput.ReadLine()) != null && !line.StartsWith("Level loaded: MainRoom")) { }
-			Thread.Sleep(4000);
-			Process.Start("kill", "-INT " + host.Id).WaitForExit();
-			host.StandardOutput.ReadToEnd();
-			host.WaitForExit();
-		}
+		mGame.RunHost(prefs);
 		XDocument after = XDocument.Load(prefs);
 		File.Delete(prefs);
 		// 1800 s at 180 s an energy: 10, and the time to full energy counts from there

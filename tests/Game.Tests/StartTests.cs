@@ -1,7 +1,5 @@
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
@@ -33,19 +31,7 @@ public class StartTests
 		saved.Save(prefs);
 		int serverReads = mGame.Server.Requests.Count(r => r.Contains("action=get_player"));
 
-		var start = new ProcessStartInfo("dotnet", "Host.dll") { RedirectStandardOutput = true, UseShellExecute = false };
-		start.Environment["PLAYER_PREFS_FILE"] = prefs;
-		start.Environment["GAME_SERVER_URL"] = mGame.ServerUrl;
-		using (Process host = Process.Start(start))
-		{
-			string line;
-			while ((line = host.StandardOutput.ReadLine()) != null && !line.StartsWith("Level loaded: MainRoom")) { }
-			Thread.Sleep(6000);
-			Process.Start("kill", "-INT " + host.Id).WaitForExit();
-			string rest = host.StandardOutput.ReadToEnd();
-			host.WaitForExit();
-			Assert.DoesNotContain("Exception", rest);
-		}
+		Assert.DoesNotContain("Exception", mGame.RunHost(prefs));
 
 		XDocument after = XDocument.Load(prefs);
 		File.Delete(prefs);
