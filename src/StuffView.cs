@@ -160,7 +160,8 @@ public class StuffView : MonoBehaviour
                             StatisticController.Instance.PurchaseRequest(stuffData.getId(), 0, stuffProduct.getPrice(), spend);
                         }
 						updateView();
-						Singleton<PortalPanel>.GetSingleton().updatePortalPanelView();
+						// The store's stuff page has no portal panel behind it.
+						if (Singleton<PortalPanel>.GetSingleton()) Singleton<PortalPanel>.GetSingleton().updatePortalPanelView();
 						LocalSaver.save();
 					}
 					else
@@ -179,7 +180,8 @@ public class StuffView : MonoBehaviour
                             StatisticController.Instance.PurchaseRequest(stuffData.getId(), stuffProduct.getPrice(), 0, spend);
                         }
 						updateView();
-						Singleton<PortalPanel>.GetSingleton().updatePortalPanelView();
+						// The store's stuff page has no portal panel behind it.
+						if (Singleton<PortalPanel>.GetSingleton()) Singleton<PortalPanel>.GetSingleton().updatePortalPanelView();
 						LocalSaver.save();
 					}
 					else

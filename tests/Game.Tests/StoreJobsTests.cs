@@ -125,6 +125,26 @@ public class StoreJobsTests
 	}
 
 	[Fact]
+	public void StuffPageSellsAPortalStoneForGoldAndSavesIt()
+	{
+		SetMoney(2, 0, 0);
+		int held = PlayerStuffAPI.getItemCount("S00002710");
+		MStore store = OpenStore();
+		store.stuffTab.Press();
+		StuffView view = store.stuffTab.panel.GetComponentsInChildren<StuffView>().First(v => v.stuffId == "S00002710");
+
+		view.buyStuffButton.Press();
+		Dialog().positiveButton.Press();
+		EngineLoop.RunFrames(2);
+
+		Assert.Equal(0, Money.TotalGold);
+		Assert.Equal(held + 1, PlayerStuffAPI.getItemCount("S00002710"));
+		Assert.Contains("S00002710", PlayerPrefs.GetString("MC_STUFF_OBJECTS"));
+		CloseStore(store);
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
 	public void GoldPurchaseSpendsRealGoldFirstAndAddsTheChest()
 	{
 		SetMoney(15, 10, 0);
