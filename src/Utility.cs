@@ -124,15 +124,17 @@ public static class Utility
     /// <summary>
     /// The room entry window opens over the main window and closes back to it: the first call puts
     /// the dark texture of SetActiveDialog in front of the main window, the next one back behind it.
-    /// Does nothing when there is no such texture.
+    /// Closing back to the map, with no main window shown (a hidden one waits above y 0, as
+    /// StoreInventoryController reads it), ends the dialog.
     /// </summary>
     public static void MoveActiveDialogTextureMainWindow()
     {
+        mDarkOverMainWindow = !mDarkOverMainWindow;
         if (mActiveDialogDarkTexture)
-        {
-            mDarkOverMainWindow = !mDarkOverMainWindow;
             mActiveDialogDarkTexture.transform.position = mDarkOverMainWindow ? OVER_MAIN_WINDOW_DARK_POSITION : ACTIVE_DIALOG_DARK_POSITION;
-        }
+        GameObject mainWindow = GameObject.Find("mainWindowHD(Clone)") ?? GameObject.Find("mainWindow(Clone)");
+        if (!mDarkOverMainWindow && (!mainWindow || mainWindow.transform.position.y > 0))
+            DisableActiveDialog();
     }
 
     /// <summary>

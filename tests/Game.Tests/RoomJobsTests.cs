@@ -131,7 +131,7 @@ public class RoomJobsTests
 		OpenRoomWindow(roomId).transform.Find("OpenButton(Clone)").GetComponent<UIButton>().Press();
 		Find<UniversalDialog>().positiveButton.Press();
 		CloseBank();
-		Utility.DisableActiveDialog(); // the entry window closed back to the main window: its close button
+		Assert.False(Utility.ExistActiveDialog);
 		Assert.False(PlayerRoomsAPI.containRoom(roomId));
 
 		money.AddGold(price, false);

@@ -109,8 +109,9 @@ public class ServerJobsTests
 	public void WishListOfUpToFiveIsSetAndReadBackFromTheServer()
 	{
 		string[] wishes = { "CL00001", "CL00002", "CL00003", "CL00004", "CL00005", "CL00006" };
-		foreach (string wish in GS.Player.WishList.ToList()) GS.Player.RemoveWish(wish);
-		foreach (string wish in wishes) GS.Player.AddWish(wish);
+		// One change a frame, as taps come: each sends the whole list, and the answers then come in order.
+		foreach (string wish in GS.Player.WishList.ToList()) { GS.Player.RemoveWish(wish); EngineLoop.RunFrames(1); }
+		foreach (string wish in wishes) { GS.Player.AddWish(wish); EngineLoop.RunFrames(1); }
 		Assert.Equal(wishes.Take(5), GS.Player.WishList);
 		string sent = string.Join(",", wishes.Take(5));
 		Assert.True(EngineLoop.RunUntil(() => { lock (mGame.Server.SyncRoot) return mGame.Server.Wishes.TryGetValue(LocalSaver.GetPlayerSmallId(), out string w) && w == sent; }, 300));
@@ -125,7 +126,7 @@ public class ServerJobsTests
 
 		Assert.Equal(LocalSaver.GetPlayerSmallId(), read.getSmallId());
 		Assert.Equal(wishes.Take(5), read.getWishes().Select(w => w.Trim()));
-		foreach (string wish in wishes) GS.Player.RemoveWish(wish);
+		foreach (string wish in wishes) { GS.Player.RemoveWish(wish); EngineLoop.RunFrames(1); }
 		EngineLoop.RunFrames(10);
 		Assert.Empty(EngineLoop.Exceptions);
 	}
