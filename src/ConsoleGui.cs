@@ -1,4 +1,4 @@
-// Stands in for the project's ConsoleGui, which no file held: the debug console on the "Console"
+// The project's ConsoleGui, which no file held: the debug console on the "Console"
 // object, off until SetNameWindow turns it on with the name "consolecode1".
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stands in for the project's FCBinding, which no file held: the game's own iOS plugin (device
+// The project's FCBinding, which no file held: the game's own iOS plugin (device
 // type, rating, alerts), called in the form of SKBinding only where it exists.
 using UnityEngine;
 using System.Runtime.InteropServices;

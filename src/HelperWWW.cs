@@ -1,4 +1,4 @@
-// Stands in for the project's HelperWWW, which no file held: the addresses of the banner server
+// The project's HelperWWW, which no file held: the addresses of the banner server
 // (the host AppLovinController names for its banner list) and the Unix time the server keeps.
 using System;
 

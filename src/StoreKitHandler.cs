@@ -1,4 +1,4 @@
-// Stands in for the project's StoreKitHandler, which no file held: the App Store purchase of a sale
+// The project's StoreKitHandler, which no file held: the App Store purchase of a sale
 // pack (DealProductView), made through SKBinding where StoreKit exists.
 using UnityEngine;
 

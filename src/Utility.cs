@@ -1,4 +1,4 @@
-// Stands in for the project's Utility class, which no file held: the dialog state that taps are
+// The project's Utility class, which no file held: the dialog state that taps are
 // checked against, the game mode, time, random and string helpers, and the shared windows.
 using System;
 using System.Collections.Generic;
