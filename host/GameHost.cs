@@ -238,11 +238,9 @@ public static class GameHost
 		Make<BankController>("BankController");
 		// The bank's free-gold buttons reach the ad offerwalls through it.
 		GameObject commerce = new GameObject("CommerceController");
-		commerce.SetActive(false);
 		CommerceController ads = commerce.AddComponent<CommerceController>();
 		ads.CommonCommerce = new GameObject("CommonCommerce");
 		ads.CommonCommerce.transform.parent = commerce.transform;
-		commerce.SetActive(true);
 		ActionBankButton actionBank = Make<ActionBankButton>("ActionBankButton");
 		actionBank.startbutton = Make<UIButton>("ActionBankStartButton");
 		actionBank.ActionWindow = (GameObject)Resources.Load("ActionBankWindowHD", typeof(GameObject));
@@ -258,7 +256,6 @@ public static class GameHost
 	static StoreInventoryController BuildStoreInventory(UIButton storeButton, UIButton inventoryButton)
 	{
 		GameObject storeInventory = new GameObject("StoreInventoryController");
-		storeInventory.SetActive(false);
 		StoreInventoryController panels = storeInventory.AddComponent<StoreInventoryController>();
 		panels.storeButton = storeButton;
 		panels.inventoryButton = inventoryButton;
@@ -266,7 +263,6 @@ public static class GameHost
 		panels.inventory = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("InventoryPanelHD", typeof(GameObject)));
 		panels.store.transform.parent = storeInventory.transform;
 		panels.inventory.transform.parent = storeInventory.transform;
-		storeInventory.SetActive(true);
 		return panels;
 	}
 
