@@ -46,11 +46,6 @@ public class SpriteRoot : MonoBehaviour
 		m_UVs = uv;
 	}
 
-	public Rect GetUVs()
-	{
-		return m_UVs;
-	}
-
 	// A sprite always has a mesh renderer; one is added the first time the sprite needs it.
 	Renderer SpriteRenderer
 	{

@@ -40,11 +40,6 @@ public class UIPanelBase : MonoBehaviour
 		State.tempDelegates.Add(del);
 	}
 
-	public bool IsTransitioning
-	{
-		get { return State.running != null; }
-	}
-
 	public void StartTransition(UIPanelManager.SHOW_MODE mode)
 	{
 		StartTransition(s_TransitionNames[(int)mode]);

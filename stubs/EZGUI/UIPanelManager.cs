@@ -7,11 +7,6 @@ public class UIPanelManager : MonoBehaviour
 
 	UIPanelBase m_CurrentPanel;
 
-	public UIPanelBase CurrentPanel
-	{
-		get { return m_CurrentPanel; }
-	}
-
 	/// <summary>Dismisses the panel shown now and brings the given one in.</summary>
 	public void BringIn(UIPanelBase panel)
 	{

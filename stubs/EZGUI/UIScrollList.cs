@@ -38,11 +38,6 @@ public class UIScrollList : MonoBehaviour
 		get { return Items.Count; }
 	}
 
-	public float ScrollPosition
-	{
-		get { return m_ScrollPos; }
-	}
-
 	/// <summary>
 	/// Makes an item from the prefab and adds it at the end. An object with no list item on it gets
 	/// a UIListItemContainer. No prefab gives no item (null).

@@ -1,7 +1,6 @@
 // Stands in for the carrier-billing payment SDK (namespace mp): a payment request, its response and
 // MpUtils. Billing answers not billed: every MakePayment is answered with MessageStatus.Failed, so
-// nothing is bought. Only a test's own call may make it answer billed, through
-// MpUtils.TestAnswerBilled. MessageStatus and ProductType are the project's own
+// nothing is bought. MessageStatus and ProductType are the project's own
 // (src/Framework/CommonTypes.cs).
 using System;
 using System.Collections.Generic;
@@ -37,22 +36,14 @@ namespace mp
 	/// </summary>
 	public static class MpUtils
 	{
-		/// <summary>
-		/// FOR TESTS ONLY: the game never sets this. While it is false (always, outside a test),
-		/// a payment is answered MessageStatus.Failed. A test sets it to true to have payments
-		/// answered MessageStatus.Billed, and sets it back to false when done.
-		/// </summary>
-		public static bool TestAnswerBilled = false;
-
 		private static long mLastMessageId = 0;
 		private static Queue<long> mWaitingIds = new Queue<long>();
 		private static Dictionary<long, PaymentResponse> mResponses = new Dictionary<long, PaymentResponse>();
 
 		public static void MakePayment(PaymentRequest request)
 		{
-			MessageStatus status = TestAnswerBilled ? MessageStatus.Billed : MessageStatus.Failed;
 			mLastMessageId++;
-			mResponses[mLastMessageId] = new PaymentResponse(status, request.productName);
+			mResponses[mLastMessageId] = new PaymentResponse(MessageStatus.Failed, request.productName);
 			mWaitingIds.Enqueue(mLastMessageId);
 		}
 

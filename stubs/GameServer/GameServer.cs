@@ -66,12 +66,6 @@ public class GameServer
 	{
 		mPrefix = prefix.EndsWith("/") ? prefix : prefix + "/";
 
-		StockOffer offer = new StockOffer();
-		offer.Count = 10;
-		offer.Type = "gold";
-		offer.Items.Add("T0001", 1);
-		Offers.Add(offer);
-
 		Commerce.Add("ad_applovin", new int[] { 1, 1 });
 		Commerce.Add("ad_chartboost", new int[] { 1, 1 });
 	}

@@ -216,8 +216,6 @@ namespace UnityEngine
 			SetActiveStates(transform.SelfAndDescendants().ToList(), state);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
@@ -307,7 +305,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public bool CompareTag(string t) { return gameObject.CompareTag(t); }
 
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Animation animation { get { return gameObject.animation; } }

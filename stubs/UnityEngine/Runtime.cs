@@ -46,8 +46,6 @@ namespace UnityEngine
 		/// <summary>The level's number in the order levels were first loaded.</summary>
 		public static int loadedLevel { get { return s_Levels.IndexOf(s_LoadedLevelName); } }
 
-		public static string persistentDataPath { get { return PlayerPrefs.Folder; } }
-
 		/// <summary>Loads the level at the end of this frame: what DontDestroyOnLoad did not keep is destroyed.</summary>
 		public static void LoadLevel(string name)
 		{
@@ -74,10 +72,9 @@ namespace UnityEngine
 
 		public static float time { get { return (float)s_Time; } }
 		public static float deltaTime { get { return FrameStep; } }
-		public static int frameCount { get; private set; }
 
-		internal static void Advance() { s_Time += FrameStep; frameCount++; }
-		internal static void Reset() { s_Time = 0; frameCount = 0; }
+		internal static void Advance() { s_Time += FrameStep; }
+		internal static void Reset() { s_Time = 0; }
 	}
 
 	public struct Resolution

@@ -221,6 +221,7 @@ public class ServerJobsTests
 		try
 		{
 			PlayerPrefs.SetInt("PLAYER_ACTION_BANK", 1);
+			if (mGame.Server.Offers.Count == 0) mGame.Server.Offers.Add(new GameServer.StockOffer { Count = 10, Type = "gold" });
 			if (GS.Player.GetLevel() < 3) GS.Player.SetLevel(3);
 			EngineLoop.RunFrames(5);
 			while (Object.FindObjectOfType<LevelUpWindow>()) { Object.Destroy(Object.FindObjectOfType<LevelUpWindow>().gameObject); Utility.DisableActiveDialog(); EngineLoop.RunFrames(1); }
