@@ -114,7 +114,8 @@ namespace UnityEngine
 			return go;
 		}
 
-		static void RemapFields(Component c, Dictionary<object, object> map)
+		/// <summary>Points a copy's fields at the copied objects; an array of a [Serializable] class is copied element by element, as Unity does.</summary>
+		static void RemapFields(object c, Dictionary<object, object> map)
 		{
 			for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -128,8 +129,16 @@ namespace UnityEngine
 							if (copy.GetValue(i) is object e && map.TryGetValue(e, out object m)) copy.SetValue(m, i);
 						f.SetValue(c, copy);
 					}
+					else if (v is Array list && f.FieldType.GetElementType() is Type plain && plain.IsClass && plain != typeof(string) && Attribute.IsDefined(plain, typeof(SerializableAttribute)))
+					{
+						var copy = (Array)list.Clone();
+						for (int i = 0; i < copy.Length; i++)
+							if (copy.GetValue(i) is object o) { o = s_MemberwiseClone.Invoke(o, null); RemapFields(o, map); copy.SetValue(o, i); }
+						f.SetValue(c, copy);
+					}
 				}
 		}
+		static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 	}
 
 	public sealed class GameObject : Object

@@ -4,6 +4,7 @@
 //     <TypeName field="value" other="#Child/Path" prefab="res:Path/In/Resources"/>   a component and its fields
 //   </GameObject>
 // A field value "#path" names an object of the prefab (relative to its root, "#" the root), "res:" an asset.
+// An array is "a; b; c"; a [Serializable] class is "field=value other=value" (its values hold no spaces).
 // Art (textures, sounds, materials) is not here: it loads as a blank placeholder.
 using System;
 using System.Collections.Generic;
@@ -119,6 +120,13 @@ namespace UnityEngine
 				if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
 				if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
 				return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
+			}
+			if (Attribute.IsDefined(type, typeof(SerializableAttribute)) && type.IsClass)
+			{
+				object o = Activator.CreateInstance(type);
+				foreach (string[] kv in value.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(s => s.Split('=', 2)))
+					type.GetField(kv[0]).SetValue(o, Parse(kv[1], type.GetField(kv[0]).FieldType, root));
+				return o;
 			}
 			return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		}

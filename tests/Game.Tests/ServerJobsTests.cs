@@ -106,29 +106,42 @@ public class ServerJobsTests
 	}
 
 	[Fact]
-	public void WishListOfUpToFiveIsSetAndReadBackFromTheServer()
+	public void WishesPressedInTheCollectionsReachTheServerAndAFriendsWishesShowInTheFriendWindow()
 	{
-		string[] wishes = { "CL00001", "CL00002", "CL00003", "CL00004", "CL00005", "CL00006" };
-		// One change a frame, as taps come: each sends the whole list, and the answers then come in order.
+		int errors = EngineLoop.Exceptions.Count;
 		foreach (string wish in GS.Player.WishList.ToList()) { GS.Player.RemoveWish(wish); EngineLoop.RunFrames(1); }
-		foreach (string wish in wishes) { GS.Player.AddWish(wish); EngineLoop.RunFrames(1); }
-		Assert.Equal(wishes.Take(5), GS.Player.WishList);
-		string sent = string.Join(",", wishes.Take(5));
+		GameObject.Find("CollectionsButton").GetComponent<UIButton>().Press();
+		EngineLoop.RunFrames(3);
+		CollectionsPanel panel = Object.FindObjectOfType<CollectionsPanel>();
+		// Six wish buttons, one a frame as taps come: the list keeps five, each press sends the whole list.
+		CollectableObject[] cells = panel.GetComponentsInChildren<CollectableObject>().Where(c => c.GetObjectInfo() != null).Take(6).ToArray();
+		foreach (CollectableObject cell in cells) { cell.wishlistButton.Press(); EngineLoop.RunFrames(1); }
+		string[] wishes = cells.Take(5).Select(c => c.GetObjectInfo().PrefabId).ToArray();
+		Assert.Equal(wishes, GS.Player.WishList);
+		Assert.All(panel.GetComponentInChildren<WishlistArea>().wishViews, v => Assert.True(v.wishImage));
+		string sent = string.Join(",", wishes);
 		Assert.True(EngineLoop.RunUntil(() => { lock (mGame.Server.SyncRoot) return mGame.Server.Wishes.TryGetValue(LocalSaver.GetPlayerSmallId(), out string w) && w == sent; }, 300));
+		panel.closeButton.Press();
+		EngineLoop.RunFrames(5);
 
-		WishlistData read = null;
-		WishlistReceivedHandler handler = new GameObject("WishReader").AddComponent<WishlistReceivedHandler>();
-		handler.RegisterAction(data => read = data);
-		EngineLoop.RunFrames(10);
-		DbHandler.GetSingleton().getWishList(LocalSaver.GetPlayerSmallId());
-		Assert.True(EngineLoop.RunUntil(() => read != null, 300));
-		Object.Destroy(handler.gameObject);
-
-		Assert.Equal(LocalSaver.GetPlayerSmallId(), read.getSmallId());
-		Assert.Equal(wishes.Take(5), read.getWishes().Select(w => w.Trim()));
+		// A friend's row in the social window opens the friend's window with the wishes the server holds for the friend.
+		AddServerPlayer("WISHFRND", "Clara");
+		lock (mGame.Server.SyncRoot) mGame.Server.Wishes["WISHFRND"] = "CL00003,CL00004";
+		if (!GS.Player.ContainsFriend("WISHFRND")) GS.Player.AddFriend("WISHFRND");
+		SocialWindowController window = OpenSocialWindow();
+		Object.FindObjectsOfType<FriendInit>().First(f => f.name == "WISHFRND").showFriendBtn.Press();
+		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<FriendDataWindow>(), 300));
+		FriendDataWindow friend = Object.FindObjectOfType<FriendDataWindow>();
+		Assert.Equal("Clara", friend.friendName.Text);
+		Assert.Equal(new[] { "CL00003", "CL00004", "", "", "" }, friend.friendWishes.wishesInfo.Select(w => w.itemId));
+		Assert.All(friend.friendWishes.wishesInfo.Take(2), w => Assert.Same(friend.transform, w.itemImage.transform.root));
+		Assert.StartsWith(Localizator.getText("static_you_have_text"), friend.friendWishes.wishesInfo[1].youHaveText.Text);
+		friend.closeBtn.Press();
+		EngineLoop.RunFrames(2);
+		Close(window);
 		foreach (string wish in wishes) { GS.Player.RemoveWish(wish); EngineLoop.RunFrames(1); }
 		EngineLoop.RunFrames(10);
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(errors, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
