@@ -122,6 +122,11 @@ public class InventoryObjectInfo
 		mBonusDescription = desc;
 	}
 
+	public int getItemPower()
+	{
+		return ConsumableValue;
+	}
+
 	public void LoadPrefab()
 	{
 		// Loads once per instance; Unity's overloaded bool test also reloads after the asset is

@@ -879,6 +879,19 @@ public class UserInfo
             }
         }
     }
+    public void modifyEnergy(int pEnergyAdded)
+    {
+        AddEnergy(pEnergyAdded);
+    }
+
+    /// <summary>
+    /// The energy cap; no bonus raises it.
+    /// </summary>
+    public int getMaxenergyBonus()
+    {
+        return GetMaxEnergy();
+    }
+
     /// <summary>
     /// Instance cap. The stored "PLAYER_MAX_ENERGY" key wins over the level formula, so once it is
     /// written, level changes only move the cap through MaxEnergyLevelUP. Example: level 5 with no
