@@ -189,7 +189,7 @@ public class DbHandler : Singleton<DbHandler>
 	IEnumerator removeGiftsOnSmallIdCor(string small_id)
 	{
 		WWWForm form = new WWWForm();
-		form.AddField("action", "remove_gifts");
+		form.AddField("action", "remove_wishes");
 		form.AddField("small_id", small_id);
 		WWW www = new WWW(UrlPath.get_db_handler_path(), form);
 		

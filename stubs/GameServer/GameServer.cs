@@ -272,16 +272,14 @@ public class GameServer
 				return giftsXml(smallId);
 			case "get_gifts":
 				return giftsXml(smallId);
-			case "remove_gifts":
+			// The game's action for removing a player's gifts (DbHandler.removeGiftsOnSmallId).
+			case "remove_wishes":
 				Gifts.RemoveAll(delegate(KeyValuePair<string, string> g) { return sameSmallId(g.Key, smallId); });
 				return giftsXml(smallId);
 			case "set_wishes":
 				Wishes[smallId] = f["wishes"] ?? string.Empty;
 				return wishesXml(smallId);
 			case "get_wishes":
-				return wishesXml(smallId);
-			case "remove_wishes":
-				Wishes.Remove(smallId);
 				return wishesXml(smallId);
 			case "get_exist_small_id":
 				int count = 0;
