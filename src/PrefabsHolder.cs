@@ -353,7 +353,7 @@ public class PrefabsHolder
     }
 
     /// <summary>
-    /// Four paths (dungeon or items, each HD or not) all write one field. The type and screen mode
+    /// Four paths (DoubleMoney or items, each HD or not) write one field. The type and screen mode
     /// of later calls meet whatever that field already holds.
     /// </summary>
     public static GameObject GetStockInfoViewDialogPrefab(BankStockController.StockType type)
@@ -368,7 +368,7 @@ public class PrefabsHolder
         }
         else
         {
-            // Every type other than Dungeon takes the ITEMS prefabs.
+            // Every type other than DoubleMoney takes the ITEMS prefabs.
             if(!DeviceManager.isScreenHD())
             U.LoadPrefabIfNeeded(ref mStockInfoViewDialogPrefab, "StockInfoViewDialogITEMS");
             else

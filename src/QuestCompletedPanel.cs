@@ -40,7 +40,7 @@ public class QuestCompletedPanel : MonoBehaviour
 
         PlayerQuestAPI.setQuestRewarded(currentQuest.getId());
 
-		if( currentQuest.getQuestType() == QuestType.search )
+		if( currentQuest.getQuestType() == QuestType.animate_object )
 		{
 			GameObject targetSprite = currentQuest.getQuestData().getIconPrefab();
 			if(targetSprite)

@@ -168,11 +168,12 @@ public class SearchList : Singleton<SearchList>
         return Vector3.zero;
     }
     /// <summary>
-    /// Loads the shadow prefab from Resources at the object's shadow_prefab_id (search_objects).
+    /// Loads the shadow prefab from Resources at "Shadows/&lt;ObjectId&gt;"; the id must match an
+    /// asset name there.
     /// </summary>
     void ActivateShadow(SearchObjectInfo pSearchObjectInfo)
     {
-        string fileName = pSearchObjectInfo.ShadowId;
+        string fileName = "Shadows/" + pSearchObjectInfo.ObjectId;
         GameObject objectPrefab = Resources.Load(fileName, typeof(GameObject)) as GameObject;        
         GameObject shadowObject = Instantiate(objectPrefab) as GameObject;        
         shadowObject.transform.parent = transform;

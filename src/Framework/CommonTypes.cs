@@ -100,7 +100,8 @@ namespace Framework
 		kill_mob,  //убить курка
 		generic,
 		open_portal, //открыть портал
-		open_cript //открыть строгбокс
+		open_cript, //открыть строгбокс
+		animate_object
 	}
 	public enum RewardType
 	{
