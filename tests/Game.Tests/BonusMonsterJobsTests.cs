@@ -333,6 +333,13 @@ public class BonusMonsterJobsTests
 
 		Tap(map.openedCript);
 		Assert.Equal("10/10", Find<EnterCriptPanel>().reqCountText.Text);
+		// A tap on the clock tells where clocks are found.
+		Physics.nextHit = Find<EnterCriptPanel>().ClockCollider.transform;
+		Find<EnterCriptPanel>().GetComponent<TapReceiver>().Click(Vector2.zero);
+		Physics.nextHit = null;
+		EngineLoop.RunFrames(2);
+		Assert.Equal(Localizator.getText("static_where_find_clock"), Find<MsgBox>().msgText.Text);
+		Find<MsgBox>().okButton.Press();
 		Find<EnterCriptPanel>().searchButton.Press();
 		Assert.Equal(0, PlayerStuffAPI.getItemCount("CR005"));
 		LeaveRoom("r9", "CriptHD", true);

@@ -130,6 +130,10 @@ public class QuestJobsTests
 		EngineLoop.RunSeconds(8);
 		Assert.Equal(silver + 7 * 50, Money.TotalSilver);
 		Assert.Contains("COLL01", PlayerPrefs.GetString("MC_PLAYER_COLLECTIONS"));
+		panel.infoButtons[0].Press();
+		CollectionInfoWindow info = Object.FindObjectOfType<CollectionInfoWindow>();
+		Assert.EndsWith(Localizator.getText("COLL01_effect"), info.rewardText.Text);
+		info.closeButton.Press();
 		panel.closeButton.Press();
 		EngineLoop.RunFrames(5);
 		Assert.False(Utility.ExistActiveDialog);

@@ -202,6 +202,7 @@ public class RoomJobsTests
 		Assert.True(Game.getMonetaryManager().TotalSilver >= silver + 20 * total);
 		Assert.Equal(RoomResultState.Success, GS.currentRoomResult.resultState);
 		Assert.Equal(total, GS.currentRoomResult.itemsFounded);
+		Assert.True(GameObject.Find("DarkTextureHint(Clone)/ClockSprite(Clone)"));
 		CloseResult();
 	}
 

@@ -43,7 +43,9 @@ public class ServerJobsTests
 		button.GetComponent<TapReceiver>().Click(Vector2.zero);
 		Physics.nextHit = null;
 		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<SocialWindowController>(), 300));
+		Assert.True(Object.FindObjectOfType<WaitTexture>());
 		EngineLoop.RunSeconds(3.5f);
+		Assert.False(Object.FindObjectOfType<WaitTexture>());
 		return Object.FindObjectOfType<SocialWindowController>();
 	}
 
