@@ -227,7 +227,7 @@ public static class GameHost
 	}
 
 	/// <summary>The store and inventory panels behind the HUD's buttons, the bank, the action bank button,
-	/// the sale window and the eggs that buy chests.</summary>
+	/// the sale window with the StoreKitHandler its deals buy through, and the eggs that buy chests.</summary>
 	static void BuildStore(GUIController gui)
 	{
 		// The HUD's buttons and the panels they open live on with the GUIController across levels (a
@@ -245,6 +245,7 @@ public static class GameHost
 		actionBank.startbutton = Make<UIButton>("ActionBankStartButton");
 		actionBank.ActionWindow = (GameObject)Resources.Load("ActionBankWindowHD", typeof(GameObject));
 		Make<SaleWindowController>("SaleWindowController").gameObject.AddComponent<PlayerLevelChangedHandler>();
+		Make<StoreKitHandler>("StoreKitHandler");
 		StockSearchItemsController eggs = Make<StockSearchItemsController>("StockSearchItemsController");
 		eggs.stocObject = new GameObject("StockSearchItems");
 		eggs.CountText = Make<SpriteText>("StockSearchItemCount");

@@ -21,10 +21,11 @@ public class StoreKitHandler : Singleton<StoreKitHandler>
 	}
 
 	/// <summary>
-	/// Called off iOS, where there is no StoreKit: the sale pack is not paid and nothing is given.
+	/// Called off iOS, where there is no StoreKit: nothing is paid or given here (on Android
+	/// DealProductView has bought the pack through Soomla first).
 	/// </summary>
 	public void paymentSaleObject(string productId)
 	{
-		Debug.Log("StoreKit: no payments on this platform, " + productId + " not bought");
+		Debug.Log("StoreKit: no payments on this platform, " + productId + " not bought through StoreKit");
 	}
 }

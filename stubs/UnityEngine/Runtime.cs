@@ -28,7 +28,8 @@ namespace UnityEngine
 		internal static string s_LoadedLevelName = "";
 		static readonly List<string> s_Levels = new List<string>();
 
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		/// <summary>Android, as the game is built (UNITY_ANDROID).</summary>
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
 		/// <summary>The system's language: GAME_LANGUAGE (English, Russian) where set, else the machine's culture.</summary>
 		public static SystemLanguage systemLanguage
