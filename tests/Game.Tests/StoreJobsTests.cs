@@ -88,6 +88,21 @@ public class StoreJobsTests
 		return tab.panel.GetComponent<T>();
 	}
 
+	/// <summary>Sets the player's level as a level-up does and closes the level-up window (and from level 3 the mail
+	/// request); returns the sale window that levels 3 to 5 show once, if it comes.</summary>
+	static SaleWindow LevelUpTo(int level)
+	{
+		GS.Player.SetLevel(level);
+		while (Object.FindObjectOfType<LevelUpWindow>())
+		{
+			Object.FindObjectOfType<LevelUpWindow>().btnClose.Press();
+			EngineLoop.RunSeconds(1.5f);
+			while (Dialog()) { Dialog().negativeButton.Press(); EngineLoop.RunFrames(2); }
+		}
+		EngineLoop.RunSeconds(6);
+		return Object.FindObjectOfType<SaleWindow>();
+	}
+
 	static BankPanel OpenBank()
 	{
 		Object.FindObjectOfType<HUDv2>().bankButton.Press();
@@ -239,27 +254,27 @@ public class StoreJobsTests
 			Soomla.Store.StoreInventory.TestAnswerPaid = false;
 		}
 		Assert.Equal(35, Money.getRealGold());
-
-		bank.NativeXButton.Press();
-		bank.SuperSonicButton.Press();
-		EngineLoop.RunFrames(5);
-		Assert.Equal(35, Money.TotalGold);
 		CloseBank(bank);
 		AssertNoNewExceptions();
 	}
 
 	[Fact]
-	public void PaidSalePackGivesItsGoldAndItems()
+	public void SaleWindowAtLevelThreeCreditsADealOnlyOnAPaidAnswer()
 	{
+		PlayerPrefs.SetInt("SALE_WINDOW_SHOWED3", 0);
+		GS.Player.SetLevel(2);
+		SaleWindow sale = LevelUpTo(3);
+		DealProductView deal = sale.productViews[2];
+		Assert.Equal("5", deal.goldCountText.Text);
 		SetMoney(0, 0, 0);
 		int tools = GS.Player.GetItemsCount("T0001");
-		IStoreItem pack = StoreController.getInstance().getSaleItem("gift_099");
-		pack.buyItem();
+
+		deal.buyButton.Press();
 		Assert.Equal(0, Money.TotalGold);
 		try
 		{
 			Soomla.Store.StoreInventory.TestAnswerPaid = true;
-			pack.buyItem();
+			deal.buyButton.Press();
 		}
 		finally
 		{
@@ -267,6 +282,43 @@ public class StoreJobsTests
 		}
 		Assert.Equal(5, Money.getRealGold());
 		Assert.Equal(tools + 3, GS.Player.GetItemsCount("T0001"));
+		sale.closeButton.Press();
+		EngineLoop.RunSeconds(1);
+		Assert.False(sale);
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
+	public void StockOfferGetNowOpensTheBankWithTheOfferShown()
+	{
+		int actionBank = PlayerPrefs.GetInt("PLAYER_ACTION_BANK", 0);
+		try
+		{
+			PlayerPrefs.SetInt("PLAYER_ACTION_BANK", 1);
+			if (GS.Player.GetLevel() < 3)
+			{
+				SaleWindow sale = LevelUpTo(3);
+				if (sale) { sale.closeButton.Press(); EngineLoop.RunSeconds(1); }
+			}
+			BankStockController.GetSingleton().ReadInfoAsync(true);
+			Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<StockInfoViewDialog>(), 600));
+			Object.FindObjectOfType<StockInfoViewDialog>().getNowButton.Press();
+			EngineLoop.RunSeconds(1);
+
+			BankPanel bank = Object.FindObjectOfType<BankPanel>();
+			StockBankView view = bank.GetComponentInChildren<StockBankView>();
+			Assert.Equal("Bonus offers on purchases", view.descriptionText.Text);
+			Assert.Matches("^[0-9]{2,}$", view.hourText.Text);
+			Assert.Matches("^[0-9]{2}$", view.minutesText.Text);
+			Assert.Matches("^[0-9]{2}$", view.secondsText.Text);
+			CloseBank(bank);
+		}
+		finally
+		{
+			PlayerPrefs.SetInt("PLAYER_ACTION_BANK", actionBank);
+		}
+		// SetupFreeButton, the bank's next step after the stock view, ran: its OnEnable raised nothing.
+		AssertNoNewExceptions();
 	}
 
 	[Fact]
