@@ -47,7 +47,8 @@ public class ChestController : MonoBehaviour
 	/// </summary>
 	public void LoadChest()
 	{
-		// Read as GS.GetLvlChest and GS.CurentKillMob keep them: level 1 and no kills until set.
+		// GS.GetLvlChest writes level 1 for a new player; no kills until GS.CurentKillMob sets them.
+		GS.GetSingleton().GetLvlChest();
 		int index = PlayerPrefs.GetInt("CHEST_LVL", 1) - 1;
 		if(index < 0)
 			index = 0;

@@ -244,7 +244,7 @@ public class BonusMonsterJobsTests
 	{
 		Begin();
 		ChestController chest = GameObject.Find("MonsterChestController").GetComponent<ChestController>();
-		PlayerPrefs.SetInt("CHEST_LVL", 1);
+		Assert.Equal(1, PlayerPrefs.GetInt("CHEST_LVL"));
 		PlayerPrefs.SetInt("KILL_MOB", 0);
 		chest.LoadChest();
 		for (int i = 0; i < 3; i++)
