@@ -148,6 +148,9 @@ public static class GameHost
 		GameObject gs = new GameObject("GS");
 		gs.AddComponent<PlayerLevelChangedHandler>();
 		gs.AddComponent<GS>();
+		// The energy timer lives on with GS across levels.
+		gs.AddComponent<PlayerReceivedHandler>();
+		gs.AddComponent<EnergyTimer>();
 		Make<LocalSaver>("LocalSaver");
 		Make<DbHandler>("DbHandler");
 		Make<StatisticController>("StatisticController");
@@ -213,9 +216,6 @@ public static class GameHost
 		timeMod.Mode = Make<SpriteText>("TimeMachineMode");
 		foreach (Component part in new Component[] { timeMod.TimeMachineButton, timeMod.AnimationButton, timeMod.Mode })
 			part.transform.parent = timeMod.transform;
-		EnergyCounter energy = Make<EnergyCounter>("EnergyCounter");
-		energy.gameObject.AddComponent<PlayerReceivedHandler>();
-		energy.gameObject.AddComponent<EnergyTimer>();
 		Make<XCODE>("XCODE");
 		BuildStore(gui);
 		Make<EffectsController>("EffectsController");

@@ -103,8 +103,8 @@ public class EnergyCounter : Singleton<EnergyCounter> {
     }
    
     IEnumerator WaitAndStart() {
-        // Waits in one-second steps until the player data has loaded, before energy is first added.
-        do yield return new WaitForSeconds(1f); while (!GS.existPlayer());
+        // The one-second delay gives the player data time to load before energy is first added.
+        yield return new WaitForSeconds(1f);
 
         StartTimer();
     }

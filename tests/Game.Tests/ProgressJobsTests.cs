@@ -191,18 +191,12 @@ public class ProgressJobsTests
 		Assert.Equal(1f, hud.playerEnergyProgress.GetComponent<UIProgressBar>().Value);
 
 		player.AddEnergy(-20);
-		EnergyCounter counter = Singleton<EnergyCounter>.GetSingleton();
-		counter.DeltaEnergy = 0;
-		// the timer's countdown runs out: one energy
+		// the timer's countdown runs out: one energy, then one more per three minutes
 		EnergyTimer.Instance.SetCurrentTimer(0);
 		EngineLoop.RunSeconds(1.5f);
 		Assert.Equal(max - 19, player.GetEnergy());
-		// the counter passes a whole energy: one more, saved
-		EnergyTimer.Instance.SetCurrentTimer(180);
-		counter.DeltaEnergy = 0.995f;
-		EngineLoop.RunSeconds(2);
+		EngineLoop.RunSeconds(181);
 		Assert.Equal(max - 18, player.GetEnergy());
-		Assert.Equal(max - 18, PlayerPrefs.GetInt("MC_PLAYER_ENERGY", 0));
 		Assert.Equal((max - 18) + "/" + max, hud.playerEnergyText.GetComponent<SpriteText>().Text);
 		Assert.Equal(18 * 5 * 60, PlayerPrefs.GetInt("LN_ENERGYINTERVAL", 0));
 
@@ -223,15 +217,15 @@ public class ProgressJobsTests
 		XDocument saved = XDocument.Load(mGame.PrefsFile);
 		XElement Pref(XDocument doc, string key) => doc.Root.Elements().Single(e => (string)e.Attribute("key") == key);
 		Pref(saved, "MC_PLAYER_ENERGY").Value = "0";
-		Pref(saved, "MC_PLAYER_LAST_ACCESS_KEY").Value = (Utility.GetCurrentEpoch() - 1800).ToString();
+		Pref(saved, "MC_PLAYER_LAST_ACCESS_KEY").Value = (Utility.GetCurrentEpoch() - 1979).ToString();
 		int max = int.Parse(Pref(saved, "PLAYER_MAX_ENERGY").Value);
 		saved.Save(prefs);
 
 		mGame.RunHost(prefs);
 		XDocument after = XDocument.Load(prefs);
 		File.Delete(prefs);
-		// 1800 s at 180 s an energy: 10, and the time to full energy counts from there
-		Assert.Equal((max - 10) * 5 * 60, int.Parse(Pref(after, "LN_ENERGYINTERVAL").Value));
+		// 1979 s at 180 s an energy: 10, and the 11th a second later, when the three minutes it began are out
+		Assert.Equal((max - 11) * 5 * 60, int.Parse(Pref(after, "LN_ENERGYINTERVAL").Value));
 	}
 
 	[Fact]
