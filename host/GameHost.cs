@@ -2,6 +2,7 @@
 // scene held the objects that the scripts look up; here GameHost makes those objects when a level
 // loads (with the inspector fields their scripts read) and runs the frame loop.
 using System;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -11,21 +12,29 @@ public static class GameHost
 	/// the new time's ten ids on (OldNewRoomCheck keeps each pair in step by its place in the list).</summary>
 	public const int ROOM_COUNT = 7;
 
-	/// <summary>Starts the game as the Loader scene would: its MainRoomLoader loads the main room.</summary>
+	/// <summary>Starts the game in its first scene, PromoScene: the promo window's Play goes on to the
+	/// splash screen, then the Loader, whose MainRoomLoader loads the main room.</summary>
 	public static void Start()
 	{
 		EngineLoop.LevelBuilder = BuildLevel;
-		Application.LoadLevel("Loader");
+		Application.LoadLevel("PromoScene");
 		EngineLoop.Frame();
 	}
+
+	/// <summary>Set by a line typed on the console, which stands in for a touch on the promo window's Play.</summary>
+	static volatile bool sPlay;
 
 	public static int Main(string[] args)
 	{
 		Console.CancelKeyPress += (sender, e) => { e.Cancel = true; Application.Quit(); };
+		new Thread(() => { while (Console.ReadLine() != null) sPlay = true; }) { IsBackground = true }.Start();
 		Start();
 		while (!EngineLoop.QuitRequested)
 		{
 			EngineLoop.Frame();
+			BannerWindow window = sPlay ? UnityEngine.Object.FindObjectOfType<BannerWindow>() : null;
+			sPlay = false;
+			if (window) window.playButton.Press();
 			Thread.Sleep((int)(Time.FrameStep * 1000));
 		}
 		return 0;
@@ -43,14 +52,15 @@ public static class GameHost
 				ads.CommonCommerce = new GameObject("CommonCommerce");
 				ads.CommonCommerce.transform.parent = ads.transform;
 				Make<ServerCommerce>("ServerCommerce");
-				Make<SystemButtonController>("SystemButtonController");
 				break;
 			case "PromoScene":
 				BuildPromoScene();
 				break;
 			case "Splash_Screen":
-				// The splash scene holds no script of the project: the engine shows it and goes on.
-				Application.LoadLevel("Loader");
+				// Its sprite shows after 3 s, and the Loader loads a second later.
+				LoadNextLvl next = Make<LoadNextLvl>("LoadNextLvl");
+				next.sprite = new GameObject("SplashSprite");
+				next.sprite.SetActive(false);
 				break;
 			case "MainRoom":
 			case "MainRoomHD":
@@ -82,9 +92,9 @@ public static class GameHost
 		{ "SorceressRoom", "r8" }, { "SorceressRoomHD", "r8" }, { "Cript", "r9" }, { "CriptHD", "r9" }, { "NorthPole", "r19" }, { "NorthPoleHD", "r19" },
 	};
 
-	/// <summary>A search room, as its LevelController lists it: the cameras, the search objects (one group of
-	/// every object in text/ObjectData/search_objects), the list of targets, the timer, the tools panel and the
-	/// quit button.</summary>
+	/// <summary>A search room, as its LevelController lists it: the cameras, the search objects (the tutorial's
+	/// group and one group of every object in text/ObjectData/search_objects), the list of targets, the timer,
+	/// the tools panel and the quit button.</summary>
 	static void BuildSearchRoom(string roomId)
 	{
 		LevelController level = Make<LevelController>("LevelController");
@@ -101,19 +111,16 @@ public static class GameHost
 		level.searchRoomInfo = Make<SearchRoomInfo>("SearchRoomInfo");
 		level.searchRoomInfo.id = roomId;
 		level.hierarchy = new GameObject("Hierarchy");
-		SearchGroup group = Make<SearchGroup>("Group1");
-		group.transform.parent = level.hierarchy.transform;
 		R.LoadResources();
-		foreach (SearchObjectInfo info in R.SearchObjectInfoList)
-		{
-			SearchObject so = Make<SearchObject>(info.ObjectId);
-			so.id = info.ObjectId;
-			so.gameObject.AddComponent<SpriteBase>();
-			so.transform.parent = group.transform;
-		}
+		string[] ids = R.SearchObjectInfoList.Select(info => info.ObjectId).ToArray();
+		// The tutorial's group (activated only by SearchController.StartTutorial): the bear lrg1000007 (list id
+		// 00003047) and lrg1000004, which its taps and magnifier find by name, and two more to find after them.
+		SearchGroup tutorial = MakeSearchGroup("Group0", level.hierarchy, new[] { "lrg1000007", "lrg1000004", "key", "cup" },
+			new[] { "00003047", "00003044", "key", "cup" });
+		tutorial.gameObject.SetActive(false);
 		SearchController search = Make<SearchController>("SearchController");
 		search.gameObject.AddComponent<SearchTimerCompletedHandler>();
-		search.searchGroups = new[] { group };
+		search.searchGroups = new[] { tutorial, MakeSearchGroup("Group1", level.hierarchy, ids, ids) };
 		level.searchList = Make<SpriteBase>("SearchList").gameObject.AddComponent<SearchList>();
 		level.searchList.gameObject.AddComponent<StrikeLineCompletedHandler>();
 		level.searchList.gameObject.AddComponent<FlyParticlesCompletedHandler>();
@@ -129,6 +136,21 @@ public static class GameHost
 		MakeTool<MarmotToolObject>("T0004", level.toolsPanel);
 		MakeTool<SecretServantToolObject>("T0005", level.toolsPanel);
 		BuildStoreInventory(Make<UIButton>("StoreButton"), Make<UIButton>("InventoryButton"));
+	}
+
+	/// <summary>A group of search objects with their names in the level and their ids in search_objects.</summary>
+	static SearchGroup MakeSearchGroup(string name, GameObject hierarchy, string[] names, string[] ids)
+	{
+		SearchGroup group = Make<SearchGroup>(name);
+		group.transform.parent = hierarchy.transform;
+		for (int i = 0; i < ids.Length; i++)
+		{
+			SearchObject so = Make<SearchObject>(names[i]);
+			so.id = ids[i];
+			so.gameObject.AddComponent<SpriteBase>();
+			so.transform.parent = group.transform;
+		}
+		return group;
 	}
 
 	/// <summary>A tool of the tools panel: its button, the count it shows and the handler that updates the count.</summary>
@@ -193,6 +215,7 @@ public static class GameHost
 		MonsterGenerator monsters = Make<MonsterGenerator>("MonsterGenerator");
 		monsters.linePrefabs = new[] { (GameObject)Resources.Load("Lines/Line1", typeof(GameObject)) };
 		monsters.IndexMonster = new[] { 50, 50 };
+		Make<TutorialMonsterGenerator>("TutorialMonsterGenerator").linePrefabs = monsters.linePrefabs;
 		Make<CriptEnter>("CriptEnter");
 		Make<PortalRoomController>("PortalRoomController");
 		BuildMapRooms();
@@ -266,10 +289,12 @@ public static class GameHost
 		return panels;
 	}
 
-	/// <summary>The promo scene of the Android build: the promo banners' window over their download.</summary>
+	/// <summary>The first scene of the Android build: the promo banners' window over their download, and the
+	/// back key's controller (kept across levels).</summary>
 	static void BuildPromoScene()
 	{
 		Make<Camera>("Main Camera").tag = "MainCamera";
+		Make<SystemButtonController>("SystemButtonController");
 		Make<PromoBannerController>("PromoBannerController");
 		Make<Downloader>("Downloader");
 		BannerWindow window = Make<BannerWindow>("BannerWindow");

@@ -18,6 +18,8 @@ public sealed class GameFixture : IDisposable
 	public readonly GameServer Server;
 	public readonly string ServerUrl;
 	public readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".xml");
+	/// <summary>The number of exceptions that the first start raised.</summary>
+	public readonly int StartExceptions;
 
 	public GameFixture()
 	{
@@ -31,7 +33,11 @@ public sealed class GameFixture : IDisposable
 		Server.Start();
 		PlayerPrefs.Reload();
 		GameHost.Start();
+		// the player's touch on Play in the first scene's promo window
+		EngineLoop.RunFrames(1);
+		UnityEngine.Object.FindObjectOfType<BannerWindow>().playButton.Press();
 		Assert.True(EngineLoop.RunUntil(() => GS.userInitialized && !LoadingScreenController.LoadingScreenExist(), 600));
+		StartExceptions = EngineLoop.Exceptions.Count;
 	}
 
 	/// <summary>Ends the tutorial as a player does, with its window's skip button (once; later calls do nothing).</summary>
@@ -45,16 +51,19 @@ public sealed class GameFixture : IDisposable
 	}
 
 	/// <summary>
-	/// Starts the host as a program of its own on the given saved game, lets its main room run a few seconds
-	/// and stops it as Ctrl+C does; returns what it printed after the main room loaded.
+	/// Starts the host as a program of its own on the given saved game, touches Play in its promo window (a typed
+	/// line), lets its main room run a few seconds and stops it as Ctrl+C does; returns what it printed after the
+	/// main room loaded.
 	/// </summary>
 	public string RunHost(string prefsFile)
 	{
-		var start = new ProcessStartInfo("dotnet", "Host.dll") { RedirectStandardOutput = true, UseShellExecute = false };
+		var start = new ProcessStartInfo("dotnet", "Host.dll") { RedirectStandardOutput = true, RedirectStandardInput = true, UseShellExecute = false };
 		start.Environment["PLAYER_PREFS_FILE"] = prefsFile;
 		start.Environment["GAME_SERVER_URL"] = ServerUrl;
 		using (Process host = Process.Start(start))
 		{
+			// a typed line: the touch on the promo window's Play
+			host.StandardInput.WriteLine();
 			string line;
 			while ((line = host.StandardOutput.ReadLine()) != null && !line.StartsWith("Level loaded: MainRoom")) { }
 			Thread.Sleep(6000);

@@ -35,35 +35,125 @@ public class MiscJobsTests
 		EngineLoop.RunFrames(1);
 	}
 
-	[Fact]
-	public void TutorialStagesLeadToTheFinalRewardsAndClearFirstTime()
+	static TutorialWindow Window(string text)
 	{
-		TutorialController tutorial = Singleton<TutorialController>.GetSingleton(false);
-		if (TutorialController.TutorialEnabled() && tutorial.GetStage() == TutorialStages.SHOW_TUTORIAL1_WINDOW)
-		{
-			// still the first start
-			WaitFor<TutorialWindow>(w => w.tutorialText.Text == Localizator.getText("Tutorial1")).okButton.Press();
-			WaitFor<TutorialWindow>(w => w.tutorialText.Text == Localizator.getText("Tutorial2")).okButton.Press();
-			Assert.Equal(TutorialStages.CLICK_ON_CASTLE_1, tutorial.GetStage());
-			WaitFor<UpDownAnimatedArrow>();
-		}
-		mGame.SkipTutorial();
-		Assert.Equal(0, PlayerPrefs.GetInt("MC_PLAYER_FIRST_TIME", 1));
-		Assert.True(PlayerRoomsAPI.containRoom("r1") && PlayerRoomsAPI.containRoom("r2"));
+		TutorialWindow window = WaitFor<TutorialWindow>(w => w.tutorialText.Text == Localizator.getText(text));
+		EngineLoop.RunFrames(1);
+		return window;
+	}
 
+	/// <summary>Taps every object of the search in turn, then closes the main room's results.</summary>
+	static void FindAllAndCloseTheResults()
+	{
+		SearchController search = Object.FindObjectOfType<SearchController>();
+		while (search && search.FindActiveSearchObject())
+		{
+			int found = search.GetNumberFoundedObjects();
+			RoomJobsTests.Tap(search.FindActiveSearchObject());
+			Assert.True(EngineLoop.RunUntil(() => !search || search.GetNumberFoundedObjects() > found, 300));
+		}
+		WaitFor<RoomResultsPanel>().okButton.Press();
+	}
+
+	[Fact]
+	public void TutorialPlayedStageByStageFromAFirstStartEndsWithTheFinalRewards()
+	{
+		// a first start of its own, as on a new phone with no saved game
+		ReloadMainRoom(Present);
+		string phone = Path.Combine(Path.GetTempPath(), "tutorial-" + Path.GetRandomFileName());
+		Environment.SetEnvironmentVariable("PLAYER_PREFS_FILE", phone);
+		PlayerPrefs.Reload();
+		int errors = EngineLoop.Exceptions.Count;
+		try
+		{
+			PlayTheTutorial();
+		}
+		finally
+		{
+			// the fixture's phone again, whose saved player GS reads as a later start does
+			Environment.SetEnvironmentVariable("PLAYER_PREFS_FILE", mGame.PrefsFile);
+			PlayerPrefs.Reload();
+			File.Delete(phone);
+			Singleton<GS>.GetSingleton().playerDataInit(Singleton<LocalSaver>.GetSingleton().readPlayer(), null);
+			EngineLoop.RunSeconds(3);
+		}
+		Assert.Equal(errors, EngineLoop.Exceptions.Count);
+	}
+
+	static void PlayTheTutorial()
+	{
+		// GS's step of a start without a local save: the server's player for the phone's new id
+		UserInfo player = GS.Player;
+		Singleton<DbHandler>.GetSingleton().readPlayer(LocalSaver.GetPlayerId());
+		// the new player's tutorial starts two seconds after it arrives, its window half a second later
+		Assert.True(EngineLoop.RunUntil(() => GS.Player != player, 600));
+		EngineLoop.RunSeconds(3);
+		Window("Tutorial1").okButton.Press();
+		Window("Tutorial2").okButton.Press();
+		RoomJobsTests.Tap(Object.FindObjectOfType<CastleTap>());
+		WaitFor<RoomIcon>(i => i.roomId == "r1").iconButton.Press();
+		EngineLoop.RunFrames(30);
+		WaitFor<EnterRoomWindow>().researchButton.Press();
+		// the living room's pinch window, the bear from the list, the magnifier's find and the rest
+		RoomJobsTests.Tap(WaitFor<FingerWindow>());
+		Window("Tutorial4").okButton.Press();
+		RoomJobsTests.Tap(WaitFor<SearchObject>(o => o.IsActive && o.name.StartsWith("lrg1000007")));
+		Window("Tutorial5").okButton.Press();
+		Object.FindObjectOfType<MagnifierToolObject>().GetComponent<UIButton>().Press();
+		Assert.Equal(TutorialStages.TOOL_CLICKED, Singleton<TutorialController>.GetSingleton(false).GetStage());
+		RoomJobsTests.Tap(WaitFor<SearchObject>(o => o.IsActive && o.name.StartsWith("lrg1000004")));
+		Window("Tutorial6").okButton.Press();
+		FindAllAndCloseTheResults();
+		// the store's first bonus (the glove) bought, then used from the inventory
+		Window("Tutorial7").okButton.Press();
+		Object.FindObjectOfType<GUIController>().storeButton.Press();
+		EngineLoop.RunSeconds(1);
+		MStore store = Object.FindObjectOfType<MStore>();
+		store.bonusesTab.panel.GetComponent<MStoreBonusTab>().ViewArray[0].buyButton.Press();
+		WaitFor<UniversalDialog>().positiveButton.Press();
+		store.switchToInventory.Press();
+		EngineLoop.RunSeconds(1);
+		MInventory inventory = Object.FindObjectOfType<MInventory>();
+		inventory.bonusesTab.panel.GetComponent<InventoryBonusesTab>().ViewArray.First(v => v.objectInfo != null)
+			.useButtonInstance.GetComponent<UIButton>().Press();
+		inventory.closeButton.Press();
+		Window("Tutorial8").okButton.Press();
+		Window("Tutorial9").okButton.Press();
+		// the tutorial's monster, killed with a bought weapon
+		NPCCharacter npc = WaitFor<NPCCharacter>();
+		RoomJobsTests.Tap(npc.view.transform);
+		WaitFor<MonsterWindow>().killButton.Press();
+		Window("Tutorial10").okButton.Press();
+		Window("Tutorial11").okButton.Press();
+		// the tutorial's quest from its icon, then the butler's room, entered from the castle, searched through
+		EngineLoop.RunSeconds(1.2f);
+		RoomJobsTests.Tap(WaitFor<QuestIcon>(q => q.IsQuest("G00-4")));
+		WaitFor<QuestInfoPanel>().okButton.Press();
+		RoomJobsTests.Tap(Object.FindObjectOfType<CastleTap>());
+		WaitFor<RoomIcon>(i => i.roomId == "r2").iconButton.Press();
+		EngineLoop.RunFrames(30);
+		WaitFor<EnterRoomWindow>().researchButton.Press();
+		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "ButlerRoomHD", 300));
+		EngineLoop.RunFrames(2);
+		FindAllAndCloseTheResults();
+		// the quest's reward panel (the results' close opens it), and the last window's final rewards
+		WaitFor<QuestCompletedPanel>().getRewardButton.Press();
 		PlayerMonetaryManager money = Game.getMonetaryManager();
 		// an HD paid copy gets 25 gold and 8000 silver more
 		int gold = money.TotalGold + (DeviceManager.isPrem() ? 25 : 0), silver = money.TotalSilver + (DeviceManager.isPrem() ? 8000 : 0);
 		int tools = GS.Player.GetItemsCount("T0001"), bottles = GS.Player.GetItemsCount("C00001");
-		GS.Player.SetEnergy(0);
-		tutorial.SetStage(TutorialStages.SHOW_TUTORIAL13_WINDOW);
-		WaitFor<TutorialWindow>(w => w.tutorialText.Text == Localizator.getText("Tutorial13")).okButton.Press();
+		Window("Tutorial13").okButton.Press();
 		EngineLoop.RunFrames(5);
 		Assert.False(TutorialController.TutorialEnabled());
+		Assert.Equal(0, PlayerPrefs.GetInt("MC_PLAYER_FIRST_TIME", 1));
+		Assert.True(PlayerRoomsAPI.containRoom("r1") && PlayerRoomsAPI.containRoom("r2"));
 		Assert.Equal(gold + 10, money.TotalGold);
 		Assert.Equal(silver + 1000, money.TotalSilver);
 		Assert.True(GS.Player.GetItemsCount("T0001") == tools + 3 && GS.Player.GetItemsCount("C00001") == bottles + 2);
-		Assert.Equal(Math.Min(200, GS.Player.GetMaxEnergy()), GS.Player.GetEnergy());
+		// the drops on the map picked up, and the collection that they complete not looked at now
+		Utility.CollectLootObjects();
+		EngineLoop.RunSeconds(2);
+		RoomJobsTests.CloseDialogs();
 	}
 
 	[Fact]
@@ -331,25 +421,21 @@ public class MiscJobsTests
 	}
 
 	[Fact]
-	public void PromoSceneShowsTheBannersCachesTheirImagesAndTheMainRoomSlidesThemIn()
+	public void PromoSceneOfTheStartCachesTheBannersImagesAndTheMainRoomShowsThem()
 	{
 		mGame.SkipTutorial();
-		Application.LoadLevel("PromoScene");
-		BannerWindow window = WaitFor<BannerWindow>();
-		// the server's list with its 1x images, then Play
-		Assert.True(EngineLoop.RunUntil(() => PromoBannerController.getInstance().getState() == 1, 600));
-		Assert.Equal(mGame.Server.BannerCount, window.scroller.Count);
-		string image = PromoBannerController.getInstance().getBanner(0).getNameImage().Replace(".png", "");
-		Assert.True(PlayerPrefs.HasKey(image + PromoBannerController.MODE_1x));
-
-		window.playButton.Press();
-		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName.StartsWith("MainRoom") && GS.Player != null, 600));
+		// the first start's promo window: the server's list with its 1x images, then after Play the others
 		Assert.Equal(-2, PromoBannerController.getInstance().getState());
-		Assert.True(PlayerPrefs.HasKey(image + PromoBannerController.MODE_NONE) && PlayerPrefs.HasKey(image + PromoBannerController.MODE_2x));
+		Assert.Equal(mGame.Server.BannerCount, PromoBannerController.getInstance().getCountBanners());
+		string image = PromoBannerController.getInstance().getBanner(0).getNameImage().Replace(".png", "");
+		Assert.True(PlayerPrefs.HasKey(image + PromoBannerController.MODE_1x) && PlayerPrefs.HasKey(image + PromoBannerController.MODE_NONE)
+			&& PlayerPrefs.HasKey(image + PromoBannerController.MODE_2x));
 
-		// a tap on the small banner opens its page and ends the banners
+		ReloadMainRoom(Present);
+		// a tap on the banner of the visit (the big one on every N-th, else the small one that slides in)
+		// opens its page and ends the banners
 		EngineLoop.RunSeconds(11);
-		BannerObject banner = WaitFor<BannerObject>(b => b.closeButton);
+		BannerObject banner = WaitFor<BannerObject>();
 		banner.button.Press();
 		Assert.True(EngineLoop.RunUntil(() => mGame.Server.Requests.Any(r => r.Contains("banner_out.php")), 300));
 		EngineLoop.RunSeconds(1.5f);

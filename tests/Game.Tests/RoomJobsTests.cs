@@ -20,7 +20,7 @@ public class RoomJobsTests
 	static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
 	/// <summary>A tap on an object that has a TapReceiver: the camera's ray hits it.</summary>
-	static void Tap(Component c)
+	internal static void Tap(Component c)
 	{
 		Physics.nextHit = c.transform;
 		c.GetComponent<TapReceiver>().Click(Vector2.zero);
@@ -28,7 +28,7 @@ public class RoomJobsTests
 	}
 
 	/// <summary>Answers "no" to a dialog the game opened by itself (such as the review's "rate it").</summary>
-	static void CloseDialogs()
+	internal static void CloseDialogs()
 	{
 		while (Find<UniversalDialog>())
 		{

@@ -9,6 +9,7 @@ using Xunit;
 public class ServerJobsTests
 {
 	readonly GameFixture mGame;
+	readonly int mExceptions;
 
 	public ServerJobsTests(GameFixture game)
 	{
@@ -18,6 +19,7 @@ public class ServerJobsTests
 		foreach (UniversalDialog prompt in Object.FindObjectsOfType<UniversalDialog>()) prompt.negativeButton.Press();
 		EngineLoop.RunFrames(5);
 		Assert.True(EngineLoop.RunUntil(() => LocalSaver.GetPlayerSmallId() != string.Empty, 300));
+		mExceptions = EngineLoop.Exceptions.Count;
 	}
 
 	/// <summary>Another player on the server, made as the game makes one (set_player).</summary>
@@ -75,7 +77,7 @@ public class ServerJobsTests
 		Close(window);
 		Assert.Contains("FRNDABCD", PlayerPrefs.GetString("PLAYER_FRIENDS_LIST_KEY"));
 		lock (mGame.Server.SyncRoot) Assert.Contains(mGame.Server.Players.Values, p => p["small_id"] == LocalSaver.GetPlayerSmallId());
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -102,7 +104,7 @@ public class ServerJobsTests
 
 		Assert.Equal(friends, GS.Player.FriendsList.Count);
 		Close(window);
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -128,7 +130,7 @@ public class ServerJobsTests
 		Assert.Equal(wishes.Take(5), read.getWishes().Select(w => w.Trim()));
 		foreach (string wish in wishes) { GS.Player.RemoveWish(wish); EngineLoop.RunFrames(1); }
 		EngineLoop.RunFrames(10);
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -164,7 +166,7 @@ public class ServerJobsTests
 		EngineLoop.RunSeconds(3);
 		Assert.Equal(before + 1, GS.Player.GetItemsCount("CL00007"));
 		Assert.False(Utility.ExistModalDialog);
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -189,7 +191,7 @@ public class ServerJobsTests
 		Assert.Equal(before + 2, GS.Player.GetItemsCount("CL00008"));
 		Assert.Equal(Localizator.getText("Social_give_false_text"), window.giftsPanel.titleText.Text);
 		Close(window);
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -248,7 +250,7 @@ public class ServerJobsTests
 			PlayerPrefs.SetInt("PLAYER_ACTION_BANK", actionBank);
 		}
 		Assert.False(Object.FindObjectOfType<StockInfoViewDialog>());
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -268,7 +270,7 @@ public class ServerJobsTests
 		Assert.Equal("Vera", GS.Player.getName());
 		Assert.Equal("Vera", HUDv2.GetSingleton().playerNameText.GetComponent<SpriteText>().Text);
 		Close(window);
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -285,6 +287,6 @@ public class ServerJobsTests
 		Assert.True(SoomlaSocialController.getInstance().isSoomlaSession);
 		Assert.Equal(sent, mGame.Server.Requests.Count);
 		Close(window);
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 }

@@ -19,7 +19,7 @@ public class StartTests
 		Assert.True(mGame.Server.Players.ContainsKey(LocalSaver.GetPlayerId()));
 		Assert.Equal(1, PlayerPrefs.GetInt("MC_LOCAL_SAVE_EXIST", 0));
 		Assert.Contains("MC_PLAYER_ROOMS_INFO", File.ReadAllText(mGame.PrefsFile));
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(0, mGame.StartExceptions);
 	}
 
 	[Fact]
