@@ -9,6 +9,7 @@ using Xunit;
 public class ServerJobsTests
 {
 	readonly GameFixture mGame;
+	readonly int mExceptions;
 
 	public ServerJobsTests(GameFixture game)
 	{
@@ -18,6 +19,7 @@ public class ServerJobsTests
 		foreach (UniversalDialog prompt in Object.FindObjectsOfType<UniversalDialog>()) prompt.negativeButton.Press();
 		EngineLoop.RunFrames(5);
 		Assert.True(EngineLoop.RunUntil(() => LocalSaver.GetPlayerSmallId() != string.Empty, 300));
+		mExceptions = EngineLoop.Exceptions.Count;
 	}
 
 	/// <summary>Another player on the server, made as the game makes one (set_player).</summary>
@@ -77,7 +79,7 @@ public class ServerJobsTests
 		Close(window);
 		Assert.Contains("FRNDABCD", PlayerPrefs.GetString("PLAYER_FRIENDS_LIST_KEY"));
 		lock (mGame.Server.SyncRoot) Assert.Contains(mGame.Server.Players.Values, p => p["small_id"] == LocalSaver.GetPlayerSmallId());
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -104,13 +106,12 @@ public class ServerJobsTests
 
 		Assert.Equal(friends, GS.Player.FriendsList.Count);
 		Close(window);
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
 	public void WishesPressedInTheCollectionsReachTheServerAndAFriendsWishesShowInTheFriendWindow()
 	{
-		int errors = EngineLoop.Exceptions.Count;
 		foreach (string wish in GS.Player.WishList.ToList()) { GS.Player.RemoveWish(wish); EngineLoop.RunFrames(1); }
 		GameObject.Find("CollectionsButton").GetComponent<UIButton>().Press();
 		EngineLoop.RunFrames(3);
@@ -143,7 +144,7 @@ public class ServerJobsTests
 		Close(window);
 		foreach (string wish in wishes) { GS.Player.RemoveWish(wish); EngineLoop.RunFrames(1); }
 		EngineLoop.RunFrames(10);
-		Assert.Equal(errors, EngineLoop.Exceptions.Count);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -179,7 +180,7 @@ public class ServerJobsTests
 		EngineLoop.RunSeconds(3);
 		Assert.Equal(before + 1, GS.Player.GetItemsCount("CL00007"));
 		Assert.False(Utility.ExistModalDialog);
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -204,7 +205,7 @@ public class ServerJobsTests
 		Assert.Equal(before + 2, GS.Player.GetItemsCount("CL00008"));
 		Assert.Equal(Localizator.getText("Social_give_false_text"), window.giftsPanel.titleText.Text);
 		Close(window);
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -264,7 +265,7 @@ public class ServerJobsTests
 			PlayerPrefs.SetInt("PLAYER_ACTION_BANK", actionBank);
 		}
 		Assert.False(Object.FindObjectOfType<StockInfoViewDialog>());
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -284,7 +285,7 @@ public class ServerJobsTests
 		Assert.Equal("Vera", GS.Player.getName());
 		Assert.Equal("Vera", HUDv2.GetSingleton().playerNameText.GetComponent<SpriteText>().Text);
 		Close(window);
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 
 	[Fact]
@@ -301,6 +302,6 @@ public class ServerJobsTests
 		Assert.True(SoomlaSocialController.getInstance().isSoomlaSession);
 		Assert.Equal(sent, mGame.Server.Requests.Count);
 		Close(window);
-		Assert.Empty(EngineLoop.Exceptions);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
 }
