@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 using static Framework.PlayerQuests;
 
 /// <summary>Jobs 16-18: daily bonus, roulettes, monsters, progress chest, crypt, portal and snowball rooms.</summary>
@@ -14,8 +15,6 @@ public class BonusMonsterJobsTests
 	public BonusMonsterJobsTests(GameFixture game) { mGame = game; mExceptions = EngineLoop.Exceptions.Count; }
 
 	static PlayerMonetaryManager Money { get { return Game.getMonetaryManager(); } }
-
-	static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
 	static readonly string[] Mine = { "Roulette", "DailyBonus", "InfoLot", "Monster", "NPC", "Chest", "Cript", "Portal", "Snow", "StuffView" };
 
@@ -51,9 +50,7 @@ public class BonusMonsterJobsTests
 	/// <summary>A tap on the object (its name is what the tap hits), and the frames its window needs.</summary>
 	static void Tap(Component target)
 	{
-		Physics.nextHit = target.transform;
-		target.GetComponent<TapReceiver>().Click(Vector2.zero);
-		Physics.nextHit = null;
+		Play.Tap(target);
 		EngineLoop.RunSeconds(1);
 	}
 

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// The castle on the map: a tap on it opens the main window with the list of the rooms, whose icons
@@ -16,8 +17,6 @@ public class CastleJobsTests
 		mGame = game;
 		mGame.SkipTutorial();
 	}
-
-	static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
 	/// <summary>A tap on the castle; the camera's ray hits the given object.</summary>
 	static void TapCastle(Transform hit)

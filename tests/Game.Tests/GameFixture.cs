@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -78,6 +79,28 @@ public sealed class GameFixture : IDisposable
 	{
 		Server.Stop();
 		File.Delete(PrefsFile);
+	}
+}
+
+/// <summary>What a player does in every test class: find an object, wait for one, tap one.</summary>
+public static class Play
+{
+	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+	/// <summary>Runs frames until an object of the type (that matches) is there; fails after 600.</summary>
+	public static T WaitFor<T>(Func<T, bool> match = null) where T : UnityEngine.Object
+	{
+		T found = null;
+		Assert.True(EngineLoop.RunUntil(() => (found = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(t => match == null || match(t))) != null, 600));
+		return found;
+	}
+
+	/// <summary>A tap on an object that has a TapReceiver: the camera's ray hits it.</summary>
+	public static void Tap(Component c)
+	{
+		Physics.nextHit = c.transform;
+		c.GetComponent<TapReceiver>().Click(Vector2.zero);
+		Physics.nextHit = null;
 	}
 }
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 using Object = UnityEngine.Object;
 
 [Collection("Game")]
@@ -11,13 +12,6 @@ public class MiscJobsTests
 	readonly GameFixture mGame;
 
 	public MiscJobsTests(GameFixture game) { mGame = game; }
-
-	static T WaitFor<T>(Func<T, bool> match = null) where T : UnityEngine.Object
-	{
-		T found = null;
-		Assert.True(EngineLoop.RunUntil(() => (found = Object.FindObjectsOfType<T>().FirstOrDefault(t => match == null || match(t))) != null, 600));
-		return found;
-	}
 
 	static string Present { get { return DeviceManager.isScreenHD() ? "MainRoomHD" : "MainRoom"; } }
 
@@ -49,7 +43,7 @@ public class MiscJobsTests
 		while (search && search.FindActiveSearchObject())
 		{
 			int found = search.GetNumberFoundedObjects();
-			RoomJobsTests.Tap(search.FindActiveSearchObject());
+			Tap(search.FindActiveSearchObject());
 			Assert.True(EngineLoop.RunUntil(() => !search || search.GetNumberFoundedObjects() > found, 300));
 		}
 		WaitFor<RoomResultsPanel>().okButton.Press();
@@ -90,18 +84,18 @@ public class MiscJobsTests
 		EngineLoop.RunSeconds(3);
 		Window("Tutorial1").okButton.Press();
 		Window("Tutorial2").okButton.Press();
-		RoomJobsTests.Tap(Object.FindObjectOfType<CastleTap>());
+		Tap(Object.FindObjectOfType<CastleTap>());
 		WaitFor<RoomIcon>(i => i.roomId == "r1").iconButton.Press();
 		EngineLoop.RunFrames(30);
 		WaitFor<EnterRoomWindow>().researchButton.Press();
 		// the living room's pinch window, the bear from the list, the magnifier's find and the rest
-		RoomJobsTests.Tap(WaitFor<FingerWindow>());
+		Tap(WaitFor<FingerWindow>());
 		Window("Tutorial4").okButton.Press();
-		RoomJobsTests.Tap(WaitFor<SearchObject>(o => o.IsActive && o.name.StartsWith("lrg1000007")));
+		Tap(WaitFor<SearchObject>(o => o.IsActive && o.name.StartsWith("lrg1000007")));
 		Window("Tutorial5").okButton.Press();
 		Object.FindObjectOfType<MagnifierToolObject>().GetComponent<UIButton>().Press();
 		Assert.Equal(TutorialStages.TOOL_CLICKED, Singleton<TutorialController>.GetSingleton(false).GetStage());
-		RoomJobsTests.Tap(WaitFor<SearchObject>(o => o.IsActive && o.name.StartsWith("lrg1000004")));
+		Tap(WaitFor<SearchObject>(o => o.IsActive && o.name.StartsWith("lrg1000004")));
 		Window("Tutorial6").okButton.Press();
 		FindAllAndCloseTheResults();
 		// the store's first bonus (the glove) bought, then used from the inventory
@@ -121,15 +115,15 @@ public class MiscJobsTests
 		Window("Tutorial9").okButton.Press();
 		// the tutorial's monster, killed with a bought weapon
 		NPCCharacter npc = WaitFor<NPCCharacter>();
-		RoomJobsTests.Tap(npc.view.transform);
+		Tap(npc.view.transform);
 		WaitFor<MonsterWindow>().killButton.Press();
 		Window("Tutorial10").okButton.Press();
 		Window("Tutorial11").okButton.Press();
 		// the tutorial's quest from its icon, then the butler's room, entered from the castle, searched through
 		EngineLoop.RunSeconds(1.2f);
-		RoomJobsTests.Tap(WaitFor<QuestIcon>(q => q.IsQuest("G00-4")));
+		Tap(WaitFor<QuestIcon>(q => q.IsQuest("G00-4")));
 		WaitFor<QuestInfoPanel>().okButton.Press();
-		RoomJobsTests.Tap(Object.FindObjectOfType<CastleTap>());
+		Tap(Object.FindObjectOfType<CastleTap>());
 		WaitFor<RoomIcon>(i => i.roomId == "r2").iconButton.Press();
 		EngineLoop.RunFrames(30);
 		WaitFor<EnterRoomWindow>().researchButton.Press();

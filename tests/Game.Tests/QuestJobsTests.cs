@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 using static Framework.PlayerQuests;
 
 /// <summary>Jobs 10 and 11: quests, collections and chargers.</summary>
@@ -26,13 +27,6 @@ public class QuestJobsTests
 		for (int i = 0; i < 10 && !Object.FindObjectsOfType<QuestIcon>().Any(q => q.IsQuest(questId)); i++) quests.nextButton.Press();
 		EngineLoop.RunSeconds(1.2f);
 		return Object.FindObjectsOfType<QuestIcon>().First(i => i.IsQuest(questId));
-	}
-
-	static void Tap(Component target)
-	{
-		Physics.nextHit = target.transform;
-		target.GetComponent<TapReceiver>().Click(Vector2.zero);
-		Physics.nextHit = null;
 	}
 
 	/// <summary>Gives the quest afresh (as generation adds it) and starts it (as its icon does).</summary>

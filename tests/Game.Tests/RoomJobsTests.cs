@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// The rooms' jobs on the running game: unlock a room, enter it, the hidden-object search, the search
@@ -15,16 +16,6 @@ public class RoomJobsTests
 	{
 		mGame = game;
 		mGame.SkipTutorial();
-	}
-
-	static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
-
-	/// <summary>A tap on an object that has a TapReceiver: the camera's ray hits it.</summary>
-	internal static void Tap(Component c)
-	{
-		Physics.nextHit = c.transform;
-		c.GetComponent<TapReceiver>().Click(Vector2.zero);
-		Physics.nextHit = null;
 	}
 
 	/// <summary>Answers "no" to a dialog the game opened by itself (such as the review's "rate it").</summary>
