@@ -43,7 +43,7 @@ public class ActiveBonusesController : MonoBehaviour {
         {
             lastTime = -1;
         }
-        if (currentTime - lastTime >= 1f)
+        if (currentTime - lastTime >= 1f || currentTime < lastTime)
         {
             lastTime = currentTime;
             UpdateBonuses();
