@@ -29,6 +29,10 @@ public class BankViewv2 : MonoBehaviour
     private float coinRightOffset = 80f;
     private float forTextOffset = 15f;
     private float countRightOffset = 30f;
+
+    private bool mTextPositionsSaved;
+    private Vector3 mCountTextPosition;
+    private Vector3 mForTextPosition;
     
     private Vector3 LOCAL_POSITION_OF_STOCK_FOR_TEXT = new Vector3(-23, -113, -0.2f);
     private Vector3 LOCAL_POSITION_OF_STOCK_RED_FRAME = new Vector3(-346, -106, 0);
@@ -67,12 +71,23 @@ public class BankViewv2 : MonoBehaviour
     private static bool mFirstTransaction = true;
     
     /// <summary>
-    /// Clears the count, the icon, the stock frame and the buy handler. The price text and the text
-    /// positions are not restored here.
+    /// Clears the count, the icon, the stock frame and the buy handler. The price text is not restored
+    /// here; the count and "for" text positions go back to those seen at the first reset.
     /// </summary>
     private void ResetView()
     {
         countText.Text = string.Empty;
+        if (!mTextPositionsSaved)
+        {
+            mCountTextPosition = countText.transform.localPosition;
+            mForTextPosition = forText.transform.localPosition;
+            mTextPositionsSaved = true;
+        }
+        else
+        {
+            countText.transform.localPosition = mCountTextPosition;
+            forText.transform.localPosition = mForTextPosition;
+        }
         if (coinIcon)
         {
             Destroy(coinIcon);
