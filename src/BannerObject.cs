@@ -39,7 +39,7 @@ public class BannerObject : MonoBehaviour
         }
 
         /// <summary>
-        /// The UV rect has zero width.
+        /// The UV rect covers the whole texture.
         /// </summary>
         public void setBannerTexture(Texture2D _bannerTexture)
         {
@@ -48,7 +48,7 @@ public class BannerObject : MonoBehaviour
             material.mainTexture = bannerTexture;
             this.icon.SetMaterial(material);
             this.icon.SetTexture(bannerTexture);
-            this.icon.SetUVs(new Rect(0, 0, 0, 1));
+            this.icon.SetUVs(new Rect(0, 0, 1, 1));
         }
 
         public void onButton(IUIObject btn)
