@@ -49,7 +49,7 @@ public class BonusStockInfo : StockInfoBase
 	}
 	public override bool IsStockValid()
 	{
-		return DateTime.Now < GetTimeEndDate();
+		return DateTime.UtcNow < GetTimeEndDate();
 	}
 	
 	public override DateTime GetTimeEndDate()
@@ -60,7 +60,7 @@ public class BonusStockInfo : StockInfoBase
 	
 	public override TimeSpan GetElapsedTimeSpan()
 	{
-		TimeSpan timeLeft = GetTimeEndDate() - DateTime.Now;
+		TimeSpan timeLeft = GetTimeEndDate() - DateTime.UtcNow;
 		return timeLeft;
 	}
 	
