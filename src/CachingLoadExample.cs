@@ -20,8 +20,10 @@ public class CachingLoadExample : MonoBehaviour {
             dowloadBundle=true;
             yield return www;
 
-            if (www.error != null)
+            if (www.error != null) {
+                dowloadBundle=false;
                 throw new System.Exception("WWW download had an error:" + www.error);
+            }
             bundle = www.assetBundle;
             dowloadBundle=false;
         }
