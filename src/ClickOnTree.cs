@@ -28,7 +28,7 @@ public class ClickOnTree : MonoBehaviour {
         }
          // During the tutorial only Tree1 reacts, and opening it advances the tutorial to the
          // upgrade-button step.
-         if (TutorialController.TutorialEnabled() && Utility.MCObjName(position) == "Tree1")
+         if (TutorialController.TutorialEnabled() && Utility.MCObjName(position) == "Tree1" && gameObject.name == "Tree1")
         {
             string nameTree = "Tree1";
             
