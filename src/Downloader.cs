@@ -128,9 +128,12 @@ public class Downloader : MonoBehaviour
         else
         {
             Debug.LogError("!ERROR Download Image = " + url_image);
-            // The failed banner is removed from the controller's list by index, so later indexes
-            // no longer line up with listTexture.
-            PromoBannerController.getInstance().errorDownload(i);
+            // The failed banner is removed from the controller's list, where it stands lower by the
+            // slots already dropped before it, and its texture slot is cleared so it is dropped
+            // before the list is sent.
+            Destroy(listTexture[i]);
+            listTexture[i] = null;
+            PromoBannerController.getInstance().errorDownload(i - listTexture.GetRange(0, i).FindAll(t => t == null).Count);
         }
         countDownload--;
     }
@@ -232,6 +235,7 @@ public class Downloader : MonoBehaviour
         }
         else
         {
+            listTexture.RemoveAll(t => t == null);
             PromoBannerController.getInstance().setDonwloadComplete(listTexture);
         }
 
