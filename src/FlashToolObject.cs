@@ -61,8 +61,11 @@ public class FlashToolObject : BaseToolObject
 		{
 			if(GS.Player.ContainsInventoryItem(toolId))
 			{
-				// One item is spent before Execute; if bonus B00003 is active, Execute does
-				// nothing and the item is still spent.
+				// While bonus B00003 is active Execute does nothing, so no item is spent.
+				if(PlayerBonusAPI.hasActiveBonus("B00003"))
+				{
+					return;
+				}
 				GS.Player.ModifyInventoryItemCount(toolId, -1);
 				Execute();
 				Singleton<GS>.GetSingleton().SendStatisticInfo("use_item_tool_"+toolId);
