@@ -635,6 +635,7 @@ public class PlayerQuests
 				// Rewards are granted here directly, so these quests are both Completed and
 				// processed without going through setQuestRewarded.
 				info.getQuestData().processRewards();
+				info.setRewarded(true);
 				
 				Debug.Log("SetCompleteQuest");
 				QuestController.GetSingleton().setQuestActive(info);
