@@ -106,7 +106,7 @@ namespace Framework
 
 			// Items must live under Resources/Items/<id>. If the load fails, Instantiate gets
 			// null.
-			GameObject g = (GameObject)Resources.Load ("Items/" + itemId, typeof(GameObject));
+			GameObject g = (GameObject)Resources.Load ("Items/" + itemId.Trim (), typeof(GameObject));
 			GameObject 	go = (GameObject) UnityEngine.Object.Instantiate(g, new Vector3(0f,0f, -50f), Quaternion.identity);
 
 			// A Guid is appended so several spawned copies get distinct names.
