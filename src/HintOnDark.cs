@@ -10,13 +10,14 @@ public class HintOnDark : MonoBehaviour
 		HintObject hint = GS.resourceParser.getRandomHintObject();
 		// Cleared first, so an earlier hint does not stay when no hint is returned.
 		hintText.Text = string.Empty;
+		if(ownerGO) Destroy(ownerGO);
 		if(hint != null)
 		{
 			hintText.Text = hint.getText();
 			GameObject ownerPrefab = getRandomOwnerPrefab();
 			if(ownerPrefab)
 			{
-				GameObject ownerGO = (GameObject)Instantiate(ownerPrefab);
+				ownerGO = (GameObject)Instantiate(ownerPrefab);
 				ownerGO.transform.parent = this.transform;
 				ownerGO.transform.localPosition = localPositionOfImage;
 				// Multiplying by 1.0 leaves the prefab scale unchanged.
@@ -31,6 +32,7 @@ public class HintOnDark : MonoBehaviour
 	}
 	
 	public SpriteText hintText;
+	private GameObject ownerGO;
 	public Vector3 localPositionOfImage = new Vector3(0,0,-2.2f);
 
 	private Vector3 localPositionOfClock =new Vector3(0,-200,-2.2f);
