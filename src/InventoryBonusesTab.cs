@@ -71,9 +71,10 @@ public class InventoryBonusesTab : MonoBehaviour
 	{
 		if (GS.Player != null)
 		{
-			// The page index is clamped before loading, but the loop uses the page argument as
-			// passed.
+			// The page index is clamped before loading, and the loop uses the clamped index.
+			currentPage = page;
 			UpdateCurrentPageIndex();
+			page = currentPage;
 			ResetViews();
 
 			var items = GS.Player.BonusItems;
