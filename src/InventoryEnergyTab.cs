@@ -75,6 +75,7 @@ public class InventoryEnergyTab : MonoBehaviour
 		{
 			UpdateCurrentPageIndex();
 			ResetViews();
+			page = Math.Max(page, 0);
 			
 			var items = GS.Player.ConsumableItems;
 			var views = ViewArray;
