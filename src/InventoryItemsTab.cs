@@ -79,6 +79,7 @@ public class InventoryItemsTab : MonoBehaviour
 			// Clamps to the last page when items were removed; with zero items the index ends at
 			// 0.
 			UpdateCurrentPageIndex();
+			page = Mathf.Clamp(page, 0, Mathf.Max(NumberPages - 1, 0));
 			
 			ResetViews();
 			
