@@ -55,6 +55,7 @@ public class MStoreChestTab : MonoBehaviour
 		// nothing.
 		ResetAll ();
 		ClampIndex ();
+		page = Math.Max (page, 0);
 		
 		MStoreChestView[] views = this.ViewArray;
 		for (int i = page * ViewArray.Length; i < Math.Min ((page + 1) * ViewArray.Length, GetChestItemsCount ()); i++)
