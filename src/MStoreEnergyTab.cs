@@ -55,6 +55,7 @@ public class MStoreEnergyTab : MonoBehaviour
 	{
 		ResetAll ();
 		ClampIndex ();
+		page = Math.Max (page, 0);
 		
 		StoreEnergyView[] views = this.ViewArray;
 		// Page p fills slots from index 6p, stopping at the end of that page or the end of the
