@@ -56,6 +56,7 @@ public class MStoreToolTab : MonoBehaviour
 		if (GS.resourceParser != null && GS.resourceParser.ToolsItems != null) {
 			ResetAll ();
 			ClampIndex ();
+			page = Math.Max (page, 0);
 			
 			MStoreToolView[] views = ViewArray;
 			// Page 1 of 14 tools fills all six slots with items 6 to 11.
