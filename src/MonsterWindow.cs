@@ -141,6 +141,7 @@ public class MonsterWindow : MonoBehaviour
                 GS.Player.ModifyInventoryItemCount(weaponInfo.PrefabId, -1);
 
                 Utility.DisableModalDialog();
+                monsterWindowVisible = false;
                 DestroySelf();
 			});
 		}
@@ -151,7 +152,9 @@ public class MonsterWindow : MonoBehaviour
 			
 			killButton.SetValueChangedDelegate((IUIObject kb) => {
 
-                if (!TutorialController.TutorialEnabled())
+                if (!TutorialController.TutorialEnabled()
+                    && ((weaponInfo.GetMoneyType() == InventoryObjectInfo.ConsumableMoneyType.Money1 && Game.getMonetaryManager().TotalSilver >= weaponInfo.GetPrice())
+                        || (weaponInfo.GetMoneyType() == InventoryObjectInfo.ConsumableMoneyType.Money2 && Game.getMonetaryManager().TotalGold >= weaponInfo.GetPrice())))
                 {
                     SchekKillMobChest();
                     GS.GetSingleton().SendStatisticInfo("buy_item_kill_mob_" + objectInfo.getNameId().ToString().Substring(0, 5));
