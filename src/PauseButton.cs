@@ -36,8 +36,8 @@ public class PauseButton : Singleton<PauseButton>
     {
         if (TutorialController.TutorialEnabled())
             return;
-        // The second press unpauses by tapping the existing pause window, which must be set from
-        // the search-room branch.
+        // The second press unpauses by tapping the existing pause window, which is set when the
+        // window is shown.
         paused = !paused;
         if (paused)
         {
@@ -51,8 +51,8 @@ public class PauseButton : Singleton<PauseButton>
     
     IEnumerator ShowPauseWindow()
     {
-        // Short delay before the window opens. In the main room the instance is not kept in
-        // pauseWindow or on the stack.
+        // Short delay before the window opens. In the main room the instance is kept in
+        // pauseWindow but not on the stack.
         yield return new WaitForSeconds(0.2f);
 
         if (Utility.StringEqualsAny(Application.loadedLevelName, "MainRoom", "MainRoomHD", "MainRoomHD_OldGame", "MainRoom_OldGame"))
@@ -68,14 +68,17 @@ public class PauseButton : Singleton<PauseButton>
                     pauseWindowPrefab = Resources.Load("PauseWindowHD", typeof(GameObject)) as GameObject;
                 }
             }
-            Instantiate(pauseWindowPrefab, PAUSE_WINDOW_POSITION, Quaternion.identity);
+            pauseWindow = Instantiate(pauseWindowPrefab, PAUSE_WINDOW_POSITION, Quaternion.identity) as GameObject;
         }
         else
         {
             // Outside the main room, pausing only works when a search timer exists. Otherwise the
-            // flag stays on with no window shown.
+            // flag is cleared and no window is shown.
             if (!Singleton<SearchRoomTimer>.GetSingleton(false))
+            {
+                paused = false;
                 yield break;
+            }
             if (!pauseWindowPrefab)
             {
                 if (!DeviceManager.isScreenHD())
