@@ -36,6 +36,7 @@ public class PromoBannerController : MonoBehaviour
     private int time_hide_small;
 
     private int currentDestroyBanner;
+    private string currentDestroyBannerID;
 
     private float time;
     private bool checkHide;
@@ -405,6 +406,7 @@ public class PromoBannerController : MonoBehaviour
 
     public void setDestroyBanner(string bannerID)
     {
+        currentDestroyBannerID = bannerID;
         int i = 0;
         foreach (IBannerItem item in bannerList)
         {
@@ -434,8 +436,10 @@ public class PromoBannerController : MonoBehaviour
                 DestroySmallBanner();
             }
         }
-        // currentDestroyBanner stays unchanged when the id is not found.
-        bannerList.RemoveAt(currentDestroyBanner);
+        // Nothing is removed when the id is not found in the current list.
+        currentDestroyBanner = bannerList.FindIndex(item => item.getID() == currentDestroyBannerID);
+        if (currentDestroyBanner >= 0)
+            bannerList.RemoveAt(currentDestroyBanner);
         // Once no banners are left, the manager and the controller are destroyed after one second.
         StartCoroutine(cor_DeleteManager());
     }
