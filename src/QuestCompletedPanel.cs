@@ -145,8 +145,9 @@ public class QuestCompletedPanel : MonoBehaviour
 			}
 
 			ClosePanel();
-			// This coroutine runs on the component that ClosePanel just scheduled for destruction.
-			StartCoroutine( Singleton<QuestController>.GetSingleton().CheckPassedQuests( 0.0f ) );
+			// This coroutine runs on the quest controller, which outlives this panel.
+			QuestController questController = Singleton<QuestController>.GetSingleton();
+			questController.StartCoroutine( questController.CheckPassedQuests( 0.0f ) );
 		}
         // Saves on every press, including ignored repeat presses.
         LocalSaver.save();
