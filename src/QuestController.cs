@@ -212,7 +212,7 @@ public class QuestController : Singleton<QuestController>
 
 			// Removes the icon for currentQuestID, shifts the later icons one slot toward the
 			// front, then refills the last slot from the list.
-			if (mStartListIndex >= 0 && this.currentQuestID - this.mStartListIndex < NUMBER_ICONS)
+			if (mStartListIndex >= 0 && this.currentQuestID >= this.mStartListIndex && this.currentQuestID - this.mStartListIndex < NUMBER_ICONS)
 			{
 				this.DestroyIcon(this.currentQuestID - this.mStartListIndex);
 				// The bound uses Count after the quest was already removed from the list by the
@@ -223,6 +223,7 @@ public class QuestController : Singleton<QuestController>
 					{
 						m_VisibleIconsArray[i + 1].GetComponent<QuestIcon>().StartMove(iconsPositions[i + 1], iconsPositions[i], 0.3f, null);
 						m_VisibleIconsArray[i] = m_VisibleIconsArray[i + 1];
+						m_VisibleIconsArray[i + 1] = null;
 					}
 					else
 					{
@@ -255,9 +256,13 @@ public class QuestController : Singleton<QuestController>
 		{
 			this.VerifyCurrentIndex();
 		}		
-		// Runs even when the GUI is hidden. A start index of -1 or an empty slot makes the index
-		// lookup fail.
-		this.DestroyMarkInIcon(this.currentQuestID - this.mStartListIndex);
+		// Runs even when the GUI is hidden. A start index of -1 or an empty slot skips the mark
+		// removal.
+		int markIndex = this.currentQuestID - this.mStartListIndex;
+		if (this.mStartListIndex >= 0 && markIndex >= 0 && markIndex < NUMBER_ICONS && m_VisibleIconsArray[markIndex])
+		{
+			this.DestroyMarkInIcon(markIndex);
+		}
 	}
 	
 	public void LoadCurrentIndex()
