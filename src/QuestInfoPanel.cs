@@ -161,8 +161,8 @@ public class QuestInfoPanel : MonoBehaviour
 		Utility.DisableActiveDialogWithoutDark();
 		Destroy( gameObject );
 
-		// This coroutine runs on the component that was just scheduled for destruction.
-		StartCoroutine( Singleton<QuestController>.GetSingleton().CheckPassedQuests( 0.0f ) );
+		// Started on QuestController because this panel was just scheduled for destruction.
+		Singleton<QuestController>.GetSingleton().StartCoroutine( Singleton<QuestController>.GetSingleton().CheckPassedQuests( 0.0f ) );
 
 		if( darkTex )
 		{
