@@ -57,6 +57,12 @@ public class QuitRoomButton : MonoBehaviour
                     });
                     U.AddToStack(universalWindow);
                 }
+                else
+                {
+                    Utility.DisableModalDialog();
+                    Destroy(darkTex);
+                    clicked = false;
+                }
             }
             else
             {
