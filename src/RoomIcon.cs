@@ -161,7 +161,7 @@ public class RoomIcon : MonoBehaviour
 
         room.SetMaterial(roomIconMaterial);
         room.SetTexture(texture2D);
-        room.SetUVs(new Rect(0, 0, 0f, 1f));
+        room.SetUVs(new Rect(0, 0, 1f, 1f));
     }
 
     public void RegenerateRoomModeState()
