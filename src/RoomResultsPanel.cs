@@ -236,7 +236,7 @@ public class RoomResultsPanel : MonoBehaviour
             // modulo fails when the weapon list is empty.
             int r = GS.rndGen.Next() % GS.resourceParser.Weapons.Count;
             InventoryObjectInfo w = GS.resourceParser.Weapons[r];
-            if (w.weapProb <= UnityEngine.Random.value)
+            if (UnityEngine.Random.value < w.weapProb)
                 Singleton<EffectsController>.GetSingleton().EmitWeapon(w.PrefabId, Vector3.zero);
 
             PlayerQuestAPI.emitQuestObjects(new Vector3(transform.position.x, transform.position.y, transform.position.z - 3));
