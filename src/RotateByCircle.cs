@@ -13,10 +13,12 @@ public class RotateByCircle : MonoBehaviour
 	/// </summary>
 	public void Rotate(Vector3 center, float radius, float deltaRadius, float rotationSpeed, float rotationTime, System.Action actionWhenCompleted = null)
 	{
-		// A call made while it is rotating is ignored. currentAngle and currentTimer are never
-		// reset, so a second run keeps the old angle and time.
+		// A call made while it is rotating is ignored. currentAngle and currentTimer are
+		// reset, so each run starts at angle 0 with a fresh timer.
 		if(!rotated)
 		{
+			currentAngle = 0f;
+			currentTimer = 0f;
 			this.actionWhenCompleted = actionWhenCompleted;
 			this.center = center;
 			this.radius = radius;
