@@ -216,7 +216,7 @@ public class SearchRoomTimer : Singleton<SearchRoomTimer>
                     // one second.
                     if (System.Math.Abs(mRoundTime - mRoundNewTime) == 1)
                     {
-                        UpdateText(mRoundTime);
+                        UpdateText(mRoundNewTime);
                     }
 						
 					if (mProjectorEffectEnabled) {
