@@ -47,7 +47,7 @@ public class StockInfo : StockInfoBase
 	
 	public override bool IsStockValid()
 	{
-		return DateTime.Now < GetTimeEndDate();
+		return DateTime.UtcNow < GetTimeEndDate();
 	}
 	
 	public override DateTime GetTimeEndDate()
@@ -58,7 +58,7 @@ public class StockInfo : StockInfoBase
 	
 	public override TimeSpan GetElapsedTimeSpan()
 	{
-		TimeSpan timeLeft = GetTimeEndDate() - DateTime.Now;
+		TimeSpan timeLeft = GetTimeEndDate() - DateTime.UtcNow;
 		return timeLeft;
 	}
 	
