@@ -32,9 +32,7 @@ public class SystemButtonController : MonoBehaviour {
 	
 	void Update () {
 #if !UNITY_STANDALONE_WIN
-#if UNITY_ANDROID
 		if (Input.GetKey (KeyCode.Escape) && !show && !Utility.ExistActiveDialog) {
-#endif
 
 			if(Application.loadedLevelName=="PromoScene"){
 				Application.Quit();
@@ -48,9 +46,7 @@ public class SystemButtonController : MonoBehaviour {
 				return;
 			}
 			
-#if UNITY_ANDROID
 		}
-#endif
 #endif
 	}
 }
