@@ -16,6 +16,7 @@ public class TutorialMonsterGenerator : Singleton<TutorialMonsterGenerator>
     static System.Random rnd = new System.Random();
     private List<GameObject> monsterList = new List<GameObject>();
     bool generatorEnabled = true;
+    Coroutine generateRoutine;
 
     /// <summary>
     /// Destroys any monsters already spawned before starting a new spawn, so calling this twice
@@ -31,7 +32,9 @@ public class TutorialMonsterGenerator : Singleton<TutorialMonsterGenerator>
             }
             monsterList = new List<GameObject>();
         }
-        StartCoroutine(_generate());
+        if (generateRoutine != null)
+            StopCoroutine(generateRoutine);
+        generateRoutine = StartCoroutine(_generate());
     }
 
 
