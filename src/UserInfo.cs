@@ -363,16 +363,15 @@ public class UserInfo
     }
 
     /// <summary>
-    /// Only the stored PrefabId is trimmed, so objId with spaces finds nothing. AddInventoryItem
-    /// calls this right after ContainsInventoryItem, which trims both sides, so a padded id passes
-    /// that check and then gets null here.
+    /// Both the stored PrefabId and objId are trimmed, the same as in ContainsInventoryItem, so an
+    /// id that passes that check is found here too.
     /// </summary>
     public InventoryItem GetInventoryItem(string objId)
     {
         foreach (InventoryItem item in InventoryItems)
         {
             if(item.objectInfo!=null)
-            if (item.objectInfo.PrefabId.Trim() == objId)
+            if (item.objectInfo.PrefabId.Trim() == objId.Trim())
             {
                 return item;
             }
@@ -505,9 +504,8 @@ public class UserInfo
         {
 
             // Catalogs are searched in a fixed order: collections, bonuses, consumables, tools,
-            // weapons. The first PrefabId match wins. Each new-item branch returns early and skips
-            // LocalSaver.save(), so only increments of items already held, and unknown ids, reach
-            // the save.
+            // weapons. The first PrefabId match wins. Each new-item branch calls LocalSaver.save()
+            // before it returns early.
             foreach (InventoryObjectInfo oi in GS.resourceParser.CollectionsItems)
             {
                 if (oi.PrefabId.Trim() == itemId.Trim())
@@ -517,6 +515,7 @@ public class UserInfo
                     newItem.PrefabId = oi.PrefabId;
                     newItem.Count = 1;
                     InventoryItems.Add(newItem);
+                    LocalSaver.save();
                     return;
                 }
             }
@@ -530,6 +529,7 @@ public class UserInfo
                     newItem.PrefabId = oi.PrefabId;
                     newItem.Count = 1;
                     InventoryItems.Add(newItem);
+                    LocalSaver.save();
                     return;
                 }
             }
@@ -543,6 +543,7 @@ public class UserInfo
                     newItem.PrefabId = oi.PrefabId;
                     newItem.Count = oi.ConsumableCount;
                     InventoryItems.Add(newItem);
+                    LocalSaver.save();
                     return;
                 }
             }
@@ -561,6 +562,7 @@ public class UserInfo
                     // ModifyInventoryItemCount does for tools already held.
                     foreach (PlayerToolsItemsCountChangedHandler item in U.FindObjectsOfType<PlayerToolsItemsCountChangedHandler>())
                         item.OnPlayerToolsItemsCountChanged(itemId.Trim(), 1);
+                    LocalSaver.save();
                     return;
                 }
             }
@@ -573,6 +575,7 @@ public class UserInfo
                     newItem.PrefabId = oi.PrefabId;
                     newItem.Count = 1;
                     InventoryItems.Add(newItem);
+                    LocalSaver.save();
                     return;
                 }
             }
@@ -611,6 +614,7 @@ public class UserInfo
                     newItem.PrefabId = oi.PrefabId;
                     newItem.Count = count;
                     InventoryItems.Add(newItem);
+                    LocalSaver.save();
                     return;
                 }
             }
@@ -752,7 +756,7 @@ public class UserInfo
 
 
     /// <summary>
-    /// Only a non-negative gain adds the bonus and re-checks level. A negative amount just
+    /// Only a non-negative gain re-checks level, and adds the bonus when applyBonuses is set. A negative amount just
     /// subtracts and floors at 0 without ever lowering the level.
     /// </summary>
     public void AddExp(int pExpAdded, bool applyBonuses)
@@ -761,7 +765,7 @@ public class UserInfo
         if (pExpAdded >= 0)
         {
             _exp += pExpAdded;
-			if(pExpAdded>=0)
+			if(applyBonuses)
             	_exp += GamePlay.getBonusExpAddition(pExpAdded);
             // Levels up at most one step per pass, then recurses with 0 and no bonus so a large
             // gain climbs one level at a time until _exp is below the next threshold. The oldExp
