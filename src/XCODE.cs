@@ -59,8 +59,8 @@ public class XCODE : Singleton<XCODE>
 	// events
 	void OnApplicationPause(bool state)
 	{
-		// Saves only on resume (pause false) and only once a player exists.
-		if(!state && Game.getPlayer() != null)
+		// Saves on both pause and resume, and only once a player exists.
+		if(Game.getPlayer() != null)
 		{								
 			LocalSaver.save();				
 		}
