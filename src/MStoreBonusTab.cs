@@ -62,6 +62,7 @@ public class MStoreBonusTab : MonoBehaviour
 		if (GS.resourceParser != null && GS.resourceParser.BonusesItems != null) {
 			ResetAll ();
 			ClampIndex ();
+			page = Math.Max (page, 0);
 		
 			MStoreBonusView[] views = ViewArray;
 			// While the tutorial is enabled, only the first bonus is shown, and only in the first
