@@ -237,6 +237,24 @@ public class BonusMonsterJobsTests
 	}
 
 	[Fact]
+	public void BuyAndKillWithTooLittleMoneyCountsNoKillForTheProgressChest()
+	{
+		Begin();
+		string npcId = GameObject.Find("MonsterChestController").GetComponent<ChestController>().inpcId;
+		string weapon = GS.resourceParser.GetNPC(npcId).npcKillWeaponId;
+		GS.Player.ModifyInventoryItemCount(weapon, -GS.Player.GetItemsCount(weapon));
+		SetMoney(0, 0);
+		int kills = GS.GetSingleton().CurentKillMob();
+		TapMonster(npcId).killButton.Press();
+		EngineLoop.RunFrames(2);
+		Assert.Equal(kills, GS.GetSingleton().CurentKillMob());
+		Find<UniversalDialog>().positiveButton.Press();
+		EngineLoop.RunFrames(2);
+		AssertBankOpenedAndClose();
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
 	public void ProgressChestLightsAfterItsKillsGivesItsRewardsAndTheNextLevelStartsAtZero()
 	{
 		Begin();

@@ -357,6 +357,15 @@ public class MiscJobsTests
 		Physics.nextHit = null;
 		EngineLoop.RunFrames(2);
 		Assert.False(window || pause.paused);
+
+		// The pause button pressed again closes the window as a tap on it does.
+		pause.GetComponent<UIButton>().Press();
+		window = WaitFor<PauseWindow>();
+		Physics.nextHit = window.transform;
+		pause.GetComponent<UIButton>().Press();
+		Physics.nextHit = null;
+		EngineLoop.RunFrames(2);
+		Assert.False(window || pause.paused);
 	}
 
 	[Fact]

@@ -70,6 +70,33 @@ public class QuestJobsTests
 		Assert.Contains("id=\"G00-4\" state=\"Completed\" rewarded=\"True\"", PlayerPrefs.GetString("MC_PLAYER_QUESTS_KEY"));
 	}
 
+	[Fact]
+	public void QuestRewardedAfterItsIconWasScrolledAwayLeavesTheStripWhole()
+	{
+		int exceptions = EngineLoop.Exceptions.Count;
+		PlayerQuestAPI.setQuestAvailable("G00-4");
+		foreach (string id in new[] { "G0100", "G0200", "G0300", "G0400" }) Start(id);
+		QuestController quests = Singleton<QuestController>.GetSingleton();
+		Tap(IconOf("G00-4"));
+		Object.FindObjectOfType<QuestInfoPanel>().okButton.Press();
+		EngineLoop.RunFrames(5);
+
+		// The strip is scrolled on until the quest's icon has left it; then the quest is done and rewarded.
+		for (int i = 0; i < 3 && Object.FindObjectsOfType<QuestIcon>().Any(q => q.IsQuest("G00-4")); i++)
+		{
+			quests.nextButton.Press();
+			EngineLoop.RunSeconds(1.2f);
+		}
+		Assert.DoesNotContain(Object.FindObjectsOfType<QuestIcon>(), q => q.IsQuest("G00-4"));
+		PlayerQuestAPI.setQuestCompleteButNotRewarded("G00-4");
+		PlayerQuestAPI.setQuestRewarded("G00-4");
+		EngineLoop.RunFrames(2);
+		Assert.Equal(exceptions, EngineLoop.Exceptions.Count);
+		// The first quest is given back unrewarded, for the tests that start from it.
+		PlayerQuestAPI.removeQuest("G00-4");
+		PlayerQuestAPI.addQuest("G00-4");
+	}
+
 	/// <summary>Opens a charger's store from its view and buys one charger twice; then the buy button is off.</summary>
 	static void BuyTwo(UIButton chargersButton, System.Func<ChargersStore, Component> side)
 	{

@@ -249,6 +249,26 @@ public class RoomJobsTests
 	}
 
 	[Fact]
+	public void TheFlashSpendsNothingWhileTheBonusThatBlocksItIsActive()
+	{
+		LockRoom room = RoomsController.Instance.lockRooms.Single(r => r.id == "r1");
+		while (room.currentRoomModeState != RoomModeState.NightText) room.RegenerateRoomModeState();
+		Give("T0002", 2);
+		PlayerBonusAPI.addBonus("B00003");
+		try
+		{
+			EnterRoom("r1");
+			Find<FlashToolObject>().GetComponent<UIButton>().Press();
+			Assert.Equal(2, GS.Player.GetItemsCount("T0002"));
+			QuitRoom();
+		}
+		finally
+		{
+			PlayerBonusAPI.removeBonus("B00003");
+		}
+	}
+
+	[Fact]
 	public void ASearchToolWithNoneLeftOpensTheToolStoreOrTheBank()
 	{
 		Give("T0001", 0);

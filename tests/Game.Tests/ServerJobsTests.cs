@@ -170,15 +170,15 @@ public class ServerJobsTests
 
 		// Received: a friend's gift read after the daily bonus step (GS.WhenDailyBonusHided) shows a gift dialog.
 		string mine = LocalSaver.GetPlayerSmallId();
-		DbHandler.GetSingleton().setGift(mine, "CL00007");
+		DbHandler.GetSingleton().setGift(mine, "W0002");
 		Assert.True(EngineLoop.RunUntil(() => ServerGiftsFor(mine).Count == 1, 300));
-		int before = GS.Player.GetItemsCount("CL00007");
+		int before = GS.Player.GetItemsCount("W0002");
 		DbHandler.GetSingleton().getGifts(mine);
 		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<NotifyGiftDialog>(), 300));
 		Assert.True(EngineLoop.RunUntil(() => ServerGiftsFor(mine).Count == 0, 300));
 		Object.FindObjectOfType<NotifyGiftDialog>().okButton.Press();
 		EngineLoop.RunSeconds(3);
-		Assert.Equal(before + 1, GS.Player.GetItemsCount("CL00007"));
+		Assert.Equal(before + 1, GS.Player.GetItemsCount("W0002"));
 		Assert.False(Utility.ExistModalDialog);
 		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}
@@ -204,6 +204,23 @@ public class ServerJobsTests
 		EngineLoop.RunSeconds(2);
 		Assert.Equal(before + 2, GS.Player.GetItemsCount("CL00008"));
 		Assert.Equal(Localizator.getText("Social_give_false_text"), window.giftsPanel.titleText.Text);
+		Close(window);
+		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
+	}
+
+	[Fact]
+	public void AGiftOfAnItemNotHeldIsSavedWhenTaken()
+	{
+		string mine = LocalSaver.GetPlayerSmallId();
+		GS.Player.InventoryItems.RemoveAll(i => i.PrefabId == "CL00007");
+		LocalSaver.save();
+		DbHandler.GetSingleton().setGift(mine, "CL00007");
+		Assert.True(EngineLoop.RunUntil(() => ServerGiftsFor(mine).Count == 1, 300));
+		SocialWindowController window = OpenSocialWindow();
+		window.giftsPanel.takeBtn.Press();
+		Assert.True(EngineLoop.RunUntil(() => ServerGiftsFor(mine).Count == 0, 300));
+		EngineLoop.RunFrames(5);
+		Assert.Contains("CL00007", PlayerPrefs.GetString("MC_PLAYER_INVENTORY"));
 		Close(window);
 		Assert.Equal(mExceptions, EngineLoop.Exceptions.Count);
 	}

@@ -412,6 +412,26 @@ public class StoreJobsTests
 	}
 
 	[Fact]
+	public void EmptyInventoryTabsTurnTheirPagesWithoutError()
+	{
+		var items = GS.Player.InventoryItems;
+		GS.Player.InventoryItems = new System.Collections.Generic.List<InventoryItem>();
+		try
+		{
+			MInventory inventory = OpenInventory();
+			PageOf<InventoryBonusesTab>(inventory.bonusesTab).nextButton.Press();
+			PageOf<InventoryEnergyTab>(inventory.energyTab).nextButton.Press();
+			PageOf<InventoryItemsTab>(inventory.toolsTab).prevButton.Press();
+			CloseInventory(inventory);
+		}
+		finally
+		{
+			GS.Player.InventoryItems = items;
+		}
+		AssertNoNewExceptions();
+	}
+
+	[Fact]
 	public void ChestOpenedInTheInventoryGivesItsDrop()
 	{
 		PlayerChestAPI.addItem("chest_1", 1);
