@@ -4,7 +4,7 @@ using Xunit;
 using static Play;
 using static Framework.PlayerQuests;
 
-/// <summary>Jobs 16-18: daily bonus, roulettes, monsters, progress chest, crypt, portal and snowball rooms.</summary>
+/// <summary>The daily bonus, roulettes, monsters, progress chest, crypt, portal and snowball rooms.</summary>
 [Collection("Game")]
 public class BonusMonsterJobsTests
 {

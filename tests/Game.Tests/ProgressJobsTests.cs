@@ -7,7 +7,7 @@ using Framework;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2, 8 and 9: save and restore the player's progress, level up, energy.</summary>
+/// <summary>Saving and restoring the player's progress, level up, energy.</summary>
 [Collection("Game")]
 public class ProgressJobsTests
 {

@@ -4,7 +4,7 @@ using Xunit;
 using static Play;
 using static Framework.PlayerQuests;
 
-/// <summary>Jobs 10 and 11: quests, collections and chargers.</summary>
+/// <summary>Quests, collections and chargers.</summary>
 [Collection("Game")]
 public class QuestJobsTests
 {

@@ -4,7 +4,7 @@ using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 19, 23 and 14 through the server stand-in: friends, wish list, gifts, statistics, stock offers, sharing.</summary>
+/// <summary>Friends, wish list, gifts, statistics, stock offers and sharing, through the server stand-in.</summary>
 [Collection("Game")]
 public class ServerJobsTests
 {

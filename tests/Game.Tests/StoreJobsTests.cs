@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-/// <summary>Jobs 12 to 15: the store, the bank, promotions and the inventory.</summary>
+/// <summary>The store, the bank, promotions and the inventory.</summary>
 [Collection("Game")]
 public class StoreJobsTests
 {
