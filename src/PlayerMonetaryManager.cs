@@ -22,53 +22,53 @@ public class PlayerMonetaryManager
 	public int[] RemoveGold(int count)
 	{
 		int totalGold = this.TotalGold;
-		int num = 1;
-		int num2 = 0;
-		int num3 = 0;
-		int num4 = 0;
-		int num5 = 0;
+		int isFake = 1;
+		int realGoldSpent = 0;
+		int falseGoldSpent = 0;
+		int realSilverSpent = 0;
+		int falseSilverSpent = 0;
 		if (count <= this.realGold)
 		{
-			num2 = count;
+			realGoldSpent = count;
 			this.realGold -= count;
 			if (this.realGold < 0)
 			{
 				this.realGold = 0;
 			}
-			num = 0;
+			isFake = 0;
 		}
 		else if (count <= this.realGold + this.falseGold)
 		{
-			int num6 = count - this.realGold;
-			num2 = this.realGold;
-			num3 = num6;
+			int fromFalse = count - this.realGold;
+			realGoldSpent = this.realGold;
+			falseGoldSpent = fromFalse;
 			this.realGold = 0;
-			this.falseGold -= num6;
+			this.falseGold -= fromFalse;
 			if (this.falseGold < 0)
 			{
 				this.falseGold = 0;
 			}
-			if (num6 != count)
+			if (fromFalse != count)
 			{
-				num = 0;
+				isFake = 0;
 			}
 		}
 		else if (count > this.realGold + this.falseGold)
 		{
 		}
 		LocalSaver.save();
-		int totalGold2 = this.TotalGold;
-		if (totalGold != totalGold2)
+		int newTotalGold = this.TotalGold;
+		if (totalGold != newTotalGold)
 		{
-			MessageSender.sendGoldChangedMessage(totalGold, totalGold2, totalGold2 - totalGold);
+			MessageSender.sendGoldChangedMessage(totalGold, newTotalGold, newTotalGold - totalGold);
 		}
 		return new int[]
 		{
-			num2,
-			num3,
-			num4,
-			num5,
-			num
+			realGoldSpent,
+			falseGoldSpent,
+			realSilverSpent,
+			falseSilverSpent,
+			isFake
 		};
 	}
 
@@ -84,10 +84,10 @@ public class PlayerMonetaryManager
 			this.falseGold += count;
 		}
 		LocalSaver.save();
-		int totalGold2 = this.TotalGold;
-		if (totalGold != totalGold2)
+		int newTotalGold = this.TotalGold;
+		if (totalGold != newTotalGold)
 		{
-			MessageSender.sendGoldChangedMessage(totalGold, totalGold2, totalGold2 - totalGold);
+			MessageSender.sendGoldChangedMessage(totalGold, newTotalGold, newTotalGold - totalGold);
 		}
 	}
 
@@ -104,55 +104,55 @@ public class PlayerMonetaryManager
 	/// </summary>
 	public int[] RemoveSilver(int count)
 	{
-		int num = 1;
-		int num2 = 0;
-		int num3 = 0;
-		int num4 = 0;
-		int num5 = 0;
+		int isFake = 1;
+		int realGoldSpent = 0;
+		int falseGoldSpent = 0;
+		int realSilverSpent = 0;
+		int falseSilverSpent = 0;
 		int totalSilver = this.TotalSilver;
 		if (count <= this.realSilver)
 		{
 			this.realSilver -= count;
-			num4 = count;
+			realSilverSpent = count;
 			if (this.realSilver < 0)
 			{
 				this.realSilver = 0;
 			}
-			num = 0;
+			isFake = 0;
 		}
 		else if (count <= this.realSilver + this.falseSilver)
 		{
-			int num6 = count - this.realSilver;
-			num4 = this.realSilver;
-			num5 = num6;
+			int fromFalse = count - this.realSilver;
+			realSilverSpent = this.realSilver;
+			falseSilverSpent = fromFalse;
 			this.realSilver = 0;
-			this.falseSilver -= num6;
+			this.falseSilver -= fromFalse;
 			if (this.falseSilver < 0)
 			{
 				this.falseSilver = 0;
 			}
-			if (num6 != count)
+			if (fromFalse != count)
 			{
-				num = 0;
+				isFake = 0;
 			}
 		}
 		else if (count > this.realSilver + this.falseSilver)
 		{
-			num = 1;
+			isFake = 1;
 		}
 		LocalSaver.save();
-		int totalSilver2 = this.TotalSilver;
-		if (totalSilver2 != totalSilver)
+		int newTotalSilver = this.TotalSilver;
+		if (newTotalSilver != totalSilver)
 		{
-			MessageSender.sendSilverChangedMessage(totalSilver, totalSilver2, totalSilver2 - totalSilver);
+			MessageSender.sendSilverChangedMessage(totalSilver, newTotalSilver, newTotalSilver - totalSilver);
 		}
 		return new int[]
 		{
-			num2,
-			num3,
-			num4,
-			num5,
-			num
+			realGoldSpent,
+			falseGoldSpent,
+			realSilverSpent,
+			falseSilverSpent,
+			isFake
 		};
 	}
 
@@ -183,12 +183,12 @@ public class PlayerMonetaryManager
 			}
 		}
 		LocalSaver.save();
-		int totalSilver2 = this.TotalSilver;
-		if (totalSilver != totalSilver2)
+		int newTotalSilver = this.TotalSilver;
+		if (totalSilver != newTotalSilver)
 		{
-			MessageSender.sendSilverChangedMessage(totalSilver, totalSilver2, totalSilver2 - totalSilver);
+			MessageSender.sendSilverChangedMessage(totalSilver, newTotalSilver, newTotalSilver - totalSilver);
 			// Achievements are checked only when the total changed.
-			GS.SilverAchievment(totalSilver, totalSilver2);
+			GS.SilverAchievment(totalSilver, newTotalSilver);
 		}
 	}
 
@@ -211,10 +211,10 @@ public class PlayerMonetaryManager
 		{
 			LocalSaver.save();
 		}
-		int totalGold2 = this.TotalGold;
-		if (totalGold != totalGold2)
+		int newTotalGold = this.TotalGold;
+		if (totalGold != newTotalGold)
 		{
-			MessageSender.sendGoldChangedMessage(totalGold, totalGold2, totalGold2 - totalGold);
+			MessageSender.sendGoldChangedMessage(totalGold, newTotalGold, newTotalGold - totalGold);
 		}
 	}
 
@@ -226,10 +226,10 @@ public class PlayerMonetaryManager
 		{
 			LocalSaver.save();
 		}
-		int totalGold2 = this.TotalGold;
-		if (totalGold != totalGold2)
+		int newTotalGold = this.TotalGold;
+		if (totalGold != newTotalGold)
 		{
-			MessageSender.sendGoldChangedMessage(totalGold, totalGold2, totalGold2 - totalGold);
+			MessageSender.sendGoldChangedMessage(totalGold, newTotalGold, newTotalGold - totalGold);
 		}
 	}
 
@@ -241,10 +241,10 @@ public class PlayerMonetaryManager
 		{
 			LocalSaver.save();
 		}
-		int totalSilver2 = this.TotalSilver;
-		if (totalSilver != totalSilver2)
+		int newTotalSilver = this.TotalSilver;
+		if (totalSilver != newTotalSilver)
 		{
-			MessageSender.sendSilverChangedMessage(totalSilver, totalSilver2, totalSilver2 - totalSilver);
+			MessageSender.sendSilverChangedMessage(totalSilver, newTotalSilver, newTotalSilver - totalSilver);
 		}
 	}
 
@@ -256,10 +256,10 @@ public class PlayerMonetaryManager
 		{
 			LocalSaver.save();
 		}
-		int totalSilver2 = this.TotalSilver;
-		if (totalSilver != totalSilver2)
+		int newTotalSilver = this.TotalSilver;
+		if (totalSilver != newTotalSilver)
 		{
-			MessageSender.sendSilverChangedMessage(totalSilver, totalSilver2, totalSilver2 - totalSilver);
+			MessageSender.sendSilverChangedMessage(totalSilver, newTotalSilver, newTotalSilver - totalSilver);
 		}
 	}
 
