@@ -138,16 +138,16 @@ public class PinchController : MonoBehaviour
 			if (this.animationZoomEnabled)
 			{
 				this.animationZoomTimer += Time.deltaTime;
-				float num = this.animationZoomTimer / this.animationZoomTime;
+				float zoomProgress = this.animationZoomTimer / this.animationZoomTime;
 				// Lerp clamps its factor, so a frame that passes 0.3 s still gives exactly 200.
-				float orthographicSize = Mathf.Lerp(this.startOrthographicSize, 200f, num);
+				float orthographicSize = Mathf.Lerp(this.startOrthographicSize, END_PINCH_CAMERA_ORTHO_SIZE, zoomProgress);
 				if (this.PinchCamera)
 				{
 					this.PinchCamera.orthographicSize = orthographicSize;
 				}
-				if ((double)num >= 1.0)
+				if (zoomProgress >= 1f)
 				{
-					this.PinchCamera.orthographicSize = 200f;
+					this.PinchCamera.orthographicSize = END_PINCH_CAMERA_ORTHO_SIZE;
 					this.animationZoomEnabled = false;
 					// Setting moving and pinched lets a one-finger drag pan straight after the
 					// zoom-in.
@@ -158,16 +158,16 @@ public class PinchController : MonoBehaviour
 			if (this.mAnimationZoomBackEnabled)
 			{
 				this.mAnimationZoomBackTimer += Time.deltaTime;
-				float num2 = this.mAnimationZoomBackTimer / this.animationZoomTime;
+				float zoomBackProgress = this.mAnimationZoomBackTimer / this.animationZoomTime;
 				this.mStartPinchCameraSize = this.START_PINCH_CAMERA_ORTHO_SIZE;
-				float orthographicSize2 = Mathf.Lerp(this.mStartPinchCameraSize, this.START_PINCH_CAMERA_ORTHO_SIZE, num2);
-				Vector3 position = Vector3.Lerp(this.mStartPinchCameraPosition, this.DEFAULT_PINCH_CAMERA_POSITION, num2);
+				float zoomBackSize = Mathf.Lerp(this.mStartPinchCameraSize, this.START_PINCH_CAMERA_ORTHO_SIZE, zoomBackProgress);
+				Vector3 position = Vector3.Lerp(this.mStartPinchCameraPosition, this.DEFAULT_PINCH_CAMERA_POSITION, zoomBackProgress);
 				if (this.PinchCamera)
 				{
-					this.PinchCamera.orthographicSize = orthographicSize2;
+					this.PinchCamera.orthographicSize = zoomBackSize;
 					this.PinchCamera.transform.position = position;
 				}
-				if (num2 >= 1f)
+				if (zoomBackProgress >= 1f)
 				{
 					this.PinchCamera.orthographicSize = this.START_PINCH_CAMERA_ORTHO_SIZE;
 					this.PinchCamera.transform.position = this.DEFAULT_PINCH_CAMERA_POSITION;
@@ -187,29 +187,28 @@ public class PinchController : MonoBehaviour
 	{
 		if (this.PinchCamera)
 		{
-			Vector3 vector = this.PinchCamera.ViewportToWorldPoint(new Vector3(0f, 0f, 0f));
-			Vector3 vector2 = this.PinchCamera.ViewportToWorldPoint(new Vector3(1f, 1f, 0f));
+			Vector3 bottomLeft = this.PinchCamera.ViewportToWorldPoint(new Vector3(0f, 0f, 0f));
+			Vector3 topRight = this.PinchCamera.ViewportToWorldPoint(new Vector3(1f, 1f, 0f));
 			// Example on HD at size 200: the difference is 566. The bottom bound is -766 + 566 *
 			// 0.395 ≈ -542.4, and the right bound is Temp - 566 * 0.54 ≈ Temp - 305.6.
 			this.CofZoom = this.START_PINCH_CAMERA_ORTHO_SIZE - this.PinchCamera.orthographicSize;
-			float num = this.START_PINCH_CAMERA_ORTHO_SIZE - this.PinchCamera.orthographicSize;
-			this.leftDownStartPoint.y = -this.START_PINCH_CAMERA_ORTHO_SIZE + num * 0.395f;
-			this.rightUpStartPoint.x = this.Temp - num * this.LeftCof;
-			if (vector.x < this.leftDownStartPoint.x)
+			this.leftDownStartPoint.y = -this.START_PINCH_CAMERA_ORTHO_SIZE + this.CofZoom * 0.395f;
+			this.rightUpStartPoint.x = this.Temp - this.CofZoom * this.LeftCof;
+			if (bottomLeft.x < this.leftDownStartPoint.x)
 			{
-				this.PinchCamera.transform.position += new Vector3(Mathf.Abs(vector.x - this.leftDownStartPoint.x), 0f, 0f);
+				this.PinchCamera.transform.position += new Vector3(Mathf.Abs(bottomLeft.x - this.leftDownStartPoint.x), 0f, 0f);
 			}
-			if (vector2.x > this.rightUpStartPoint.x)
+			if (topRight.x > this.rightUpStartPoint.x)
 			{
-				this.PinchCamera.transform.position -= new Vector3(Mathf.Abs(vector2.x - this.rightUpStartPoint.x), 0f, 0f);
+				this.PinchCamera.transform.position -= new Vector3(Mathf.Abs(topRight.x - this.rightUpStartPoint.x), 0f, 0f);
 			}
-			if (vector.y < this.leftDownStartPoint.y)
+			if (bottomLeft.y < this.leftDownStartPoint.y)
 			{
-				this.PinchCamera.transform.position += new Vector3(0f, Mathf.Abs(vector.y - this.leftDownStartPoint.y), 0f);
+				this.PinchCamera.transform.position += new Vector3(0f, Mathf.Abs(bottomLeft.y - this.leftDownStartPoint.y), 0f);
 			}
-			if (vector2.y > this.rightUpStartPoint.y)
+			if (topRight.y > this.rightUpStartPoint.y)
 			{
-				this.PinchCamera.transform.position -= new Vector3(0f, Mathf.Abs(this.rightUpStartPoint.y - vector2.y), 0f);
+				this.PinchCamera.transform.position -= new Vector3(0f, Mathf.Abs(this.rightUpStartPoint.y - topRight.y), 0f);
 			}
 		}
 	}
@@ -224,13 +223,13 @@ public class PinchController : MonoBehaviour
 				Touch touch2 = Input.GetTouch(1);
 				// Distance between the two fingers now, and one frame earlier. Spreading them 10
 				// px further apart lowers the size by 10.
-				Vector2 vector = touch.position - touch2.position;
-				Vector2 vector2 = touch.position - touch.deltaPosition - (touch2.position - touch2.deltaPosition);
-				float num = vector.magnitude - vector2.magnitude;
-				this.PinchCamera.orthographicSize -= num;
-				if (this.PinchCamera.orthographicSize < 200f)
+				Vector2 span = touch.position - touch2.position;
+				Vector2 previousSpan = touch.position - touch.deltaPosition - (touch2.position - touch2.deltaPosition);
+				float spanChange = span.magnitude - previousSpan.magnitude;
+				this.PinchCamera.orthographicSize -= spanChange;
+				if (this.PinchCamera.orthographicSize < END_PINCH_CAMERA_ORTHO_SIZE)
 				{
-					this.PinchCamera.orthographicSize = 200f;
+					this.PinchCamera.orthographicSize = END_PINCH_CAMERA_ORTHO_SIZE;
 				}
 				this.pinched = true;
 				// At full zoom-out, pinched is cleared, so dragging is disabled until the next
@@ -331,13 +330,12 @@ public class PinchController : MonoBehaviour
 			}
 			else
 			{
-				Touch touch2 = Input.GetTouch(0);
-				if (touch2.phase == TouchPhase.Began || touch2.phase == TouchPhase.Stationary || touch2.phase == TouchPhase.Moved)
+				Touch touch = Input.GetTouch(0);
+				if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved)
 				{
-					Vector3 vector = this.PinchCamera.ScreenToWorldPoint(touch2.position);
 					// The delta is negated so the room follows the finger, at one world unit per
 					// screen pixel.
-					this.PinchCamera.gameObject.transform.position += new Vector3(-touch2.deltaPosition.x, -touch2.deltaPosition.y, 0f) * this.koef_of_moving_camera;
+					this.PinchCamera.gameObject.transform.position += new Vector3(-touch.deltaPosition.x, -touch.deltaPosition.y, 0f) * this.koef_of_moving_camera;
 				}
 				else
 				{
