@@ -796,14 +796,14 @@ public class GS : Singleton<GS>
             if (Masage.Length > 1)
             {
                 Debug.LogError("Start");
-                int num = Masage.Length-1;
-                while (num != -1)
+                int messageIndex = Masage.Length-1;
+                while (messageIndex != -1)
                 {
-                    StartCoroutine(SendMas(Masage[num]));
-                    num--;
+                    StartCoroutine(SendMas(Masage[messageIndex]));
+                    messageIndex--;
                     // The log is cleared as soon as all resends are started, without waiting for
                     // their results.
-                    if (num < 0){PlayerPrefs.SetString("LOG_MC", string.Empty);}
+                    if (messageIndex < 0){PlayerPrefs.SetString("LOG_MC", string.Empty);}
                 }
             }
         }

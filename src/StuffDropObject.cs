@@ -59,25 +59,25 @@ public class StuffDropObject : LootObject
 		}
 		// The landing point is offset by up to 100 on x and y; the arc peak sits midway in x and
 		// 100 above the higher of start and end.
-		Vector3 vector = startPosition + Utility.GetRandomInRange2d(-100f, 100f);
-		Vector3 vector2 = new Vector3((startPosition.x + vector.x) * 0.5f, Mathf.Max(startPosition.y, vector.y) + 100f, startPosition.z);
+		Vector3 landingPosition = startPosition + Utility.GetRandomInRange2d(-100f, 100f);
+		Vector3 peakPosition = new Vector3((startPosition.x + landingPosition.x) * 0.5f, Mathf.Max(startPosition.y, landingPosition.y) + 100f, startPosition.z);
 		Keyframe[] keys = new Keyframe[3]
 		{
 			new Keyframe(0f, startPosition.x),
-			new Keyframe(time * 0.5f, vector2.x),
-			new Keyframe(time, vector.x)
+			new Keyframe(time * 0.5f, peakPosition.x),
+			new Keyframe(time, landingPosition.x)
 		};
 		Keyframe[] keys2 = new Keyframe[3]
 		{
 			new Keyframe(0f, startPosition.y),
-			new Keyframe(time * 0.5f, vector2.y),
-			new Keyframe(time, vector.y)
+			new Keyframe(time * 0.5f, peakPosition.y),
+			new Keyframe(time, landingPosition.y)
 		};
 		Keyframe[] keys3 = new Keyframe[3]
 		{
 			new Keyframe(0f, startPosition.z),
-			new Keyframe(time * 0.5f, vector2.z),
-			new Keyframe(time, vector.z)
+			new Keyframe(time * 0.5f, peakPosition.z),
+			new Keyframe(time, landingPosition.z)
 		};
 		// Scale rises to 1.5× at mid-flight and returns, giving a hop; z scale stays constant.
 		Keyframe[] keys4 = new Keyframe[3]
