@@ -33,7 +33,7 @@ public class EnergyObjectUniversal : LootObject
 		if (!clicked)
 		{
 			// SoundController may be absent, so the sound is skipped rather than failing.
-			if ((bool)SoundController.Instance)
+			if (SoundController.Instance)
 			{
 				SoundController.Instance.TakeEnergy();
 			}
@@ -60,7 +60,7 @@ public class EnergyObjectUniversal : LootObject
 			// Taps also count in Battle mode, unlike the fixed-amount loot types.
 			if (Utility.gm == GameMode.Common || Utility.gm == GameMode.Battle)
 			{
-				if ((bool)SoundController.Instance)
+				if (SoundController.Instance)
 				{
 					SoundController.Instance.TakeEnergy();
 				}

@@ -33,7 +33,7 @@ public class ExpObjectUniversal : LootObject
 		yield return new WaitForSeconds(waitTime);
 		if (!clicked)
 		{
-			if ((bool)SoundController.Instance)
+			if (SoundController.Instance)
 			{
 				SoundController.Instance.TakeExp();
 			}
@@ -61,7 +61,7 @@ public class ExpObjectUniversal : LootObject
 			// Accepted in both Common and Battle modes.
 			if (Utility.gm == GameMode.Common || Utility.gm == GameMode.Battle)
 			{
-				if ((bool)SoundController.Instance)
+				if (SoundController.Instance)
 				{
 					SoundController.Instance.TakeExp();
 				}
@@ -82,7 +82,7 @@ public class ExpObjectUniversal : LootObject
 	{
 		if (!clicked && (Utility.gm == GameMode.Common || Utility.gm == GameMode.Battle))
 		{
-			if ((bool)SoundController.Instance)
+			if (SoundController.Instance)
 			{
 				SoundController.Instance.TakeExp();
 			}

@@ -121,7 +121,7 @@ public class GameTimeMod : Singleton<GameTimeMod>
     {
 
         GameObject WhiteTexture = Resources.Load("WaitTexture", typeof(GameObject)) as GameObject;
-        if ((bool)WhiteTexture)
+        if (WhiteTexture)
         {
             GameObject WhiteTextureObject;
             WhiteTextureObject = Instantiate(WhiteTexture, new Vector3(0f, 0f, -495f), Quaternion.identity) as GameObject;
@@ -136,7 +136,7 @@ public class GameTimeMod : Singleton<GameTimeMod>
     private void CreateClockSprite(Transform parent)
     {
         GameObject prefabClock = Resources.Load("ClockSprite", typeof(GameObject)) as GameObject;
-        if ((bool)prefabClock)
+        if (prefabClock)
         {
             GameObject ClockSprite;
             ClockSprite = Instantiate(prefabClock) as GameObject;

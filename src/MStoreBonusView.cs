@@ -27,11 +27,11 @@ public class MStoreBonusView : MonoBehaviour
 	{
 		itemName.Text = string.Empty;
 		itemDuration.Text = string.Empty;
-		if ((bool)view) {
+		if (view) {
 			UnityEngine.Object.Destroy (view);
 			view = null;
 		}
-		if ((bool)buyButton) {
+		if (buyButton) {
 			UnityEngine.Object.Destroy (buyButton.gameObject);
 			buyButton = null;
 		}

@@ -22,11 +22,11 @@ public class MStoreToolView : MonoBehaviour
 	public void ResetView ()
 	{
 		itemName.Text = string.Empty;
-		if ((bool)view) {
+		if (view) {
 			Destroy (view);
 			view = null;
 		}
-		if ((bool)buyButton) {
+		if (buyButton) {
 			buyButton.SetValueChangedDelegate (null);
 			Destroy (buyButton.gameObject);
 			buyButton = null;

@@ -35,7 +35,7 @@ public class SilverObjectUniversal : LootObject
 		yield return new WaitForSeconds(waitTime);
 		if (!clicked)
 		{
-			if ((bool)SoundController.Instance)
+			if (SoundController.Instance)
 			{
 				SoundController.Instance.TakeMoney();
 			}
@@ -63,7 +63,7 @@ public class SilverObjectUniversal : LootObject
 			// Taps are honoured in Common and Battle modes.
 			if (Utility.gm == GameMode.Common || Utility.gm == GameMode.Battle)
 			{
-				if ((bool)SoundController.Instance)
+				if (SoundController.Instance)
 				{
 					SoundController.Instance.TakeMoney();
 				}
@@ -84,7 +84,7 @@ public class SilverObjectUniversal : LootObject
 	{
 		if (!clicked && (Utility.gm == GameMode.Common || Utility.gm == GameMode.Battle))
 		{
-			if ((bool)SoundController.Instance)
+			if (SoundController.Instance)
 			{
 				SoundController.Instance.TakeMoney();
 			}

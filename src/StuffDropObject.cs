@@ -53,7 +53,7 @@ public class StuffDropObject : LootObject
 		AnimationClip clip = animation.GetClip("Drop");
 		// An existing "Drop" clip is removed so repeated calls replace it instead of failing to
 		// add a duplicate.
-		if ((bool)clip)
+		if (clip)
 		{
 			animation.RemoveClip(clip);
 		}
