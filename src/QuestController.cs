@@ -193,9 +193,9 @@ public class QuestController : Singleton<QuestController>
 		if (this.GuiVisible)
 		{
 			this.VerifyCurrentIndex();
-			// Adds only when the newest quest falls inside the window. The loop starts at the last
-			// index, so it creates just that one icon.
-			if (m_QuestList.Count <= NUMBER_ICONS + mStartListIndex)
+			// Adds only when the newest quest passed the time machine's filter and falls inside the
+			// window. The loop starts at the last index, so it creates just that one icon.
+			if (m_QuestList.Contains(m_TimeQuestList[m_TimeQuestList.Count - 1]) && m_QuestList.Count <= NUMBER_ICONS + mStartListIndex)
 			{
 				for (int i = m_QuestList.Count - 1; i < Math.Min(mStartListIndex + NUMBER_ICONS, m_QuestList.Count); i++)
 				{

@@ -308,13 +308,12 @@ public class QuestIcon : MonoBehaviour
 
 
     /// <summary>
-    /// Weights are (1-t)^2, (1-t)t and t^2; they sum to 1 - t + t^2, not 1, so the midpoint pulls
-    /// less than in a standard quadratic Bezier. Example: at t = 0.5 the weights are 0.25, 0.25,
-    /// 0.25. The ends are still exact: t = 0 gives the start, t = 1 the end.
+    /// A quadratic Bezier: weights (1-t)^2, 2(1-t)t and t^2, which sum to 1. Example: at t = 0.5
+    /// the weights are 0.25, 0.5, 0.25. t = 0 gives the start, t = 1 the end.
     /// </summary>
     Vector3 GetBiziePoint(float t)
     {
-        return (1f - t) * (1f - t) * m_StartPoint + (1f - t) * t * m_MidPoint + t * t * m_EndPoint;
+        return (1f - t) * (1f - t) * m_StartPoint + 2f * (1f - t) * t * m_MidPoint + t * t * m_EndPoint;
     }
 
     Vector3 GetLinePoint(float t)

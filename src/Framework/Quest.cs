@@ -465,8 +465,8 @@ namespace Framework
 		}
 
 		/// <summary>
-		/// Writes prob as 100, not the stored fraction, so a reloaded generic quest always has
-		/// probability 1.0. The element names here must stay in step with getFromXmlNode.
+		/// Writes prob as the whole percent that getFromXmlNode reads (0.75 becomes 75). The element
+		/// names here must stay in step with getFromXmlNode.
 		/// </summary>
 		public static void writeGenericQuestToXml(XmlWriter writer, Quest quest)
 		{
@@ -476,7 +476,7 @@ namespace Framework
 				writer.WriteAttributeString("icon_path", quest.icon_path);
 				writer.WriteAttributeString("game_time_mod", quest.game_time_mod);
 				writer.WriteAttributeString("quest_owner", quest.owner);
-				writer.WriteAttributeString("prob", 100.ToString());
+				writer.WriteAttributeString("prob", ((int)Math.Round(quest.prob * 100)).ToString());
 				writer.WriteElementString("name", quest.name);
 				writer.WriteElementString("start_text", quest.start_text);
 				writer.WriteElementString("task_text", quest.task_text);
