@@ -66,6 +66,9 @@ public class ProgressJobsTests
 			Func<UserInfo, string[]> quests = u => u.getPlayerQuestsObject().getQuests().Select(q => q.getId() + " " + q.getState() + " " + q.isRewarded()).OrderBy(s => s).ToArray();
 			Assert.NotEmpty(read.getPlayerQuestsObject().getGenericQuests());
 			Assert.Equal(quests(player), quests(read));
+			Func<UserInfo, float[]> probs = u => u.getPlayerQuestsObject().getGenericQuests().Select(q => q.getQuestData().getProb()).ToArray();
+			Assert.DoesNotContain(1f, probs(player));
+			Assert.Equal(probs(player), probs(read));
 			Assert.Equal(new[] { "B00003" }, read.getActiveBonusesObject().getBonuses().Select(b => b.bonusId).Where(id => id == "B00003"));
 			Assert.Equal(player.getActiveBonusesObject().getBonuses().Select(b => b.bonusId), read.getActiveBonusesObject().getBonuses().Select(b => b.bonusId));
 			Assert.Equal(player.userCollections.Select(c => c.Id + " " + c.Count), read.userCollections.Select(c => c.Id + " " + c.Count));

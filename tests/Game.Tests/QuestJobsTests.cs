@@ -97,6 +97,24 @@ public class QuestJobsTests
 		PlayerQuestAPI.addQuest("G00-4");
 	}
 
+	[Fact]
+	public void AQuestOfThePastAddedOnThePresentMapAddsNoIconAndIsMadeAvailable()
+	{
+		int exceptions = EngineLoop.Exceptions.Count;
+		if (PlayerQuestAPI.hasQuest("G0600")) PlayerQuestAPI.removeQuest("G0600");
+		// The strip shows its last quest alone, so a new icon would have room.
+		Singleton<QuestController>.GetSingleton().ForceUpdateIconsAndSetIndex(99);
+		EngineLoop.RunSeconds(1.2f);
+		int icons = Object.FindObjectsOfType<QuestIcon>().Length;
+
+		PlayerQuestAPI.addQuest("G0600");
+		EngineLoop.RunSeconds(1.2f);
+		Assert.Equal(icons, Object.FindObjectsOfType<QuestIcon>().Length);
+		Assert.Equal(PlayerQuestState.Available, PlayerQuestAPI.getQuestState("G0600"));
+		Assert.Equal(exceptions, EngineLoop.Exceptions.Count);
+		PlayerQuestAPI.removeQuest("G0600");
+	}
+
 	/// <summary>Opens a charger's store from its view and buys one charger twice; then the buy button is off.</summary>
 	static void BuyTwo(UIButton chargersButton, System.Func<ChargersStore, Component> side)
 	{
