@@ -28,12 +28,12 @@ public class DynamiteToolObject : BaseToolObject
 	
 	public override void Execute()
 	{		
-        // The first objects that FindObjs returns are taken; if there are fewer than the limit,
-        // all of them are used.
-        SearchObject[] searchObjects = GS.FindObjs<SearchObject>();
+        // The first current targets are taken; if there are fewer than the limit, all of them
+        // are used.
+        List<SearchObject> searchObjects = Singleton<SearchController>.GetSingleton(false).FindActiveSearchObjects();
 		List<SearchObject> pListObjectsToExplode = new List<SearchObject>();
 
-		for(int i=0; i < Math.Min(numberObjectsToExplode, searchObjects.Length); i++)
+		for(int i=0; i < Math.Min(numberObjectsToExplode, searchObjects.Count); i++)
 		{
 			pListObjectsToExplode.Add(searchObjects[i]);
 		}

@@ -187,9 +187,9 @@ public class EnterSnowboll : MonoBehaviour
                     (IUIObject ub) =>
                     {
                         descriptionScrollPos -= 0.2f;
-                        if (descriptionScrollPos < -1f)
+                        if (descriptionScrollPos < 0f)
                         {
-                            descriptionScrollPos = -1f;
+                            descriptionScrollPos = 0f;
                         }
 
                         descriptionScroll.ScrollListTo(descriptionScrollPos);

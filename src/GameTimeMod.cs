@@ -114,9 +114,6 @@ public class GameTimeMod : Singleton<GameTimeMod>
         Application.LoadLevel(levelName);
     }
 
-    /// <summary>
-    /// The parameter is not used, so the clock sprite is never created here.
-    /// </summary>
     private void CreateTexture(bool pCreateClockSprite)
     {
 
@@ -125,6 +122,7 @@ public class GameTimeMod : Singleton<GameTimeMod>
         {
             GameObject WhiteTextureObject;
             WhiteTextureObject = Instantiate(WhiteTexture, new Vector3(0f, 0f, -495f), Quaternion.identity) as GameObject;
+            if (pCreateClockSprite) CreateClockSprite(WhiteTextureObject.transform);
             if (DeviceManager.isScreenHD())
             {
                 // The overlay is doubled on HD to cover the larger coordinate space.

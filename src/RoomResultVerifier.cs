@@ -42,9 +42,9 @@ public class RoomResultVerifier : MonoBehaviour
                 else lockRooms[i].Lock();
             }
 
-            // On the plain MainRoom and MainRoomHD scenes GameStarted is not called from here when
-            // no search just ended.
-            if (Application.loadedLevelName != "MainRoomHD" && Application.loadedLevelName != "MainRoom")
+            // At the first start the player is not in yet on MainRoom and MainRoomHD; GS then calls
+            // GameStarted itself.
+            if (GS.userInitialized || (Application.loadedLevelName != "MainRoomHD" && Application.loadedLevelName != "MainRoom"))
             {
                 RoomsController.Instance.GameStarted();
             }
