@@ -220,12 +220,20 @@ public class MiscJobsTests
 			EngineLoop.RunFrames(1);
 			Assert.Equal(Localizator.getText(level == Present ? "TimeMachineTextWindowNew" : "TimeMachineTextWindowOld"), window.windowText.Text);
 			window.okButton.Press();
+			Assert.True(GameObject.Find("WaitTexture(Clone)/ClockSprite(Clone)"));
 			Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == level && GS.Player != null, 600));
 			EngineLoop.RunFrames(30);
 			Assert.Equal(Localizator.getText(level == Present ? "TimeMachineTitleReal" : "TimeMachineTitlePast"), Object.FindObjectOfType<GameTimeMod>().Mode.Text);
 			Assert.Equal(level != Present, Object.FindObjectsOfType<QuestIcon>().Any(icon => icon.IsQuest("G0600")));
 		}
 		Assert.False(Utility.ExistActiveDialog);
+		// back in the present the map's rooms are set up again: a room's entry asks its energy
+		Tap(RoomsController.Instance.lockRooms.Single(r => r.id == "r1"));
+		EnterRoomWindow entry = WaitFor<EnterRoomWindow>();
+		EngineLoop.RunFrames(30);
+		Assert.Equal(GamePlay.getRequiredRoomEnergy("r1").ToString(), entry.requirementEnergyValue.Text);
+		entry.transform.Find("Exit").GetComponent<UIButton>().Press();
+		Assert.True(EngineLoop.RunUntil(() => !Object.FindObjectOfType<EnterRoomWindow>(), 60));
 		PlayerQuestAPI.removeQuest("G0600");
 		EngineLoop.RunFrames(2);
 	}

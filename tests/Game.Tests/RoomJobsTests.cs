@@ -234,7 +234,13 @@ public class RoomJobsTests
 		LockRoom room = RoomsController.Instance.lockRooms.Single(r => r.id == "r1");
 		while (room.currentRoomModeState != RoomModeState.NightText) room.RegenerateRoomModeState();
 		foreach (string tool in new[] { "T0001", "T0002", "T0003", "T0004" }) Give(tool, 2);
+		// a Hunter room: twelve objects to find, five of them current targets
+		RoomInfo info = PlayerRoomsAPI.getRoom("r1");
+		RoomLevel level = info.getRoomLevel();
+		info.setRoomLevel(RoomLevel.Hunter);
 		EnterRoom("r1");
+		info.setRoomLevel(level);
+		SearchController search = Find<SearchController>();
 		Find<MagnifierToolObject>().GetComponent<UIButton>().Press();
 		Assert.True(Find<MagnifierParticlesEffect>());
 		Find<FlashToolObject>().GetComponent<UIButton>().Press();
@@ -243,6 +249,15 @@ public class RoomJobsTests
 		Assert.Equal(SearchRoomTimer.TimerEffect.PauseTimer, Find<SearchRoomTimer>().CurrentEffect);
 		Find<DynamiteToolObject>().GetComponent<UIButton>().Press();
 		foreach (string tool in new[] { "T0001", "T0002", "T0003", "T0004" }) Assert.Equal(1, GS.Player.GetItemsCount(tool));
+		// the five blasts all hit current targets; the other seven are tapped
+		EngineLoop.RunSeconds(5);
+		Assert.Equal(5, search.GetNumberFoundedObjects());
+		while (search && search.GetNumberFoundedObjects() < 12)
+		{
+			int found = search.GetNumberFoundedObjects();
+			Tap(search.FindActiveSearchObject());
+			Assert.True(EngineLoop.RunUntil(() => !search || search.GetNumberFoundedObjects() > found, 300));
+		}
 		Assert.True(EngineLoop.RunUntil(() => GS.currentRoomResult != null, 600));
 		Assert.Equal(RoomResultState.Success, GS.currentRoomResult.resultState);
 		CloseResult();
