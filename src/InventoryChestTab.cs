@@ -69,9 +69,8 @@ public class InventoryChestTab : MonoBehaviour
 
         if (currentPage < 0)
         {
-            // With no chests this sets the page to -1; loadPage then skips the loop because the
-            // list is empty.
-            currentPage = getNumberPages() - 1;
+            // With no chests the page stays 0.
+            currentPage = Math.Max(getNumberPages() - 1, 0);
         }
 
         loadPage(currentPage);

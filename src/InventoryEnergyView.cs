@@ -39,7 +39,7 @@ public class InventoryEnergyView : MonoBehaviour
             float y = transform.position.y + iconSize * 0.5f + 89.0f;
             float z = -50;
 
-            string txt = objectInfo.getBonusDescriptionLoc();
+            string txt = objectInfo.getConsumableDescriptionLoc();
             Vector3 vPos = new Vector3(x, y, z);
             HintWindow.Show(objectInfo.getNameLoc(), txt, vPos);
 		}
@@ -82,11 +82,10 @@ public class InventoryEnergyView : MonoBehaviour
 							itemView.name.ToString().Substring(0, (itemView.name.ToString().Length - 7)));
 					if (GS.Player.ContainsInventoryItem(objectInfo.PrefabId))
 					{
-						// The item is spent even when energy is already at the maximum bonus
-						// value; energy is added only below it.
-						GS.Player.ModifyInventoryItemCount(objectInfo.PrefabId, -1);
+						// The item is spent and its energy added only below the maximum bonus value.
 						if (GS.Player.GetEnergy() != GS.Player.getMaxenergyBonus())
 						{
+							GS.Player.ModifyInventoryItemCount(objectInfo.PrefabId, -1);
 							GS.Player.modifyEnergy(objectInfo.getItemPower());
 						}
 						// Reloading the page resets this view, so nothing in this view is used

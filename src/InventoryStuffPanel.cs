@@ -65,9 +65,9 @@ public class InventoryStuffPanel : MonoBehaviour
 	private void onPrev(IUIObject btn)
 	{
 		currentPage--;
-		// With no items this becomes -1. The loop is skipped, but the next onNext goes back to 0.
+		// With no items the page stays 0.
 		if(currentPage < 0)
-			currentPage = getNumberPages() - 1;
+			currentPage = Mathf.Max(getNumberPages() - 1, 0);
 		
 		loadPage(currentPage);
 	}
