@@ -376,7 +376,14 @@ public class StoreJobsTests
 		MInventory inventory = OpenInventory();
 		InventoryEnergyView view = inventory.energyTab.panel.GetComponent<InventoryEnergyTab>().ViewArray
 			.First(v => v.objectInfo != null && v.objectInfo.PrefabId == "C00001");
+		Play.Tap(view);
+		Assert.Equal("Restores 10 energy.", Object.FindObjectOfType<HintWindow>().descriptionText.Text);
 
+		// At the cap the bottle is not spent.
+		GS.Player.AddEnergy(GS.Player.GetMaxEnergy());
+		view.useButtonInstance.GetComponent<UIButton>().Press();
+		Assert.Equal(held, GS.Player.GetItemsCount("C00001"));
+		GS.Player.AddEnergy(-GS.Player.GetEnergy());
 		view.useButtonInstance.GetComponent<UIButton>().Press();
 		Assert.Equal(10, GS.Player.GetEnergy());
 		Assert.Equal(held - 1, GS.Player.GetItemsCount("C00001"));
@@ -415,18 +422,34 @@ public class StoreJobsTests
 	public void EmptyInventoryTabsTurnTheirPagesWithoutError()
 	{
 		var items = GS.Player.InventoryItems;
+		var chests = PlayerChestAPI.getItems();
+		var stuff = PlayerStuffAPI.getItems();
 		GS.Player.InventoryItems = new System.Collections.Generic.List<InventoryItem>();
+		GS.Player.getChestItemManager().setItems(new System.Collections.Generic.List<Framework.PlayerChestItem>());
+		GS.Player.getStuffItemManager().setItems(new System.Collections.Generic.List<Framework.PlayerStuffItem>());
 		try
 		{
 			MInventory inventory = OpenInventory();
 			PageOf<InventoryBonusesTab>(inventory.bonusesTab).nextButton.Press();
 			PageOf<InventoryEnergyTab>(inventory.energyTab).nextButton.Press();
 			PageOf<InventoryItemsTab>(inventory.toolsTab).prevButton.Press();
+			PageOf<InventoryChestTab>(inventory.chestTab).prev.Press();
+			PageOf<InventoryStuffPanel>(inventory.stuffTab).prev.Press();
+			CloseInventory(inventory);
+
+			// The page the '<' left is the one shown once a chest and a stuff item are owned.
+			PlayerChestAPI.addItem("chest_1", 1);
+			PlayerStuffAPI.addItem("S00002710", 1);
+			inventory = OpenInventory();
+			Assert.NotNull(PageOf<InventoryChestTab>(inventory.chestTab).views[0].data);
+			Assert.NotEqual(string.Empty, PageOf<InventoryStuffPanel>(inventory.stuffTab).views[0].nameText.Text);
 			CloseInventory(inventory);
 		}
 		finally
 		{
 			GS.Player.InventoryItems = items;
+			GS.Player.getChestItemManager().setItems(chests);
+			GS.Player.getStuffItemManager().setItems(stuff);
 		}
 		AssertNoNewExceptions();
 	}
