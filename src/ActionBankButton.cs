@@ -12,7 +12,7 @@ public class ActionBankButton : Singleton<ActionBankButton>
     {
         startbutton.SetValueChangedDelegate(new EZValueChangedDelegate(this.OnStartButton));
         StartCoroutine(Check());
-        startbutton.gameObject.SetActive(true);
+        StartCoroutine(CheckExp());
 
     }
 
@@ -28,7 +28,7 @@ public class ActionBankButton : Singleton<ActionBankButton>
 
 
     /// <summary>
-    /// Removes the button for players below 20 experience; Start never launches this coroutine.
+    /// Removes the button for players below 20 experience.
     /// </summary>
     IEnumerator CheckExp()
     {
