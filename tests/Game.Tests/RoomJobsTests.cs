@@ -38,7 +38,7 @@ public class RoomJobsTests
 	}
 
 	/// <summary>Enters an owned room as a player does and waits for the search to start.</summary>
-	static void EnterRoom(string roomId)
+	internal static void EnterRoom(string roomId)
 	{
 		GS.Player.AddEnergy(GS.Player.GetMaxEnergy());
 		OpenRoomWindow(roomId).researchButton.Press();
@@ -58,7 +58,7 @@ public class RoomJobsTests
 	}
 
 	/// <summary>Leaves the room with its quit button and the dialog's "yes": the search fails.</summary>
-	static void QuitRoom()
+	internal static void QuitRoom()
 	{
 		Find<QuitRoomButton>().GetComponent<UIButton>().Press();
 		Find<UniversalDialog>().positiveButton.Press();

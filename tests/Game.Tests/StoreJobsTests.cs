@@ -123,7 +123,7 @@ public class StoreJobsTests
 	public void StoreSellsAnEnergyItemForSilverAfterConfirmation()
 	{
 		Money.AddSilver(1000, false, false);
-		int silver = Money.TotalSilver, held = GS.Player.GetItemsCount("C00001");
+		int silver = Money.TotalSilver, held = GS.Player.GetItemsCount("C00001"), sent = mGame.Server.Requests.Count;
 		MStore store = OpenStore();
 		StoreEnergyView view = store.energyTab.panel.GetComponent<MStoreEnergyTab>().v00;
 		Assert.Equal(Localizator.getText("C00001_name"), view.itemName.Text);
@@ -135,6 +135,8 @@ public class StoreJobsTests
 		Assert.Equal(silver - 500, Money.TotalSilver);
 		Assert.Equal(held + 1, GS.Player.GetItemsCount("C00001"));
 		Assert.False(Dialog());
+		// The statistics server hears of it at its game (silver) price.
+		Assert.True(EngineLoop.RunUntil(() => { lock (mGame.Server.SyncRoot) return mGame.Server.Requests.Skip(sent).Any(r => r.Contains("cmd=purchases&product_id=C00001&game_money=500&real_money=0&")); }, 300));
 		CloseStore(store);
 		AssertNoNewExceptions();
 	}
@@ -324,7 +326,15 @@ public class StoreJobsTests
 	[Fact]
 	public void ActionBankButtonOpensItsWindowWhichOpensTheBank()
 	{
+		// After a room, a player of 20 experience or more keeps the button, hidden while the action bank is off...
+		int actionBank = PlayerPrefs.GetInt("PLAYER_ACTION_BANK", 0), exp = GS.Player.GetExp();
+		PlayerPrefs.SetInt("PLAYER_ACTION_BANK", 1);
+		GS.Player.SetExp(Mathf.Max(exp, 20));
+		RoomJobsTests.EnterRoom("r1");
+		RoomJobsTests.QuitRoom();
+		PlayerPrefs.SetInt("PLAYER_ACTION_BANK", actionBank);
 		ActionBankButton button = Object.FindObjectOfType<ActionBankButton>();
+		Assert.False(button.startbutton.gameObject.activeSelf);
 		button.startbutton.gameObject.SetActive(true);
 		button.startbutton.Press();
 		EngineLoop.RunFrames(2);
@@ -335,6 +345,12 @@ public class StoreJobsTests
 		window.closeButton.Press();
 		EngineLoop.RunFrames(2);
 		Assert.False(window);
+		// ...and one below 20 loses it.
+		GS.Player.SetExp(19);
+		RoomJobsTests.EnterRoom("r1");
+		RoomJobsTests.QuitRoom();
+		GS.Player.SetExp(exp);
+		Assert.False(Object.FindObjectOfType<ActionBankButton>());
 		AssertNoNewExceptions();
 	}
 
