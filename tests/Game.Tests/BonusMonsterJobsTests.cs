@@ -271,6 +271,8 @@ public class BonusMonsterJobsTests
 		Assert.Equal(3, GS.GetSingleton().CurentKillMob());
 		Assert.True(chest.ParticaleChest.activeSelf);
 
+		// A kill's loot may complete a collection, whose message is closed first.
+		DismissDialogs();
 		int tools = GS.Player.GetItemsCount("T0001"), stuff = PlayerStuffAPI.getItemCount("S00002710");
 		Tap(chest);
 		Assert.Equal(tools + 2, GS.Player.GetItemsCount("T0001"));
