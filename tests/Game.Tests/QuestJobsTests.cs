@@ -105,11 +105,12 @@ public class QuestJobsTests
 		// The strip shows its last quest alone, so a new icon would have room.
 		Singleton<QuestController>.GetSingleton().ForceUpdateIconsAndSetIndex(99);
 		EngineLoop.RunSeconds(1.2f);
-		int icons = Object.FindObjectsOfType<QuestIcon>().Length;
 
 		PlayerQuestAPI.addQuest("G0600");
 		EngineLoop.RunSeconds(1.2f);
-		Assert.Equal(icons, Object.FindObjectsOfType<QuestIcon>().Length);
+		string[] shown = Object.FindObjectsOfType<QuestIcon>().Select(i => i.GetQuest().getId()).ToArray();
+		Assert.DoesNotContain("G0600", shown);
+		Assert.Equal(shown.Distinct(), shown);
 		Assert.Equal(PlayerQuestState.Available, PlayerQuestAPI.getQuestState("G0600"));
 		Assert.Equal(exceptions, EngineLoop.Exceptions.Count);
 		PlayerQuestAPI.removeQuest("G0600");
