@@ -266,6 +266,7 @@ public static class GameHost
 		ads.CommonCommerce.transform.parent = commerce.transform;
 		ActionBankButton actionBank = Make<ActionBankButton>("ActionBankButton");
 		actionBank.startbutton = Make<UIButton>("ActionBankStartButton");
+		actionBank.startbutton.transform.parent = actionBank.transform;
 		actionBank.ActionWindow = (GameObject)Resources.Load("ActionBankWindowHD", typeof(GameObject));
 		Make<SaleWindowController>("SaleWindowController").gameObject.AddComponent<PlayerLevelChangedHandler>();
 		Make<StoreKitHandler>("StoreKitHandler");

@@ -351,6 +351,7 @@ public class StoreJobsTests
 		RoomJobsTests.QuitRoom();
 		GS.Player.SetExp(exp);
 		Assert.False(Object.FindObjectOfType<ActionBankButton>());
+		Assert.False(GameObject.Find("ActionBankStartButton"));
 		AssertNoNewExceptions();
 	}
 
