@@ -144,7 +144,7 @@ public class StoreEnergyView : MonoBehaviour {
 						GS.Player.AddInventoryItem(objectInfo.PrefabId);
 						int[] resp = Game.getMonetaryManager().RemoveSilver(objectInfo.Price1);
 						if(StatisticController.Instance)
-							StatisticController.Instance.PurchaseRequest(objectInfo.PrefabId, objectInfo.GetPrice(), (int)InventoryObjectInfo.ConsumableMoneyType.Money1, resp);
+							StatisticController.Instance.PurchaseRequest(objectInfo.PrefabId, objectInfo.GetPrice(), 0, resp);
 						LocalSaver.save();
 					}, 
 					()=>{});
