@@ -228,9 +228,7 @@ public class MiscJobsTests
 		}
 		Assert.False(Utility.ExistActiveDialog);
 		// back in the present the map's rooms are set up again: a room's entry asks its energy
-		Tap(RoomsController.Instance.lockRooms.Single(r => r.id == "r1"));
-		EnterRoomWindow entry = WaitFor<EnterRoomWindow>();
-		EngineLoop.RunFrames(30);
+		EnterRoomWindow entry = RoomJobsTests.OpenRoomWindow("r1");
 		Assert.Equal(GamePlay.getRequiredRoomEnergy("r1").ToString(), entry.requirementEnergyValue.Text);
 		entry.transform.Find("Exit").GetComponent<UIButton>().Press();
 		Assert.True(EngineLoop.RunUntil(() => !Object.FindObjectOfType<EnterRoomWindow>(), 60));

@@ -28,7 +28,7 @@ public class RoomJobsTests
 		}
 	}
 
-	static EnterRoomWindow OpenRoomWindow(string roomId)
+	internal static EnterRoomWindow OpenRoomWindow(string roomId)
 	{
 		CloseDialogs();
 		Tap(RoomsController.Instance.lockRooms.Single(r => r.id == roomId));
