@@ -52,6 +52,7 @@ public class EnergyTimer : MonoBehaviour
 
 	}
 
+#if UNITY_EDITOR
 	void OnGUI()
 	{
 		if(GUI.Button(new Rect(10, 10, 150, 30),"ChartBoost1"))
@@ -59,6 +60,7 @@ public class EnergyTimer : MonoBehaviour
 			currentTimer = 120;
 		}	
 	}
+#endif
 
 
 	public void StartTimer()

@@ -21,7 +21,9 @@ public class PrefabsHolder
     static GameObject mSettingsWindowPrefab;
     static GameObject mSocialPanelPrefab;
     static GameObject mStockInfoViewDialogPrefab;
+    static GameObject mStockInfoViewDialogITEMSPrefab;
     static GameObject mStockMapViewPrefab;
+    static GameObject mStockMapViewITEMSPrefab;
     static GameObject mSyncWindowPrefab;
     static GameObject mMonsterWindowPrefab;
     static GameObject mUniversalDialogPrefab;
@@ -353,8 +355,7 @@ public class PrefabsHolder
     }
 
     /// <summary>
-    /// Four paths (DoubleMoney or items, each HD or not) write one field. The type and screen mode
-    /// of later calls meet whatever that field already holds.
+    /// DoubleMoney and the items types each keep their own field, HD or not.
     /// </summary>
     public static GameObject GetStockInfoViewDialogPrefab(BankStockController.StockType type)
     {
@@ -370,10 +371,11 @@ public class PrefabsHolder
         {
             // Every type other than DoubleMoney takes the ITEMS prefabs.
             if(!DeviceManager.isScreenHD())
-            U.LoadPrefabIfNeeded(ref mStockInfoViewDialogPrefab, "StockInfoViewDialogITEMS");
+            U.LoadPrefabIfNeeded(ref mStockInfoViewDialogITEMSPrefab, "StockInfoViewDialogITEMS");
             else
-            U.LoadPrefabIfNeeded(ref mStockInfoViewDialogPrefab, "StockInfoViewDialogITEMSHD");
+            U.LoadPrefabIfNeeded(ref mStockInfoViewDialogITEMSPrefab, "StockInfoViewDialogITEMSHD");
             
+            return mStockInfoViewDialogITEMSPrefab;
         }
             
 
@@ -381,7 +383,7 @@ public class PrefabsHolder
     }
 
     /// <summary>
-    /// Like the info dialog, both stock types and both resolutions share one field.
+    /// Like the info dialog, each stock type keeps its own field.
     /// </summary>
     public static GameObject GetStockMapViewPrefab(BankStockController.StockType type)
     {
@@ -398,14 +400,15 @@ public class PrefabsHolder
         } 
         else {
             if(!DeviceManager.isScreenHD()) {
-                U.LoadPrefabIfNeeded(ref mStockMapViewPrefab, "StockMapViewITEMS");
+                U.LoadPrefabIfNeeded(ref mStockMapViewITEMSPrefab, "StockMapViewITEMS");
             }
             else {
                 // The HD items path places HD before ITEMS ("StockMapViewHDITEMS"), the reverse of
                 // the info dialog's "StockInfoViewDialogITEMSHD".
-                U.LoadPrefabIfNeeded(ref mStockMapViewPrefab, "StockMapViewHDITEMS");
+                U.LoadPrefabIfNeeded(ref mStockMapViewITEMSPrefab, "StockMapViewHDITEMS");
             }
             
+            return mStockMapViewITEMSPrefab;
         }
 
         return mStockMapViewPrefab;

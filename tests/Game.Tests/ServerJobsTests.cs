@@ -276,6 +276,18 @@ public class ServerJobsTests
 			Assert.True(EngineLoop.RunUntil(() => !Object.FindObjectOfType<StockMapView>(), 600));
 			Assert.False(BankStockController.GetSingleton().IsActionValid());
 			mGame.Server.BonusStockTimeEnd = end;
+
+			// A double money offer after the bonus one shows its own dialog and map view.
+			mGame.Server.StockTimeEnd = end;
+			BankStockController.GetSingleton().ReadInfoAsync(true);
+			Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<StockInfoViewDialog>(), 600));
+			Assert.Equal(BankStockController.StockType.DoubleMoney, BankStockController.GetSingleton().GetActiveStockType());
+			Assert.StartsWith("StockInfoViewDialogHD", Object.FindObjectOfType<StockInfoViewDialog>().name);
+			Assert.StartsWith("StockMapViewHD(", Object.FindObjectOfType<StockMapView>().name);
+			Object.FindObjectOfType<StockInfoViewDialog>().closeButton.Press();
+			mGame.Server.StockTimeEnd = 0;
+			BankStockController.GetSingleton().ReadInfoAsync(false);
+			Assert.True(EngineLoop.RunUntil(() => BankStockController.GetSingleton().GetActiveStockType() == BankStockController.StockType.Bonus, 600));
 		}
 		finally
 		{
