@@ -278,14 +278,15 @@ public class ServerJobsTests
 			mGame.Server.BonusStockTimeEnd = end;
 
 			// A double money offer after the bonus one shows its own dialog and map view.
+			long stockEnd = mGame.Server.StockTimeEnd;
 			mGame.Server.StockTimeEnd = end;
 			BankStockController.GetSingleton().ReadInfoAsync(true);
 			Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<StockInfoViewDialog>(), 600));
 			Assert.Equal(BankStockController.StockType.DoubleMoney, BankStockController.GetSingleton().GetActiveStockType());
-			Assert.StartsWith("StockInfoViewDialogHD", Object.FindObjectOfType<StockInfoViewDialog>().name);
+			Assert.StartsWith("StockInfoViewDialogHD(", Object.FindObjectOfType<StockInfoViewDialog>().name);
 			Assert.StartsWith("StockMapViewHD(", Object.FindObjectOfType<StockMapView>().name);
 			Object.FindObjectOfType<StockInfoViewDialog>().closeButton.Press();
-			mGame.Server.StockTimeEnd = 0;
+			mGame.Server.StockTimeEnd = stockEnd;
 			BankStockController.GetSingleton().ReadInfoAsync(false);
 			Assert.True(EngineLoop.RunUntil(() => BankStockController.GetSingleton().GetActiveStockType() == BankStockController.StockType.Bonus, 600));
 		}
